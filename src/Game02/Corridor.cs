@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Game02
+{
+    /// <summary>
+    /// Empty component with no behaviour.
+    /// </summary>
+    public class Corridor : MonoBehaviour
+    {
+        // Start is called before the first frame update
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+    } 
+}

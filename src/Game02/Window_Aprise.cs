@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game02
+{
+	/// <summary>
+	/// Asks the player to rate the app; closing it in any way also closes the chat window and
+	/// returns to the start screen.
+	/// </summary>
+	public class Window_Aprise : WindowBase
+	{
+		public Text m_ContentText;
+		public Text m_ApriseText;
+		public Text m_CancelText;
+		public RectTransform m_MaskTrans;
+		public override void Init(WindowName Name)
+		{
+			base.Init(Name);
+			// The mask is stretched to the full screen so taps behind the prompt are blocked.
+			m_MaskTrans.sizeDelta=UIRoot.Instance.m_FullScreenSize;
+			m_ApriseText.SetText(TextID.BtnAppraise);
+			m_CancelText.SetText(TextID.BtnCancel);
+
+			m_ContentText.text = LanguageManager.Instance.GetText("2049");
+			UIRoot.Instance.HideBlack(true, null);
+		}
+		public override void Close()
+		{
+			base.Close();
+			WindowManager.Instance.CloseWindow(WindowName.Window_Chat);
+			GameManager.Instance.BackToStart();
+		}
+		public void Btn_Aprise()
+		{
+			// Close runs after opening the link, so rating also sends the player back to the start
+			// screen.
+			Application.OpenURL(AppConst.LikeUrl);
+			Close();
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class Sequences : MonoBehaviour
+{
+    public Transform target;
+
+    void Start()
+    {
+        Sequence mySequence = DOTween.Sequence();
+        mySequence.Append(target.DOMoveY(2, 1));
+        mySequence.Join(target.DORotate(new Vector3(0, 135, 0), 1));
+        mySequence.Append(target.DOScaleY(0.2f, 1));
+        // Duration() is read after the appends, so the X move spans the whole sequence: 1 s + 1 s
+        // = 2 s.
+        mySequence.Insert(0, target.DOMoveX(4, mySequence.Duration()).SetRelative());
+        // Four yoyo loops play forward, back, forward, back, ending at the start pose.
+        mySequence.SetLoops(4, LoopType.Yoyo);
+    }
+}

@@ -1,0 +1,21 @@
+using Game;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+
+public class Window_GoShopTip : WindowBase
+{
+
+    public void Btn_GoShop()
+    {
+        Window_Store.OpenWindow1();
+        Close();
+    }
+
+    public static Window_GoShopTip OpenWindow()
+    {
+        return Game.WindowManager.Instance.OpenWindow<Window_GoShopTip>(WindowName.Window_GoShopTip);
+    }
+
+}
