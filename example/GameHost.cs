@@ -1,6 +1,7 @@
 // The engine's part of the start, shared by the start command and the tests: data folders, the local
 // stand-in server, the prefab rule and the scene object that carries Game.GameManager.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +14,9 @@ namespace Example
     public static class GameHost
     {
         static LocalServer s_Server;
+
+        /// <summary>The local server standing in for the time and resource servers.</summary>
+        public static LocalServer Server => s_Server;
 
         /// <summary>The program's assembly (src/).</summary>
         public static readonly Assembly Program = typeof(Game.GameManager).Assembly;
@@ -30,15 +34,9 @@ namespace Example
             Directory.CreateDirectory(Path.Combine(work, "persistent"));
             Directory.CreateDirectory(Path.Combine(work, "server"));
             Engine.SetDataFolders(Path.Combine(work, "persistent"), DataPath);
-            if (s_Server == null)
-            {
-                s_Server = LocalServer.Start(Path.Combine(work, "server"));
-                Environment.SetEnvironmentVariable("http_proxy", s_Server.Url);
-            }
-            else
-            {
-                s_Server.ResourceFolder = Path.Combine(work, "server");
-            }
+            s_Server?.Stop();
+            s_Server = LocalServer.Start(Path.Combine(work, "server"));
+            LocalServer.UseAsProxy(s_Server);
             Engine.PrefabFactory = MakePrefab;
         }
 
@@ -60,42 +58,85 @@ namespace Example
         }
 
         /// <summary>
-        /// The prefab rule, in one place: a prefab named N in a game's bundle carries the program's
-        /// component class N of that game's namespace (the hub's for start*, then the global one), trailing
-        /// digits aside (Window_Store1 is a second Window_Store prefab); the extra parts below come with it.
+        /// The prefab rule, in one place: a prefab named N in a game's bundle carries the program's component
+        /// class N of that game's namespace (the hub's for start*, any game's for Resources), else the global
+        /// class N. Trailing digits name a second prefab of a class (Window_Store1), TeGong's scenes are
+        /// "G2_" + the class, and a few prefabs carry a class of another name (Aliases). A scene with no
+        /// class of its own carries the game's MissionBase. Every root carries a RectTransform, a CanvasGroup
+        /// and a Button, every object under it an Image, as the UI's prefabs do.
         /// </summary>
         public static GameObject MakePrefab(string bundle, string name)
         {
-            string ns = bundle.StartsWith("belnolor") ? "belnolor"
-                : bundle.StartsWith("hc_") ? "Scrpts.Game01"
-                : bundle.StartsWith("tg_") ? "Game02" : "Game";
-            Type type = FindType(ns, name) ?? FindType(ns, name.TrimEnd("0123456789".ToCharArray()));
-            GameObject prefab = type == null
-                ? Engine.BlankPrefab(name, typeof(RectTransform))
-                : Engine.BlankPrefab(name, Extras(type).Prepend(type).ToArray());
-            AddParts(prefab, type);
+            string[] ns = bundle.StartsWith("belnolor") ? new[] { "belnolor" }
+                : bundle.StartsWith("hc_") ? new[] { "Scrpts.Game01" }
+                : bundle.StartsWith("tg_") ? new[] { "Game02" }
+                : bundle == "Resources" ? new[] { "Game", "belnolor", "Game02", "Scrpts.Game01" } : new[] { "Game" };
+            string cls = Aliases.TryGetValue(name, out string alias) ? alias
+                : name.StartsWith("G2_") ? name.Substring(3) : name;
+            Type type = FindType(ns, cls) ?? FindType(ns, cls.TrimEnd("0123456789".ToCharArray()))
+                ?? (cls.StartsWith("Mission") ? FindType(ns, "MissionBase") : null);
+            Type[] parts = type != null && type.Name == "UIRoot"
+                ? new[] { type, typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster) }
+                : new[] { typeof(RectTransform), typeof(CanvasGroup), typeof(Button), type };
+            Engine.BlankParts = new[] { typeof(Image) };
+            GameObject prefab = Engine.BlankPrefab(name, parts.Where(t => t != null).ToArray());
+            foreach (MonoBehaviour c in prefab.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                if (Parts.TryGetValue(c.GetType().Name, out Action<MonoBehaviour> add))
+                {
+                    add(c);
+                }
+            }
             return prefab;
         }
 
-        static Type FindType(string ns, string name)
+        // What the scene files give beyond the blank fields: children the code finds by name, the class a
+        // template carries, the products' ids.
+        static readonly Dictionary<string, Action<MonoBehaviour>> Parts = new Dictionary<string, Action<MonoBehaviour>>
         {
-            Type t = Program.GetType(ns + "." + name) ?? Program.GetType(name);
-            return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
-        }
+            { "GameLoading", c => { c.gameObject.AddComponent<CanvasGroup>(); Child(c.transform, "ProgressBar", typeof(ProgressBar)); } },
+            { "StoreItem", c => { foreach (string n in new[] { "NumText", "MoneyText", "NumText2", "FirstBuyObj/Image (2)/Text" }) Child(c.transform, n, typeof(Text)); } },
+            { "Window_Store", c => { StoreItem[] items = ((Game.Window_Store)c).m_StoreItems; for (int i = 0; i < items.Length; i++) items[i].m_ID = i + 1; } },
+            { "Window_Select", c => ((Game.Window_Select)c).m_GameItem.AddComponent<GameItem>() },
+            { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); } },
+        };
 
-        // Components a prefab root carries beside the class, as the scene files would give them.
-        static Type[] Extras(Type type)
+        // The child at that path (made if missing), carrying that component.
+        static void Child(Transform parent, string path, Type component)
         {
-            if (type.Name == "UIRoot")
+            foreach (string n in path.Split('/'))
             {
-                return new[] { typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster) };
+                Transform next = parent.Find(n);
+                if (next == null)
+                {
+                    next = new GameObject(n, typeof(RectTransform)).transform;
+                    next.SetParent(parent, false);
+                }
+                parent = next;
             }
-            return new[] { typeof(RectTransform), typeof(CanvasGroup) };
+            if (component != null && parent.GetComponent(component) == null)
+            {
+                parent.gameObject.AddComponent(component);
+            }
         }
 
-        // Children that code reaches by name rather than by a field.
-        static void AddParts(GameObject prefab, Type type)
+        static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>
         {
+            { "Drak", "HX_Drak" }, { "XXYNormal", "ChXXYNormal" }, { "XXYDemon", "ChXXYDemon" }, { "BaiHu", "ChBaiHu" },
+        };
+
+        static Type FindType(string[] ns, string name)
+        {
+            foreach (string n in ns)
+            {
+                Type t = Program.GetType(n + "." + name);
+                if (t != null && typeof(Component).IsAssignableFrom(t))
+                {
+                    return t;
+                }
+            }
+            Type g = Program.GetType(name);
+            return g != null && typeof(Component).IsAssignableFrom(g) ? g : null;
         }
     }
 }

@@ -132,7 +132,7 @@ public class BelnoLor_Game {
         }
         stopwatch.Stop();
         UnityEngine.Debug.Log(string.Format("------耗时: {0} ms", stopwatch.ElapsedMilliseconds));
-        WindowManager.Instance.CloseWindow(WindowName.Window_Select);
+        Game.WindowManager.Instance.CloseWindow(Game.WindowName.Window_Select);
         // Start resumes the same stopwatch without resetting it, so the third log shows the total
         // elapsed time.
         stopwatch.Start();

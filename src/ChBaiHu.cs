@@ -1,6 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
 
+namespace belnolor
+{
 public class ChBaiHu :ChacaterBase
 {
 
@@ -34,4 +36,5 @@ public class ChBaiHu :ChacaterBase
             m_TailTrans[i].DOPause();
         }
     }
+}
 }

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 using DG.Tweening;
 
+namespace belnolor
+{
 public class ChXXYDemon : ChacaterBase
 {
     public Image m_EyeImage;
@@ -50,4 +52,5 @@ public class ChXXYDemon : ChacaterBase
             yield return new WaitForSeconds(m_WinkInterval);
         }
     }
+}
 }

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 using DG.Tweening;
 
+namespace belnolor
+{
 public class ChXXYNormal : ChacaterBase
 {
     public Image m_EyeImage;
@@ -48,4 +50,5 @@ public class ChXXYNormal : ChacaterBase
             yield return new WaitForSeconds(m_WinkInterval);
         }
     }
+}
 }

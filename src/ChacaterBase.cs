@@ -1,5 +1,7 @@
 using UnityEngine;
 
+namespace belnolor
+{
 public class ChacaterBase : MonoBehaviour
 {
 
@@ -13,4 +15,5 @@ public class ChacaterBase : MonoBehaviour
     {
         m_timer += Time.deltaTime;
     }
+}
 }

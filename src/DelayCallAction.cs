@@ -1,27 +1,37 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 延时调用
 /// </summary>
-public class DelayCallAction : MonoBehaviour
+public class CoroutineManager : MonoBehaviour
 {
     /// <summary>
     /// 延时调用类对象
     /// </summary>
     /// 
-    static DelayCallAction m_Instance;
-    public static DelayCallAction Instance
+    static CoroutineManager m_Instance;
+    public static CoroutineManager Instance
     {
         get
         {
             if (m_Instance == null)
             {
-                m_Instance = AdManager.Instance.gameObject.AddComponent<DelayCallAction>();
+                m_Instance = AdManager.Instance.gameObject.AddComponent<CoroutineManager>();
             }
             return m_Instance;
+        }
+    }
+
+    /// <summary>
+    /// 挂在游戏对象上时使用: serves as Instance unless one is alive already.
+    /// </summary>
+    public void Init()
+    {
+        if (m_Instance == null)
+        {
+            m_Instance = this;
         }
     }
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 
+namespace belnolor
+{
 public class GameDataManager : MonoBehaviour
 {
     public static GameDataManager Instance { get; private set; }
@@ -85,11 +87,11 @@ public class GameDataManager : MonoBehaviour
     }
     public int GoldCount
     {
-        get {return m_SettingData.GoldCount ; }
+        // Gold is the hub's shared gold.
+        get { return Game.DataManager.Gold; }
         set
         {
-            m_SettingData.GoldCount = value;
-            SaveSetting();
+            Game.DataManager.Gold = value;
             // The gold label refreshes only if the common window already exists.
             Window_Common commWindow = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
             if (commWindow != null)
@@ -158,6 +160,26 @@ public class GameDataManager : MonoBehaviour
         }
     }
 
+    public bool IsApprise
+    {
+        get { return m_SettingData.IsApprise; }
+        set
+        {
+            m_SettingData.IsApprise = value;
+            SaveSetting();
+        }
+    }
+
+    public bool IsFirstIn
+    {
+        get { return m_SettingData.IsFirstIn; }
+        set
+        {
+            m_SettingData.IsFirstIn = value;
+            SaveSetting();
+        }
+    }
+
     internal string m_MissionFileName;
     internal string m_BagFileName;
 
@@ -175,7 +197,7 @@ public class GameDataManager : MonoBehaviour
         m_BagFileName = AppConst.BagFile;
 
         //初始化物品DIC
-        TextAsset langText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "BagItems");
+        TextAsset langText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.belnolor_gamedata, "BagItems");
         LanguageInfos sceneTexts = JsonUtility.FromJson<LanguageInfos>(langText.text);
         m_BagItemDic = new Dictionary<string, string[]>();
 
@@ -232,10 +254,10 @@ public class GameDataManager : MonoBehaviour
             // Entry layout: [1] sprite name, [2] ItemType as an int, [3] big sprite name, which
             // may be empty. Fewer than 4 fields throws.
             ItemInfo = new ItemInfo(ItemName, (ItemType)int.Parse(info[2]));
-            ItemInfo.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, info[1]);
+            ItemInfo.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, info[1]);
             if (!string.IsNullOrEmpty(info[3]))
             {
-                ItemInfo.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, info[3]);
+                ItemInfo.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, info[3]);
             }
             return true;
         }
@@ -467,7 +489,7 @@ public class GameDataManager : MonoBehaviour
     public void InitChatsData()
     {
         m_ChatParagraphDic = new Dictionary<string, string[]>();
-        TextAsset langText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "Chats");
+        TextAsset langText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.belnolor_gamedata, "Chats");
         LanguageInfos sceneTexts = JsonUtility.FromJson<LanguageInfos>(langText.text);
         for (int i = 0; i < sceneTexts.Infos.Length; i++)
         {
@@ -501,6 +523,9 @@ public class SetttingData
     public int Language = 1;
     public int GoldCount = 5;
     public string UserID = string.Empty;
+    public bool IsApprise;
+    public bool IsFirstIn;
+}
 }
 
 [Serializable]

@@ -5,6 +5,8 @@ using System.Reflection;
 using System;
 using Game02;
 
+namespace Game02
+{
 public class GetOrSetItem : OperationBase, IPointerClickHandler
 {
 
@@ -90,7 +92,7 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler
             }
         }
 
-        if (m_soundName > SoundName.none)
+        if (m_soundName > 0)
         {
             SoundManager.Instance.PlayEffect(m_soundName);
         }
@@ -274,4 +276,5 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler
             }
         }
     }
+}
 }

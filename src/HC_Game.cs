@@ -158,7 +158,7 @@ public class HC_Game {
         {
             gm = GameRoot.GetComponent<Scrpts.Game01.GameManager>();
         }
-        WindowManager.Instance.CloseWindow(WindowName.Window_Select);
+        Game.WindowManager.Instance.CloseWindow(Game.WindowName.Window_Select);
         if (isStartMission)
         {
             gm.StartGame();

@@ -69,7 +69,7 @@ public class HuoXingRenMgr : MonoBehaviour
         {
             OnLogout();
         });
-        ASCSDKInterface.Instance.OnPayCallBack = new ASCSDKInterface.PayHandler((CallBackStatus status, int product_Id) =>
+        ASCSDKInterface.Instance.OnPayCallBack = new ASCSDKInterface.PayHandler((ASCSDKInterface.CallBackStatus status, int product_Id) =>
         {
             OnLPaySuc(status, product_Id);
         });
@@ -170,7 +170,7 @@ public class HuoXingRenMgr : MonoBehaviour
         //注册 激励视频 回调
         ASCSDKInterface.Instance.OnVideoCallBack = new ASCSDKInterface.VideoHandler((status) =>
         {
-            if (status == CallBackStatus.kCallBackSuccess)
+            if (status == ASCSDKInterface.CallBackStatus.kCallBackSuccess)
             {
                 if (action != null)
                     action(true);
@@ -216,9 +216,9 @@ public class HuoXingRenMgr : MonoBehaviour
 
     }
 
-    private void OnLPaySuc(CallBackStatus status, int productId)
+    private void OnLPaySuc(ASCSDKInterface.CallBackStatus status, int productId)
     {
-        if (status == CallBackStatus.kCallBackSuccess)
+        if (status == ASCSDKInterface.CallBackStatus.kCallBackSuccess)
         {
             if (OnCallBackAction != null)
             {
@@ -240,7 +240,7 @@ public class HuoXingRenMgr : MonoBehaviour
                     if (new_store != null)
                     {
                         new_store.BuyPuoductCall(true, iAPItem);
-                        WindowManager.Instance.CloseWindow(WindowName.Window_Store);
+                        WindowManager.Instance.CloseWindow(Game.WindowName.Window_Store);
                     }
                 }
             }

@@ -122,7 +122,7 @@ public class IAPManager : object
     IEnumerator PurchaseFailed(float time)
     {
         yield return new WaitForSeconds(time);
-        DelayCallAction.Instance.AddCoroutine("DelayShowPause", DelayShowPause());
+        CoroutineManager.Instance.AddCoroutine("DelayShowPause", DelayShowPause());
     }
     IEnumerator DelayShowPause()
     {

@@ -2,6 +2,8 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
+namespace belnolor
+{
 /// <summary>
 /// 下雨的图片
 /// </summary>
@@ -59,4 +61,14 @@ public class RainAnim : MonoBehaviour
             yield return new WaitForSeconds(0.08f);
         }
     }
+}
+
+/// <summary>
+/// One rain animation: its frames in order.
+/// </summary>
+[System.Serializable]
+public class RainInfo
+{
+    public Sprite[] m_RainSprites;
+}
 }

@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
+namespace belnolor
+{
 public class ShowFloating : MonoBehaviour, IPointerClickHandler
 {
     public string m_TextId;
@@ -9,4 +11,5 @@ public class ShowFloating : MonoBehaviour, IPointerClickHandler
     {
         WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).ShowFloatingText(m_TextId);
     }
+}
 }

@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+namespace belnolor
+{
 public class SkipItem : MonoBehaviour
 {
     public Text m_SkipText;
@@ -44,4 +46,5 @@ public class SkipItem : MonoBehaviour
         }
         );
     }
+}
 }

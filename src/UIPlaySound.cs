@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
+namespace belnolor
+{
 public class UIPlaySound : MonoBehaviour, IPointerClickHandler
 {
     public AudioClip m_AudioClip;
@@ -14,4 +16,5 @@ public class UIPlaySound : MonoBehaviour, IPointerClickHandler
     #endregion
 
 
+}
 }

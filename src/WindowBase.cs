@@ -11,9 +11,9 @@ public class WindowBase : MonoBehaviour
     /// <summary>
     /// 窗口名称
     /// </summary>
-    public WindowName m_WindowName { get; private set; }
+    public Game.WindowName m_WindowName { get; private set; }
 
-    public virtual void Init(WindowName Name)
+    public virtual void Init(Game.WindowName Name)
     {
         m_WindowName = Name;
     }

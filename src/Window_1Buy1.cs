@@ -9,9 +9,9 @@ public class Window_1Buy1 : WindowBase {
     public void Btn_GoShop()
     {
         if(GameManager.Instance.GameID!=1)
-        Game.WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store);
+        Game.WindowManager.Instance.OpenWindow<Window_Store>(Game.WindowName.Window_Store);
         else
-            Game.WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store1);
+            Game.WindowManager.Instance.OpenWindow<Window_Store>(Game.WindowName.Window_Store1);
         Close();
     }
 
@@ -44,7 +44,7 @@ public class Window_1Buy1 : WindowBase {
 
     public static Window_1Buy1 OpenWindow()
     {
-        var w =Game.WindowManager.Instance.OpenWindow<Window_1Buy1>(WindowName.Window_1Buy1);
+        var w =Game.WindowManager.Instance.OpenWindow<Window_1Buy1>(Game.WindowName.Window_1Buy1);
         return w;
     }
 

@@ -34,7 +34,7 @@ public class Window_DownTip : WindowBase
 
     public static Window_DownTip OpenWindow(string num, System.Action downCall)
     {
-        var w = Game.WindowManager.Instance.OpenWindow<Window_DownTip>(WindowName.Window_DownTip);
+        var w = Game.WindowManager.Instance.OpenWindow<Window_DownTip>(Game.WindowName.Window_DownTip);
         w.SetContent(num, downCall);
         return w;
     }

@@ -15,7 +15,7 @@ public class Window_GoShopTip : WindowBase
 
     public static Window_GoShopTip OpenWindow()
     {
-        return Game.WindowManager.Instance.OpenWindow<Window_GoShopTip>(WindowName.Window_GoShopTip);
+        return Game.WindowManager.Instance.OpenWindow<Window_GoShopTip>(Game.WindowName.Window_GoShopTip);
     }
 
 }

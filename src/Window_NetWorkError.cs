@@ -17,7 +17,7 @@ public class Window_NetWorkError :WindowBase
 
     public static Window_NetWorkError OpenWindow(System.Action action)
     {
-       var w= WindowManager.Instance.OpenWindow<Window_NetWorkError>(WindowName.Window_NetWorkError);
+       var w= WindowManager.Instance.OpenWindow<Window_NetWorkError>(Game.WindowName.Window_NetWorkError);
         w.onAcion = action;
         return w;
     }

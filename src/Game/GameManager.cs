@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Game02;
 using belnolor;
-using QYHJ;
 using Scrpts.Game01;
 using System;
 using System.Collections;

@@ -221,7 +221,7 @@ namespace Game
             // Progress is saved only for game types 1 and 2; any other type saves nothing.
             if (DataManager.GameType == 1)//游戏1时
             {
-                GameDataManager.SaveOperationData(m_OperationName);     // 保存当前引导操作步骤进度
+                Scrpts.Game01.GameDataManager.SaveOperationData(m_OperationName);     // 保存当前引导操作步骤进度
             }
             else if (DataManager.GameType == 2)
             {

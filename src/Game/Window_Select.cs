@@ -2,7 +2,6 @@ using Game;
 using Norvario.SDK;
 using System.Collections.Generic;
 using UnityEngine;
-using YG;
 namespace Game
 {
     public class Window_Select : WindowBase

@@ -1,4 +1,3 @@
-using ASCSDK;
 using Papabox.SDK;
 using UnityEngine;
 using UnityEngine.UI;

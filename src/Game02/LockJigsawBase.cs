@@ -16,6 +16,7 @@ namespace Game02
 
         public override void Init(params string[] paramter)
         {
+            m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             for (int i = 0; i < m_Parts.Length; i++)
             {
                 m_Parts[i].Init();

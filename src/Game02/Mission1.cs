@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using MyUILib;
 using System;
 using UnityEngine.Events;
 namespace Game02
@@ -236,7 +235,7 @@ namespace Game02
             UIRoot.Instance.m_Guide.InitClick(new Vector2(UIRoot.Instance.m_FullScreenSize.x / 2 - 160, 280), 40, "guid01", new Action(() =>
             {
                 guid02();
-            }), direction.top);
+            }));
         }
 
         private void guid01()
@@ -259,7 +258,7 @@ namespace Game02
                     }
 
 
-                }), direction.top);
+                }));
             }));
 
         }
@@ -283,7 +282,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(60, -87.5f), 60, "guid02", new Action(() =>
                 {
                     guid03();
-                }), direction.top);
+                }));
             }));
 
         }
@@ -293,7 +292,7 @@ namespace Game02
             UIRoot.Instance.m_Guide.InitClick(new Vector2(60, -87.5f), 60, "guid02", new Action(() =>
             {
                 guid03();
-            }), direction.top);
+            }));
         }
 
         private void guid03()
@@ -306,7 +305,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(60, -272), 60, "guid03", new Action(() =>
                 {
                     guid04();
-                }), direction.top);
+                }));
             }));
 
         }
@@ -331,7 +330,7 @@ namespace Game02
                         guid06();
                     }
 
-                }), direction.top);
+                }));
             }));
 
         }
@@ -341,7 +340,7 @@ namespace Game02
             UIRoot.Instance.m_Guide.gameObject.SetActive(true);
             UIRoot.Instance.m_Guide.InitClick(new Vector2(99, -24), 60, "guid05", new Action(() => {
                 guid06();
-            }), direction.top);
+            }));
         }
 
         private void guid06()
@@ -350,7 +349,7 @@ namespace Game02
             UIRoot.Instance.m_Guide.InitClick(new Vector2(-226, -163), 60, "guid06", new Action(() =>
             {
                 guid07();
-            }), direction.top);
+            }));
 
         }
 
@@ -366,7 +365,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(-UIRoot.Instance.m_FullScreenSize.x / 2 + 110, -270), 60, "guid07", new Action(() =>
                 {
                     guid08();
-                }), direction.top);
+                }));
             }));
 
         }
@@ -382,7 +381,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(UIRoot.Instance.m_FullScreenSize.x / 2 - 160, 280), 40, "guid01", new Action(() =>
                 {
                     guid09();
-                }),direction.top);
+                }));
             }));
         }
 
@@ -397,7 +396,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(460, 0), 60, "guid09", new Action(() =>
                 {
                     guid10();
-                }), direction.top);
+                }));
             }));
         }
 
@@ -411,7 +410,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(60, -272), 60, "guid10", new Action(() =>
                 {
                     guid11();
-                }),direction.top);
+                }));
             }));
 
         }
@@ -434,7 +433,7 @@ namespace Game02
                     {
                         guid12();
                     }
-                }), direction.top);
+                }));
             }));
         }
 
@@ -448,7 +447,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(UIRoot.Instance.m_FullScreenSize.x / 2 - 10, 250), 45, "guid12", new Action(() =>
                 {
                     guid13();
-                }), direction.top);
+                }));
             }));
         }
 
@@ -459,7 +458,7 @@ namespace Game02
             // guid14.
             UIRoot.Instance.m_Guide.InitClick(new Vector2(100, 80), 100, "guid13", new Action(() =>
             {
-            }), direction.top);
+            }));
         }
 
         private void guid14()
@@ -472,7 +471,7 @@ namespace Game02
                 UIRoot.Instance.m_Guide.InitClick(new Vector2(60, -78), 60, "guid14", new Action(() =>
                 {
                     guid15();
-                }),direction.top);
+                }));
             }));
         }
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameData;
 using UnityEngine;
 using UnityEngine.UI;
 

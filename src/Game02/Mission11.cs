@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Spine.Unity;
 using UnityEngine.EventSystems;
-using Spine;
 using DG.Tweening;
 
 namespace Game02

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Network;
 using DG.Tweening;
 namespace Game02
 {

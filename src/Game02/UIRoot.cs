@@ -162,7 +162,7 @@ namespace Game02
             }
             m_TopMaskBg.enabled = m_TopText.enabled = true;
             // Hides the top text 3 seconds later.
-            DelayCallAction.Instance.AddCoroutine("FloatingText", DelayHideText());
+            CoroutineManager.Instance.AddCoroutine("FloatingText", DelayHideText());
         }
         private System.Collections.IEnumerator DelayHideText()
         {

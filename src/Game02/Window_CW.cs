@@ -1,4 +1,3 @@
-using UnityExtend;using Game;using UnityExtendUI;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

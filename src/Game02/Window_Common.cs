@@ -1,4 +1,4 @@
-using UnityExtend;using Game;using UnityExtendUI;
+using Game;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

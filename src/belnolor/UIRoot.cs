@@ -52,7 +52,7 @@ namespace belnolor
         private Tweener m_CloseLoadingTweener; //关闭读取页面
         private Sequence m_FloatingTweener; //页面的手动操作移动区域
 
-        public Guide m_Guide; // 2D引导脚本实例
+        public Game.Guide m_Guide; // 2D引导脚本实例
 
         public void Init()
         {

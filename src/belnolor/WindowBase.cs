@@ -2,17 +2,6 @@ using UnityEngine;
 
 namespace belnolor
 {
-    /// <summary>
-    /// Window layering levels.
-    /// </summary>
-    public enum Depth
-    {
-        Bottom=0,
-        Normal=1,
-        Top=2,
-        Very=3
-    }
-
 	/// <summary>
 	/// Base for every window. Open activates the object and brings it to the front; Close only
 	/// deactivates it.

@@ -37,7 +37,7 @@ namespace belnolor
         public void Btn_ReFight()
         {
             SoundManager.Instance.PlayEffect(SoundName.effect_button);
-            MissionManager.Instance.OpenMission(MissionName.Mission7);
+            MissionManager.Instance.OpenMission(MissionName.Mission7, null);
             ((Mission7)MissionManager.Instance.m_MissionNow).m_PanelFight.Open();
             Close();
         }

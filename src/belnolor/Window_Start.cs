@@ -50,14 +50,14 @@ namespace belnolor
 
         public void Btn_Extra()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             this.m_ExtraTweener.PlayForward();
             this.m_ButtonTweener.PlayForward();
         }
 
         public void Btn_ExtraBack()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             this.m_ExtraTweener.PlayBackwards();
             this.m_ButtonTweener.PlayBackwards();
             this.ChargeUnLock();
@@ -71,30 +71,30 @@ namespace belnolor
 
         public void Btn_MoreGame()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
         }
 
         public void Btn_ExchangeClick()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             ASCSDKInterface.Instance.OnGetGiftInfo = new ASCSDKInterface.GetGiftInfo(this.OnGetGiftInfo);
             ASCSDKInterface.Instance.ExchangeGift("0");
         }
 
         public void Btn_Like()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
         }
 
         public void Btn_QuitGame()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             Application.Quit();
         }
 
         public void Btn_Start()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             Game.GameItemData firstItem = Game.DataManager.gameConfig.GetFirstItem();
             if (firstItem.GameID == "HX_Game")
             {
@@ -102,7 +102,7 @@ namespace belnolor
             }
             else
             {
-                GameManager.Instance.StartMission((MissionName) GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2), false);
+                GameManager.Instance.StartMission((MissionName) GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2));
             }
         }
 
@@ -110,18 +110,18 @@ namespace belnolor
         {
             GameDataManager.Instance.IsOpenSound = !GameDataManager.Instance.IsOpenSound;
             this.ChargeSound();
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
         }
 
         public void Btn_StoreClick()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             Game.Window_Store.OpenWindow1();
         }
 
         public void Btn_RemoveAd()
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
             WindowManager.Instance.OpenWindow<Window_Setting>(WindowName.Window_Setting).OpenAdRemove();
         }
 
@@ -176,7 +176,7 @@ namespace belnolor
                 GameDataManager.Instance.IsOpenSound = true;
                 // Sound has just been turned on, so the rain sound follows the current weather: it
                 // plays only when the rain background is showing.
-                SoundManager.Instance.PlayBGM(SoundName.NULL);
+                SoundManager.Instance.PlayBGM();
                 if (this.m_nowRain)
                 {
                     SoundManager.Instance.PlayRain();
@@ -217,13 +217,13 @@ namespace belnolor
                     WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowUnLock("2058", delegate {
                         UIRoot.Instance.m_Guide.InitClick(new Vector2(300f, 80f), 65f, string.Empty, delegate {
                             UIRoot.Instance.m_Guide.InitClick(new Vector2(-285f, 0f), 79f, string.Empty, delegate {
-                                UIRoot.Instance.m_Guide.InitClick(new Vector2(-190f, 0f), 79f, "GuideEnd", null, false);
+                                UIRoot.Instance.m_Guide.InitClick(new Vector2(-190f, 0f), 79f, "GuideEnd", null, 0);
                                 // The GuideEnd1 key is saved only when the last guide step is set
                                 // up. If the guide is left early, the notice appears again on the
                                 // next call.
                                 GameDataManager.Instance.SavePurchaseInfo("GuideEnd1");
-                            }, false);
-                        }, false);
+                            }, 0);
+                        }, 0);
                     });
                 }
             }
@@ -241,10 +241,10 @@ namespace belnolor
                     WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowUnLock("2059", delegate {
                         UIRoot.Instance.m_Guide.InitClick(new Vector2(300f, 80f), 65f, string.Empty, delegate {
                             UIRoot.Instance.m_Guide.InitClick(new Vector2(-285f, 0f), 79f, string.Empty, delegate {
-                                UIRoot.Instance.m_Guide.InitClick(Vector2.zero, 79f, "GuideEnd_1", null, false);
+                                UIRoot.Instance.m_Guide.InitClick(Vector2.zero, 79f, "GuideEnd_1", null, 0);
                                 GameDataManager.Instance.SavePurchaseInfo("GuideEnd2");
-                            }, false);
-                        }, false);
+                            }, 0);
+                        }, 0);
                     });
                 }
             }
@@ -262,10 +262,10 @@ namespace belnolor
                     WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowUnLock("2060", delegate {
                         UIRoot.Instance.m_Guide.InitClick(new Vector2(300f, 80f), 65f, string.Empty, delegate {
                             UIRoot.Instance.m_Guide.InitClick(new Vector2(-285f, 0f), 79f, string.Empty, delegate {
-                                UIRoot.Instance.m_Guide.InitClick(new Vector2(190f, 0f), 79f, "GuideEnd", null, false);
+                                UIRoot.Instance.m_Guide.InitClick(new Vector2(190f, 0f), 79f, "GuideEnd", null, 0);
                                 GameDataManager.Instance.SavePurchaseInfo("GuideEnd3");
-                            }, false);
-                        }, false);
+                            }, 0);
+                        }, 0);
                     });
                 }
             }
@@ -287,7 +287,7 @@ namespace belnolor
                 this.m_FlashImage.DOKill(false);
                 this.m_FlashImage.color = Color.white;
                 this.m_FlashImage.DOFade(0f, flashTime);
-                SoundManager.Instance.PlayEffect(SoundName.effect_flash, null);
+                SoundManager.Instance.PlayEffect(SoundName.effect_flash);
                 yield return new WaitForSeconds(cd);
             }
         }
@@ -299,7 +299,7 @@ namespace belnolor
             if (!GameDataManager.Instance.GetOpreationData("GoTwoLvTip"))
             {
                 WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowInfo("新的内容已解锁，是否开启二周目？", "前往|不去", delegate {
-                    GameManager.Instance.StartMission((MissionName) GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2), false);
+                    GameManager.Instance.StartMission((MissionName) GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2));
                 });
                 GameDataManager.Instance.SaveOperationData("GoTwoLvTip");
             }
@@ -310,7 +310,7 @@ namespace belnolor
             if (!GameDataManager.Instance.GetOpreationData("GoThreeLvTip"))
             {
                 WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowInfo("新的内容已解锁，是否开启三周目？", "前往|不去", delegate {
-                    GameManager.Instance.StartMission((MissionName) GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2), false);
+                    GameManager.Instance.StartMission((MissionName) GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2));
                 });
                 GameDataManager.Instance.SaveOperationData("GoThreeLvTip");
             }
@@ -329,7 +329,7 @@ namespace belnolor
                 this.m_FullScreenMaskTrans.sizeDelta = UIRoot.Instance.m_FullScreenSize;
                 // With height matching, the rain mask spans ±m_MatchWidthSclae horizontally and -1
                 // to 1 vertically.
-                this.m_RainMask.Init(-UIRoot.Instance.m_MatchWidthSclae, UIRoot.Instance.m_MatchWidthSclae, -1f, 1f, true);
+                this.m_RainMask.Init(-UIRoot.Instance.m_MatchWidthSclae, UIRoot.Instance.m_MatchWidthSclae, -1f, 1f);
             }
             else
             {

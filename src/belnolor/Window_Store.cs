@@ -22,7 +22,7 @@ namespace belnolor
 
         public void Btn_Buy(int id)
         {
-            SoundManager.Instance.PlayEffect(SoundName.effect_button, null);
+            SoundManager.Instance.PlayEffect(SoundName.effect_button);
         }
 
         public override void Close()

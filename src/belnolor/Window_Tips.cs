@@ -187,7 +187,7 @@ namespace belnolor
             // The arrow is hidden first. The height is read 0.1 s later so that it reflects the
             // aspect ratio set above.
             m_TipDownImage.SetActive(false);
-            DelayCallAction.Instance.DelayAction(0.1f,()=> {
+            CoroutineManager.Instance.DelayAction(0.1f,()=> {
 
                 float picH =m_TipPicContent.sizeDelta.y;
                 // Uses the same 556 threshold as Btn_MoveDown; taller content can be scrolled.

@@ -21,6 +21,9 @@ namespace StandIn
         /// <summary>Elements given to array (and List) fields of blank prefabs.</summary>
         public static int BlankArrayLength = 8;
 
+        /// <summary>Components that every blank child object carries besides its field's type; set by the host.</summary>
+        public static Type[] BlankParts = new Type[0];
+
         /// <summary>(bundle or folder, asset name) -> prefab; set by the host.</summary>
         public static Func<string, string, GameObject> PrefabFactory;
 
@@ -833,7 +836,7 @@ namespace StandIn
         }
 
         // Fields that Unity serializes. Stand-in classes (this assembly) keep their inspector state in private fields too, so all of theirs count.
-        // forCopy: also plain values; otherwise only Unity-object references (for blank prefabs), skipping [HideInInspector].
+        // forCopy: every serialized field of stand-in classes too; otherwise the marked ones of the type (for blank prefabs).
         static List<FieldInfo> SerializedFields(Type type, bool forCopy)
         {
             List<FieldInfo> list = new List<FieldInfo>();
@@ -847,8 +850,7 @@ namespace StandIn
                     {
                         continue;
                     }
-                    if (forCopy ? !stub && (f.IsInitOnly || !marked)
-                        : f.IsInitOnly || !marked || f.IsDefined(typeof(HideInInspector), true))
+                    if (forCopy ? !stub && (f.IsInitOnly || !marked) : f.IsInitOnly || !marked)
                     {
                         continue;
                     }
@@ -937,7 +939,15 @@ namespace StandIn
             {
                 Type ft = f.FieldType;
                 object current = f.GetValue(c);
-                if (ft.IsArray && IsFillable(ft.GetElementType()))
+                if (f.IsDefined(typeof(HideInInspector), true))
+                {
+                    // Serialized but set by code: Unity still loads it as an empty array, list or class, never null.
+                    if (current == null)
+                    {
+                        f.SetValue(c, EmptyValue(ft));
+                    }
+                }
+                else if (ft.IsArray && IsFillable(ft.GetElementType()))
                 {
                     Array a = current as Array;
                     if (a == null || a.Length == 0)
@@ -966,7 +976,40 @@ namespace StandIn
                 {
                     f.SetValue(c, MakeBlank(ft, f.Name, c, depth));
                 }
+                else if (current == null)
+                {
+                    f.SetValue(c, EmptyValue(ft));
+                }
             }
+        }
+
+        // What Unity loads for a serialized field with no data: an empty string, array or list, a new plain class, else null.
+        static object EmptyValue(Type t)
+        {
+            if (t == typeof(string))
+            {
+                return "";
+            }
+            if (t.IsArray)
+            {
+                return Array.CreateInstance(t.GetElementType(), 0);
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return Activator.CreateInstance(t);
+            }
+            if (t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract)
+            {
+                try
+                {
+                    return Activator.CreateInstance(t, true);
+                }
+                catch (MissingMethodException)
+                {
+                    return RuntimeHelpers.GetUninitializedObject(t);
+                }
+            }
+            return null;
         }
 
         // GameObject, a concrete component type, or an art type that BlankAsset makes.
@@ -1001,6 +1044,14 @@ namespace StandIn
             GameObject child = new GameObject(name, true, false);
             child.m_Transform.m_Parent = owner.transform;
             owner.transform.m_Children.Add(child.m_Transform);
+            Component c = t == typeof(GameObject) || typeof(Transform).IsAssignableFrom(t) ? null : child.AddComponent(t);
+            foreach (Type part in BlankParts)
+            {
+                if (child.GetComponent(part) == null)
+                {
+                    child.AddComponent(part);
+                }
+            }
             if (t == typeof(GameObject))
             {
                 return child;
@@ -1009,7 +1060,6 @@ namespace StandIn
             {
                 return child.m_Transform;
             }
-            Component c = child.AddComponent(t);
             if (c != null && depth + 1 < BlankDepth)
             {
                 FillBlank(c, depth + 1);

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Networking's UnityWebRequest (the Unity engine is not available here):
 // real HTTP requests on a background task (HttpClient through StandIn.EnvProxy, i.e. `http_proxy`);
-// the frame loop sees them finish through isDone.
+// the frame loop sees them finish through isDone. While a request runs, each look at isDone waits up
+// to one frame step of real time, so the game's frame-time timeouts stay real seconds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,6 +57,11 @@ namespace UnityEngine.Networking
 
         public bool isDone
         {
+            get { return m_Fetch != null && m_Fetch.PollDone(); }
+        }
+
+        bool Finished
+        {
             get { return m_Fetch != null && m_Fetch.Done; }
         }
 
@@ -63,7 +69,7 @@ namespace UnityEngine.Networking
         {
             get
             {
-                if (!isDone)
+                if (!Finished)
                 {
                     return Result.InProgress;
                 }
@@ -104,7 +110,7 @@ namespace UnityEngine.Networking
 
         public long responseCode
         {
-            get { return isDone ? m_Fetch.StatusCode : 0; }
+            get { return Finished ? m_Fetch.StatusCode : 0; }
         }
 
         public float downloadProgress
@@ -115,7 +121,7 @@ namespace UnityEngine.Networking
         public string GetResponseHeader(string name)
         {
             string value = null;
-            if (isDone && m_Fetch.Headers != null)
+            if (Finished && m_Fetch.Headers != null)
             {
                 m_Fetch.Headers.TryGetValue(name, out value);
             }
@@ -186,6 +192,7 @@ namespace StandIn
             });
 
         readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
+        readonly ManualResetEventSlim m_Finished = new ManualResetEventSlim();
         volatile bool m_Done;
         volatile bool m_Aborted;
         long m_Received;
@@ -210,6 +217,16 @@ namespace StandIn
         public bool Done
         {
             get { return m_Done; }
+        }
+
+        // Done, after waiting up to one frame step of real time for it (what isDone uses).
+        public bool PollDone()
+        {
+            if (!m_Done)
+            {
+                m_Finished.Wait(TimeSpan.FromSeconds(Engine.FrameStep));
+            }
+            return m_Done;
         }
 
         public float Progress
@@ -277,6 +294,7 @@ namespace StandIn
                 Error = "Cannot connect to destination host: " + e.Message;
             }
             m_Done = true;
+            m_Finished.Set();
         }
     }
 }

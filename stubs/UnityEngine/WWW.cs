@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's WWW (the Unity engine is not available here): a real HTTP GET on a
-// background task; the game polls isDone each frame.
+// background task; the game polls isDone each frame (see StandIn.HttpFetch.PollDone).
 using System;
 using System.Text;
 
@@ -16,7 +16,7 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return m_Fetch.Done; }
+            get { return m_Fetch.PollDone(); }
         }
 
         public float progress
@@ -24,12 +24,12 @@ namespace UnityEngine
             get { return m_Fetch.Progress; }
         }
 
-        // Null while running and after success.
+        // Null while running and after success (read before isDone by the callers, so it waits too).
         public string error
         {
             get
             {
-                if (!m_Fetch.Done)
+                if (!m_Fetch.PollDone())
                 {
                     return null;
                 }

@@ -190,7 +190,7 @@ namespace Scrpts.Game01
             }
             else if (Game.DataManager.GameType == 2)
             {
-                m_TopText.text = Scrpts.Game01.Game02.LanguageManager.Instance.GetText(ID);
+                m_TopText.text = Game02.LanguageManager.Instance.GetText(ID);
             }
             else
             {
@@ -198,7 +198,7 @@ namespace Scrpts.Game01
             }
             m_TopMaskBg.enabled = m_TopText.enabled = true;
             // The bar hides again after 3 seconds.
-            DelayCallAction.Instance.AddCoroutine("FloatingText", DelayHideText());
+            CoroutineManager.Instance.AddCoroutine("FloatingText", DelayHideText());
         }
 
         IEnumerator DelayHideText()
@@ -328,10 +328,10 @@ namespace Scrpts.Game01
             }
             else if (Game.DataManager.GameType == 2)
             {
-                Scrpts.Game01.Game02.SoundManager.Instance.PlayEffect(Scrpts.Game01.Game02.SoundName.button);
-                Scrpts.Game01.Game02.MissionManager.Instance.ClosePop();
-                Scrpts.Game01.Game02.Window_Common w = Scrpts.Game01.Game02.WindowManager.Instance.
-                    GetWindow<Scrpts.Game01.Game02.Window_Common>(Scrpts.Game01.Game02.WindowName.Window_Common);
+                Game02.SoundManager.Instance.PlayEffect(Game02.SoundName.button);
+                Game02.MissionManager.Instance.ClosePop();
+                Game02.Window_Common w = Game02.WindowManager.Instance.
+                    GetWindow<Game02.Window_Common>(Game02.WindowName.Window_Common);
                 w.StartTimer();
             }
             else
@@ -372,11 +372,11 @@ namespace Scrpts.Game01
             // Only type 2 is handled here; any other type does nothing.
             if (Game.DataManager.GameType == 2)
             {
-                Scrpts.Game01.Game02.Window_Bag w = Scrpts.Game01.Game02.WindowManager.Instance.
-                    GetWindow<Scrpts.Game01.Game02.Window_Bag>(Scrpts.Game01.Game02.WindowName.Window_Bag);
+                Game02.Window_Bag w = Game02.WindowManager.Instance.
+                    GetWindow<Game02.Window_Bag>(Game02.WindowName.Window_Bag);
                 w.gameObject.SetActive(isShow);
-                Scrpts.Game01.Game02.Window_Common w2 = Scrpts.Game01.Game02.WindowManager.Instance.
-                    GetWindow<Scrpts.Game01.Game02.Window_Common>(Scrpts.Game01.Game02.WindowName.Window_Common);
+                Game02.Window_Common w2 = Game02.WindowManager.Instance.
+                    GetWindow<Game02.Window_Common>(Game02.WindowName.Window_Common);
                 w2.gameObject.SetActive(isShow);
             }
 

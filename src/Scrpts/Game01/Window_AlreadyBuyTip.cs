@@ -1,4 +1,3 @@
-using Game01;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Game01;
 using UnityEngine;
 using UnityEngine.UI;
 

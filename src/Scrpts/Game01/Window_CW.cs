@@ -1,9 +1,7 @@
 using System;
-using NativeUtil;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 namespace Scrpts.Game01
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Game;
 
@@ -61,8 +60,8 @@ namespace Scrpts.Game01
             // The sound setting is saved first and put back after the wipe, so clearing progress
             // does not also change audio.
             bool sound = GameDataManager.IsOpenSound;
-            FileManager.DeleteFile("BagData");
-            FileManager.DeleteFile("Misssion");
+            FileManager.DeleteFile("BagData_HC");
+            FileManager.DeleteFile("Misssion_HC");
             GameDataManager.m_BagData.Clear();
             GameDataManager.DeleteMissionDic();
             GameDataManager.m_SettingDic.Remove("Mission1Finish");
