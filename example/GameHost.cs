@@ -38,6 +38,11 @@ namespace Example
             s_Server = LocalServer.Start(Path.Combine(work, "server"));
             LocalServer.UseAsProxy(s_Server);
             Engine.PrefabFactory = MakePrefab;
+            // A new process runs HttpRequestManager's static constructor again; in this one its object is made anew.
+            if (HttpRequestManager.Instance == null)
+            {
+                HttpRequestManager.Instance = new GameObject("HttpRequestManager").AddComponent<HttpRequestManager>();
+            }
         }
 
         /// <summary>Builds the start scene and lets the engine run its first frame: Game.GameManager's Awake.</summary>
@@ -55,6 +60,13 @@ namespace Example
             gm.m_PlatformRoot = platformRoot.transform;
             go.SetActive(true);
             return gm;
+        }
+
+        /// <summary>Runs frames until the first catalogue game's (BelnoLor's) start window is open.</summary>
+        public static bool RunUntilStartWindow(int maxFrames = 3000)
+        {
+            return Engine.RunUntil(() => belnolor.WindowManager.Instance != null
+                && belnolor.WindowManager.Instance.GetWindow<belnolor.Window_Start>(belnolor.WindowName.Window_Start) != null, maxFrames);
         }
 
         /// <summary>
