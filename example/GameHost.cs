@@ -107,10 +107,13 @@ namespace Example
         static readonly Dictionary<string, Action<MonoBehaviour>> Parts = new Dictionary<string, Action<MonoBehaviour>>
         {
             { "GameLoading", c => { c.gameObject.AddComponent<CanvasGroup>(); Child(c.transform, "ProgressBar", typeof(ProgressBar)); } },
-            { "StoreItem", c => { foreach (string n in new[] { "NumText", "MoneyText", "NumText2", "FirstBuyObj/Image (2)/Text" }) Child(c.transform, n, typeof(Text)); } },
-            { "Window_Store", c => { StoreItem[] items = ((Game.Window_Store)c).m_StoreItems; for (int i = 0; i < items.Length; i++) items[i].m_ID = i + 1; } },
-            { "Window_Select", c => ((Game.Window_Select)c).m_GameItem.AddComponent<GameItem>() },
+            { "StoreItem", c => { c.gameObject.AddComponent<Button>(); foreach (string n in new[] { "NumText", "MoneyText", "NumText2", "FirstBuyObj/Image (2)/Text" }) Child(c.transform, n, typeof(Text)); } },
+            { "Window_Store", c => { if (c is Game.Window_Store w) for (int i = 0; i < w.m_StoreItems.Length; i++) w.m_StoreItems[i].m_ID = i + 1; } },
+            { "Window_Select", c => { GameObject item = Engine.BlankPrefab("GameItem", typeof(RectTransform), typeof(Button), typeof(GameItem)); item.transform.SetParent(c.transform, false); ((Game.Window_Select)c).m_GameItem = item; } },
+            { "Guide", c => { foreach (RectTransform f in new[] { ((Game.Guide)c).m_FingerTrans, ((Game.Guide)c).fingerInterval }) f.GetComponent<Image>().raycastTarget = false; } },
             { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); } },
+            { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); } },
+            { "M1Box", c => { foreach (Image t in ((belnolor.M1Box)c).m_Triggers) t.gameObject.AddComponent<Button>(); } },
         };
 
         // The child at that path (made if missing), carrying that component.

@@ -99,7 +99,7 @@ namespace Game
             WindowManager.Instance.Init();
 
             //火星人初始化
-            CoroutineManager.Instance.DelayStart(3, () =>
+            CoroutineManager.Instance.DelayStart(3f, () =>
             {
                 // Runs three seconds after Init rather than at once.
                 HuoXingRenMgr.Instance.SubmitGameDataAfferent();

@@ -218,7 +218,7 @@ namespace Game
 
         public void Complete()
         {
-            // Progress is saved only for game types 1 and 2; any other type saves nothing.
+            // Progress is saved in the running game's data; BelnoLor (type 3) reads its steps as purchase info.
             if (DataManager.GameType == 1)//游戏1时
             {
                 Scrpts.Game01.GameDataManager.SaveOperationData(m_OperationName);     // 保存当前引导操作步骤进度
@@ -226,6 +226,10 @@ namespace Game
             else if (DataManager.GameType == 2)
             {
                 Game02.GameDataManager.SaveOperationData(m_OperationName);     // 保存当前引导操作步骤进度
+            }
+            else if (DataManager.GameType == 3)
+            {
+                belnolor.GameDataManager.Instance.SavePurchaseInfo(m_OperationName);
             }
 
             m_FingerTrans.DOKill();

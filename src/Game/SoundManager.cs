@@ -53,7 +53,7 @@ namespace Game
             else if (m_ASBGM != null)
             {
                 m_ASBGM.clip = ac;
-                if (DataManager.IsOpenSound || m_ASBGM != null)
+                if (DataManager.IsOpenSound && m_ASBGM != null)
                     m_ASBGM.Play();
             }
         }

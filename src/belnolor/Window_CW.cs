@@ -277,9 +277,9 @@ namespace belnolor
             string[] btnTxts = BtnTxt.Split('|');
             if(btnTxts.Length>1)
             {
+                OpenCWYesNo();
                 m_CWYesText.text = btnTxts[0];
                 m_CWNoText.text = btnTxts[1];
-                OpenCWYesNo();
             }
             else
             {

@@ -248,6 +248,8 @@ namespace belnolor
                     // The purchase is saved before the button is hidden so the next OpenAdRemove
                     // also hides it.
                     GameDataManager.Instance.SavePurchaseInfo("BuyAd");
+                    // The hub's AdManager reads its own "BuyAd" setting.
+                    AdManager.IsBuyAd = true;
                     Window_Tips l_BuyOrNot = WindowManager.Instance.GetWindow<Window_Tips>(WindowName.Window_Tips);
                     Window_Setting window_setting = WindowManager.Instance.GetWindow<Window_Setting>(WindowName.Window_Setting);
                     if (window_setting != null)

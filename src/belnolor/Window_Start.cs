@@ -65,7 +65,7 @@ namespace belnolor
 
         public void Btn_EnterExtra(int MissionIndex)
         {
-            MissionManager.Instance.OpenMission((MissionName) MissionIndex, null);
+            GameManager.Instance.StartMission((MissionName) MissionIndex);
             base.Close();
         }
 

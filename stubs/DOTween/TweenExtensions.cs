@@ -130,19 +130,20 @@ namespace DG.Tweening
             t.DoRewind(includeDelay);
         }
 
+        // As DOTween, Complete and Kill on a null tween (one never made) do nothing.
         public static void Complete(this Tween t)
         {
-            t.DoComplete(false);
+            t?.DoComplete(false);
         }
 
         public static void Complete(this Tween t, bool withCallbacks)
         {
-            t.DoComplete(withCallbacks);
+            t?.DoComplete(withCallbacks);
         }
 
         public static void Kill(this Tween t, bool complete = false)
         {
-            t.DoKill(complete);
+            t?.DoKill(complete);
         }
 
         public static float Duration(this Tween t, bool includeLoops = true)

@@ -76,6 +76,7 @@ namespace UnityEngine
             {
                 LastOpenedURL = null;
                 QuitRequested = false;
+                internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             };
         }
 
