@@ -88,12 +88,13 @@ namespace belnolor
         protected override void Update()
         {
             // The flag is read a second time because ChargeChat can clear it, which keeps the
-            // guide from starting on the same frame as the shake and chat 5.
+            // guide from starting on the same frame as the shake and chat 5. A guide step on show
+            // is left to finish (its callback may show the next one).
             if (m_ChargeChat)
             {
                 ChargeChat();
             }
-            if (m_ChargeChat)
+            if (m_ChargeChat && !UIRoot.Instance.m_Guide.gameObject.activeSelf)
             {
                 ChargeGuide();
             }

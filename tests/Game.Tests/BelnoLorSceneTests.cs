@@ -171,7 +171,7 @@ namespace Game.Tests
         [Fact]
         public void ChatShowsItsLinesSavesWatchedAndRunsItsFinishCallBack()
         {
-            MissionBase m = Play<MissionBase>(MissionName.Mission2);
+            Play<MissionBase>(MissionName.Mission2);
             bool finished = false;
 
             Assert.True(Chat.StartChat("60"));
@@ -192,29 +192,36 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Mission1ChatsLeadIntoGuideStepsThatAdvance()
+        public void Mission1ChatsLeadThroughEachGuideStepOnce()
         {
             Mission1 m = Play<Mission1>(MissionName.Mission1);
             Game.Guide guide = UIRoot.Instance.m_Guide;
-            foreach (string chat in new[] { "3", "4", "54" })
+            var chats = new System.Collections.Generic.List<string>();
+            var steps = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < 300 && !Data.GetPurchaseInfo("Guide19"); i++)
             {
-                Assert.True(Engine.RunUntil(() => Chat.m_IsChatting, 60), "no chat " + chat);
-                Read();
-                Assert.True(Data.GetOpreationData("WatchChat" + chat) || chat == "54");
+                Engine.Frame();
+                if (Chat.m_IsChatting)
+                {
+                    chats.Add(Chat.m_ContentText.text);
+                    Read();
+                }
+                else if (guide.gameObject.activeSelf)
+                {
+                    steps.Add(guide.m_OperationName);
+                    guide.Complete(); // the tap inside the hole, passed on to the step's target
+                }
+                else if (UIRoot.Instance.m_PanelCloseStacks.Count > 0)
+                {
+                    m.Btn_ClosePanel(); // the player leaves the bed
+                }
             }
-            Assert.True(m.m_PanelBed.gameObject.activeSelf);
-            Assert.True(guide.gameObject.activeSelf);
-            Assert.Equal("Guide1", guide.m_OperationName);
 
-            guide.Complete(); // the tap inside the hole passes on to the step's target
-            Assert.True(Data.GetPurchaseInfo("Guide1"));
-            Engine.RunFrames(2);
-            Assert.Equal("Guide2", guide.m_OperationName);
-            Assert.True(m.m_PopVase.gameObject.activeSelf);
-            guide.Complete();
-            Assert.True(Engine.RunUntil(() => Chat.m_IsChatting, 60));
-            Read();
-            Assert.Equal("Guide3", guide.m_OperationName);
+            Assert.Equal(new[] { "3", "4", "54", "55", "56", "45", "57", "58", "63" }, chats.ConvertAll(t => t.Trim('（', '）').Substring(2)));
+            Assert.Equal(new[] { "Guide1", "Guide2", "Guide3", "Guide4", "Guide5", "Guide6", "Guide7", "Guide8", "Guide9", "Guide10",
+                "Guide11", "Guide12", "Guide13", "Guide14", "Guide17", "Guide18", "Guide19" }, steps);
+            Assert.True(Data.IsFirstIn);
+            Assert.True(Data.GetOpreationData("WatchChat45"));
             TestGame.NoExceptions();
         }
 

@@ -15,16 +15,18 @@ namespace Game.Tests
             return WindowManager.Instance.GetWindow<T>(name);
         }
 
+        // The start, run until the server time is in (the store and the lucky draw need it).
         static Window_Start StartWindow()
         {
-            TestGame.Start();
+            Game.GameManager gm = TestGame.Start();
+            Engine.RunUntil(() => gm.IsGameManagerInit, 300);
             return Win<Window_Start>(WindowName.Window_Start);
         }
 
         // Starts the game in that scene (as a saved resume point) and returns the HUD.
         static Window_Common Play(MissionName scene, int chapter = 1)
         {
-            TestGame.Start();
+            StartWindow();
             GameDataManager.Instance.ChapterIndex = chapter;
             GameDataManager.Instance.SaveMissionData(AppConst.LastSceneTag, (int)scene);
             GameManager.Instance.StartGame();
@@ -195,6 +197,7 @@ namespace Game.Tests
             Window_Start ws = StartWindow();
             GameDataManager.Instance.SaveMissionData(AppConst.LastSceneTag, (int)MissionName.Mission8);
             GameDataManager.Instance.ChapterIndex = 3;
+            GameDataManager.Instance.StepNow = 1;
             GameDataManager.Instance.SavePurchaseInfo("UnlockEnd1");
             GameDataManager.Instance.Language = 2;
             ws.Btn_SoundClick();
@@ -203,6 +206,7 @@ namespace Game.Tests
 
             Assert.Equal(2, GameDataManager.Instance.GetMissionData(AppConst.LastSceneTag, 2));
             Assert.Equal(1, GameDataManager.Instance.ChapterIndex);
+            Assert.Equal(1, GameDataManager.Instance.StepNow);
             Assert.False(GameDataManager.Instance.GetPurchaseInfo("UnlockEnd1"));
             Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, AppConst.PurchaseFile)));
             Assert.Equal(2, GameDataManager.Instance.Language);
@@ -345,6 +349,9 @@ namespace Game.Tests
 
             hud.Btn_ShowTip();
             Assert.False(tips.gameObject.activeSelf);
+            hud.Btn_ShowTip();
+            Assert.Equal("Tip3", tips.m_TipImage.sprite.name);
+            Assert.Equal(3, GameDataManager.Instance.GoldCount);
             TestGame.NoExceptions();
         }
 
