@@ -113,6 +113,7 @@ namespace Example
             { "Guide", c => { foreach (RectTransform f in new[] { ((Game.Guide)c).m_FingerTrans, ((Game.Guide)c).fingerInterval }) f.GetComponent<Image>().raycastTarget = false; } },
             { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); } },
             { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); } },
+            { "Window_Bag", c => { if (c is Game02.Window_Bag b) { b.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>(); b.m_BagItemPrefab = Engine.BlankPrefab("BagItem", typeof(RectTransform), typeof(Game02.BagItem)); b.m_BagItemPrefab.transform.SetParent(c.transform, false); } } },
             { "M1Box", c => { foreach (Image t in ((belnolor.M1Box)c).m_Triggers) t.gameObject.AddComponent<Button>(); } },
         };
 

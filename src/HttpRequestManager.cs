@@ -109,11 +109,10 @@ public class HttpRequestManager : MonoBehaviour
             DateTime time;
             if (DateTime.TryParse(data, out time))
             {
-                // The epoch is set 8 hours later, so the result is seconds since 1970-01-01 08:00,
-                // not standard Unix time.
-                DateTime st = new DateTime(1970, 1, 1, 8, 0, 0);
+                // Unix seconds: TryParse gives local time, so it is taken back to UTC.
+                DateTime st = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 // Convert.ToInt32 throws once the seconds no longer fit in an int.
-                int result = Convert.ToInt32((time - st).TotalSeconds);
+                int result = Convert.ToInt32((time.ToUniversalTime() - st).TotalSeconds);
                 Debug.LogWarning("----RequestServerTime-----:" + result);
                 if (finishCallBack != null)
                 {

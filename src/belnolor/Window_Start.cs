@@ -148,7 +148,7 @@ namespace belnolor
             FileManager.DeleteFile(AppConst.PurchaseFile);
             FileManager.DeleteFile(AppConst.SettingFile);
             MissionManager.Instance.Clear();
-            GameDataManager.Instance.m_MissionDic.Clear();
+            GameDataManager.Instance.InitMissionData();
             GameDataManager.Instance.m_BagData.Clear();
             GameDataManager.Instance.m_PurchaseDic.Clear();
             // InitSettingData runs after SettingFile is deleted, so the settings start from
@@ -356,10 +356,7 @@ namespace belnolor
             // The light fade is paused until RandomWeather picks a non-rain background.
             this.m_LightImage.DOFade(0f, 5f).SetEase<Tweener>(Ease.InOutBounce).SetLoops<Tweener>(-1, LoopType.Yoyo).SetAutoKill<Tweener>(false).Pause<Tweener>();
             GameObject original = Resources.Load<GameObject>("Drak");
-            // m_FlashImage is read from the loaded prefab asset, not from the instance created on
-            // the next line.
-            this.m_FlashImage = original.GetComponent<HX_Drak>().m_Flash;
-            UnityEngine.Object.Instantiate<GameObject>(original, this.m_DrakTrans);
+            this.m_FlashImage = UnityEngine.Object.Instantiate<GameObject>(original, this.m_DrakTrans).GetComponent<HX_Drak>().m_Flash;
         }
 
         private void OnGetGiftInfo(int propNumber, string msg, string type)

@@ -28,22 +28,6 @@ namespace DG.Tweening
         {
             return ShortcutExtensions.V3(null, () => getter(), v => setter(v), endValue, duration);
         }
-
-        // For the host and tests (the engine's Reset also clears every tween).
-        public static int Kill(object target, bool complete = false)
-        {
-            return TweenManager.ForTarget(target, t => t.DoKill(complete));
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            return TweenManager.KillAll(complete);
-        }
-
-        public static void Clear()
-        {
-            TweenManager.Clear();
-        }
     }
 
     // DOTween Pro's inspector-built animation. Here the tween is not built from prefab data: the

@@ -715,19 +715,6 @@ namespace DG.Tweening
             return n;
         }
 
-        internal static int KillAll(bool complete)
-        {
-            int n = 0;
-            foreach (var t in s_Active.ToArray())
-            {
-                if (t.DoKill(complete))
-                {
-                    n++;
-                }
-            }
-            return n;
-        }
-
         internal static void Clear()
         {
             foreach (var t in s_Active)

@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool isPlaying { get; private set; }
-        public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool loop { get; set; }
         public float pitch { get; set; } = 1f;
         public bool playOnAwake { get; set; } = true;
@@ -33,11 +31,6 @@ namespace UnityEngine
             isPlaying = false;
         }
 
-        public void UnPause()
-        {
-            isPlaying = true;
-        }
-
         public void PlayOneShot(AudioClip clip)
         {
             LastOneShot = clip;
@@ -51,7 +44,6 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
         public static bool pause { get; set; }
     }
 
@@ -85,7 +77,6 @@ namespace UnityEngine
         public RenderTexture targetTexture { get; set; }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 
     public class Canvas : Behaviour

@@ -6,16 +6,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-    }
-
     public enum SystemLanguage
     {
         Chinese = 6,
@@ -84,9 +74,6 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
         public static string dataPath { get; internal set; } = Path.Combine(AppContext.BaseDirectory, "Assets");
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
-
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 
         /// <summary>Settable by the host.</summary>
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
@@ -194,11 +181,8 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition { get; set; }
         public static readonly HashSet<int> MouseButtonsDown = new HashSet<int>();
-        public static readonly HashSet<int> MouseButtonsUp = new HashSet<int>();
-        public static readonly HashSet<int> MouseButtonsHeld = new HashSet<int>();
         public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         public static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
-        public static readonly HashSet<KeyCode> KeysHeld = new HashSet<KeyCode>();
 
         static Input()
         {
@@ -206,21 +190,15 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButtonDown(int button) => MouseButtonsDown.Contains(button);
-        public static bool GetMouseButtonUp(int button) => MouseButtonsUp.Contains(button);
-        public static bool GetMouseButton(int button) => MouseButtonsHeld.Contains(button);
         public static bool GetKeyDown(KeyCode key) => KeysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => KeysUp.Contains(key);
-        public static bool GetKey(KeyCode key) => KeysHeld.Contains(key);
 
         public static void ClearAll()
         {
             mousePosition = Vector3.zero;
             MouseButtonsDown.Clear();
-            MouseButtonsUp.Clear();
-            MouseButtonsHeld.Clear();
             KeysDown.Clear();
             KeysUp.Clear();
-            KeysHeld.Clear();
         }
     }
 

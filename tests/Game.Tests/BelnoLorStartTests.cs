@@ -64,6 +64,7 @@ namespace Game.Tests
             Assert.Equal(1, ws.m_ChacaterParent.childCount);
             Assert.NotNull(ws.m_ChacaterParent.GetChild(0).GetComponent<ChXXYNormal>());
             Assert.Single(System.Array.FindAll(ws.m_BgGos, g => g.activeSelf));
+            Assert.Same(ws.m_DrakTrans, ws.m_FlashImage.GetComponentInParent<HX_Drak>().transform.parent);
             Assert.Equal("bgm_mainmenu", Bgm().clip.name);
             Assert.True(Bgm().isPlaying);
 
