@@ -57,9 +57,12 @@ namespace Game
             get { return m_ServerTime + (long)(Time.realtimeSinceStartup - m_ServerTimeAt); }
         }
 
+        //新玩家的金币, as the standalone BelnoLor's SetttingData.GoldCount starts
+        private const int BaseGold = 5;
+
         public static int Gold
         {
-            get { return int.Parse(GetSetttingData("Gold", "0")); }
+            get { return int.Parse(GetSetttingData("Gold", BaseGold.ToString())); }
             set { SaveSetting("Gold", value.ToString()); }
         }
 

@@ -149,7 +149,7 @@ namespace Game
                     }
                     if (setting != null)
                     {
-                        if (setting.GoldCount > 0 || DataManager.Gold < setting.GoldCount)
+                        if (setting.GoldCount > 0 && DataManager.Gold < setting.GoldCount)
                         {
                             DataManager.Gold = setting.GoldCount;
                         }

@@ -50,6 +50,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ImportKeepsTheHubsGoldWhenItIsMore()
+        {
+            string work = TestGame.Prepare();
+            File.WriteAllText(Persistent(work, "GameSetting"), "{\"keys\":[\"Gold\"],\"values\":[\"20\"]}");
+            File.WriteAllText(Persistent(work, "Settings"), "{\"GoldCount\":12}");
+
+            StartIn(work);
+            Assert.Equal(20, DataManager.Gold);
+        }
+
+        [Fact]
         public void HubMenuOpensListAndStoreTogglesSoundRefusesGiftAndQuits()
         {
             string work = TestGame.Prepare();

@@ -43,14 +43,14 @@ namespace Game.Tests
             first.GetComponent<Button>().onClick.Invoke();
             Assert.Contains("Pay:1", ASCSDKInterface.Instance.Calls);
             Assert.Equal("购买失败!", Floating);
-            Assert.Equal(0, DataManager.Gold);
+            Assert.Equal(5, DataManager.Gold);
             Assert.False(DataManager.GetSetttingData("BuyItem", false));
 
             // Paid: 10 gold + 2 for the first buy of product 1, games unlocked, no more ads, mark gone.
             ASCSDKInterface.StandInPays = true;
             first.GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(12, DataManager.Gold);
-            Assert.Equal("12", store.m_GoldCount.text);
+            Assert.Equal(17, DataManager.Gold);
+            Assert.Equal("17", store.m_GoldCount.text);
             Assert.Equal("购买成功", Floating);
             Assert.True(DataManager.GetSetttingData("BuyItem", false));
             Assert.True(AdManager.IsBuyAd);
@@ -58,7 +58,7 @@ namespace Game.Tests
 
             // The second buy has no first-buy bonus.
             first.GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(22, DataManager.Gold);
+            Assert.Equal(27, DataManager.Gold);
             TestGame.NoExceptions();
         }
 
@@ -76,11 +76,11 @@ namespace Game.Tests
             // The coupon doubles one buy (60 -> 120) and is used up.
             ASCSDKInterface.StandInPays = true;
             store.m_StoreItems[1].GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(120, DataManager.Gold);
+            Assert.Equal(125, DataManager.Gold);
             Assert.Equal(-1, DataManager.LuckyDoubleBuyTime);
             Assert.False(store.m_OneBuyOneObj.activeSelf);
             store.m_StoreItems[1].GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(180, DataManager.Gold);
+            Assert.Equal(185, DataManager.Gold);
 
             // A coupon runs out in DataManager.Update; the open store hides its countdown.
             store.Close();
