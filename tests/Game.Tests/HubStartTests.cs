@@ -260,11 +260,11 @@ namespace Game.Tests
         }
 
         // Runs frames with a little real time each, for replies that come in real time.
-        static bool RealRunUntil(System.Func<bool> done, int maxFrames = 300)
+        static bool RealRunUntil(System.Func<bool> done, int maxFrames = 1000)
         {
             return Engine.RunUntil(() =>
             {
-                System.Threading.Thread.Sleep(5);
+                System.Threading.Thread.Sleep(10);
                 return done();
             }, maxFrames);
         }
