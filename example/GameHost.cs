@@ -111,10 +111,11 @@ namespace Example
             { "Window_Store", c => { if (c is Game.Window_Store w) for (int i = 0; i < w.m_StoreItems.Length; i++) w.m_StoreItems[i].m_ID = i + 1; } },
             { "Window_Select", c => { GameObject item = Engine.BlankPrefab("GameItem", typeof(RectTransform), typeof(Button), typeof(GameItem)); item.transform.SetParent(c.transform, false); ((Game.Window_Select)c).m_GameItem = item; } },
             { "Guide", c => { foreach (RectTransform f in new[] { ((Game.Guide)c).m_FingerTrans, ((Game.Guide)c).fingerInterval }) f.GetComponent<Image>().raycastTarget = false; } },
-            { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); } },
-            { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); } },
+            { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); if (c is Scrpts.Game01.Window_AlreadyBuyTip h) h.m_TipImage.gameObject.AddComponent<AspectRatioFitter>(); } },
+            { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); if (c is Game02.UIRoot g) g.m_PopPanel.gameObject.AddComponent<RectMask2D>(); if (c is Scrpts.Game01.UIRoot h) h.m_PopPanel.gameObject.AddComponent<RectMask2D>(); } },
             { "Window_Bag", c => { if (c is Game02.Window_Bag b) { b.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>(); b.m_BagItemPrefab = Engine.BlankPrefab("BagItem", typeof(RectTransform), typeof(Game02.BagItem)); b.m_BagItemPrefab.transform.SetParent(c.transform, false); } } },
             { "M1Box", c => { foreach (Image t in ((belnolor.M1Box)c).m_Triggers) t.gameObject.AddComponent<Button>(); } },
+            { "LockChessMoveBase", c => { if (c is Scrpts.Game01.LockBase l) foreach (Image t in l.m_Triggers) t.gameObject.AddComponent<Button>(); } },
         };
 
         // The child at that path (made if missing), carrying that component.

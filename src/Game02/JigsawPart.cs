@@ -23,10 +23,10 @@ namespace Game02
         public void Init()
         {
             m_Lock = GetComponentInParent<LockJigsawBase>();
-            // Same key as the lock's Btn_SetPart
+            // Same key as the lock's Btn_SetPart; a set piece can be dragged, as after Btn_SetPart
             if (GameDataManager.GetOpreationData("Set" + m_Lock.gameObject.name + this))
             {
-                m_Trigger.Visiable();
+                m_Trigger.Visiable(true);
             }
             else
             {

@@ -1,0 +1,230 @@
+// TeGong's jobs, launched from the hub and run through Game02's own classes.
+using System.IO;
+using Example;
+using StandIn;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    using Game02;
+
+    public class TeGongTests
+    {
+        static string s_Work;
+
+        // Starts the hub, lays TeGong's bundles as downloaded (with the version key), launches it from the game list
+        // and starts mission 1 from TeGong's start window.
+        static Mission1 Launch(bool startMission = true)
+        {
+            s_Work = TestGame.Prepare();
+            Game.GameManager gm = GameHost.StartScene();
+            Assert.True(GameHost.RunUntilStartWindow() && Engine.RunUntil(() => gm.IsGameManagerInit, 300));
+            Game.DataManager.SaveSetting("BuyItem", "1");
+            Game.DataManager.SaveSetting("TeGong" + TG_Game.ver, "TeGong" + TG_Game.ver);
+            foreach (string ab in Game.DataManager.gameConfig.list[2].ABNames)
+            {
+                Directory.CreateDirectory(Persistent("DownRes/" + ab));
+                foreach (string f in Directory.GetFiles(Path.Combine(Application.streamingAssetsPath, ab)))
+                {
+                    File.Copy(f, Persistent("DownRes/" + ab + "/" + Path.GetFileName(f)));
+                }
+            }
+            Game.WindowManager.Instance.OpenWindow<Game.Window_Start>(Game.WindowName.Window_Start).Btn_MissionClick();
+            Game.WindowManager.Instance.GetWindow<Game.Window_Select>(Game.WindowName.Window_Select).m_ItemPreant.GetComponentsInChildren<global::GameItem>()[2].Btn_Click();
+            Assert.True(Engine.RunUntil(() => Game02.GameManager.Instance != null && IsOpen(Window<Window_Start>(WindowName.Window_Start)), 600));
+            if (startMission)
+            {
+                Window<Window_Start>(WindowName.Window_Start).m_MissionBtns[0].onClick.Invoke();
+            }
+            return MissionManager.Instance.m_MissionNow as Mission1;
+        }
+
+        static string Persistent(string file) => Path.Combine(s_Work, "persistent", file);
+        static T Window<T>(WindowName name) where T : WindowBase => WindowManager.Instance.GetWindow<T>(name);
+        static bool IsOpen(WindowBase window) => window != null && window.gameObject.activeSelf;
+        static void Click(Component c) => ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+
+        [Fact]
+        public void StartWindowListsTheOpenMissionsAndDeletesASaveAfterSettingsGoHome()
+        {
+            Launch(false);
+            Window_Start start = Window<Window_Start>(WindowName.Window_Start);
+            Assert.False(start.m_MissionBtns[1].interactable);
+            start.Btn_MissionClick(1);
+            Assert.Null(MissionManager.Instance.m_MissionNow);
+            start.m_MissionBtns[0].onClick.Invoke();
+            Assert.False(IsOpen(start));
+            Assert.Equal("Mission 1", Window<Window_Common>(WindowName.Window_Common).m_MissionNameText.text);
+            Game02.GameManager.Instance.GoTo(1);
+            Assert.Equal(MissionName.G2_Mission2, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Assert.True(start.m_MissionBtns[1].interactable);
+
+            // Progress in mission 2; settings go home; its save is deleted.
+            GameDataManager.SaveOperationData("M2Done");
+            Window<Window_Bag>(WindowName.Window_Bag).GetItem(GameDataManager.GetItemInfo("M1Broom"), false);
+            Window<Window_Common>(WindowName.Window_Common).Btn_BackToStart();
+            Window_Setting setting = Window<Window_Setting>(WindowName.Window_Setting);
+            Assert.True(setting.m_HorizontalGo.activeSelf);
+            setting.Btn_Home();
+            Assert.False(IsOpen(setting) || IsOpen(Window<Window_Common>(WindowName.Window_Common)));
+            Assert.True(IsOpen(start));
+            start.Btn_DeleteSave(1);
+            Window<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+            Assert.False(File.Exists(Persistent("Game2G2_Mission2")) || File.Exists(Persistent("Game2G2_Mission2Bag")));
+            start.m_MissionBtns[1].onClick.Invoke();
+            Assert.False(GameDataManager.GetOpreationData("M2Done") || Window<Window_Bag>(WindowName.Window_Bag).IsContain("M1Broom"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void TipsSellTheNextHintForGoldOrOfferTheStore()
+        {
+            Launch();
+            Game.DataManager.Gold = 1;
+            Window<Window_Common>(WindowName.Window_Common).Btn_Help();
+            Window_Tips tips = Window<Window_Tips>(WindowName.Window_Tips);
+            Assert.Equal("1 2", tips.m_GoldText.text + " " + tips.m_CostText.text);
+            // Too little gold: nothing bought; the dialog's OK opens the hub's store.
+            tips.Btn_Buy();
+            Window_CW cw = Window<Window_CW>(WindowName.Window_CW);
+            Assert.Equal("Not enough gold.", cw.m_CWContent.text);
+            Assert.True(Game.DataManager.Gold == 1 && GameDataManager.getMissionTipUnlock().Length == 0);
+            cw.Btn_CWYes();
+            Assert.False(IsOpen(tips));
+            Assert.True(Game.WindowManager.Instance.GetWindow<Game.Window_Store>(Game.WindowName.Window_Store).gameObject.activeSelf);
+
+            // Enough: the hint is paid, saved unlocked and shown.
+            Game.DataManager.Gold = 5;
+            Window<Window_Common>(WindowName.Window_Common).Btn_Help();
+            tips.Btn_Buy();
+            Assert.Equal(3, Game.DataManager.Gold);
+            Assert.True(IsOpen(Window<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip)));
+            Assert.Contains("\"ID\":1001,\"picName\":\"M1Tip1\",\"useGold\":2,\"condition\":\"UseBroomDoFan\",\"unlock\":1", File.ReadAllText(Persistent("Game2TipConsume")));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void BagGetsSelectsAndUsesAnItem()
+        {
+            Mission1 mission = Launch();
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            BagItem item = bag.GetItem(GameDataManager.GetItemInfo("M1Broom"));
+            Assert.False(item.m_Icon.enabled);
+            Engine.RunSeconds(2);
+            Assert.True(item.m_Icon.enabled);
+            Assert.Contains("M1Broom", File.ReadAllText(Persistent("Game2G2_Mission1Bag")));
+            Click(item);
+            Assert.True(bag.IsSelect("M1Broom") && item.m_SelectImage.enabled);
+            mission.broomStopFan();
+            Assert.True(item.m_Info == null && GameDataManager.GetOpreationData("UseBroomDoFan"));
+            Assert.DoesNotContain("M1Broom", File.ReadAllText(Persistent("Game2G2_Mission1Bag")));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void IllustrationPlaysItsSlidesAndSkipsToTheMissionsChat()
+        {
+            Window_Illustration comic = Launch().m_IllustrationObject;
+            Assert.True(comic.gameObject.activeSelf && comic.m_Images[0].gameObject.activeSelf);
+            comic.Btn_Click();
+            Assert.True(!comic.m_Images[0].gameObject.activeSelf && comic.m_Images[1].gameObject.activeSelf);
+            comic.Btn_Skip();
+            Window_CW cw = Window<Window_CW>(WindowName.Window_CW);
+            Assert.Equal("Skip the story?", cw.m_CWContent.text);
+            cw.Btn_CWYes();
+            Assert.False(comic.gameObject.activeSelf);
+            Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
+            Engine.RunFrames(2);
+            chat.Btn_ContentClick();
+            Assert.Equal("Chat 11", chat.m_ContentText.text);
+            Assert.Equal("Boy", chat.m_ChNameTexts[0].text);
+            chat.Btn_ContentClick();
+            Engine.RunFrames(3);
+            Assert.True(GameDataManager.GetQuidData("PlayIllustration") && IsOpen(chat));
+            TestGame.NoExceptions();
+        }
+
+        // Opens the pop of that prefab as a bag item does, its data set as the scene file would.
+        static T OpenPop<T>(string name, System.Action<T> data) where T : LockBase
+        {
+            System.Func<string, string, GameObject> make = Engine.PrefabFactory;
+            Engine.PrefabFactory = (b, n) =>
+            {
+                GameObject p = make(b, n);
+                if (n == name && p.GetComponent<T>() is T pop)
+                {
+                    pop.m_OpreationName = name + "Open";
+                    pop.m_Triggers = new Image[0];
+                    data(pop);
+                }
+                return p;
+            };
+            MissionManager.Instance.OpenBagPop(name);
+            Engine.PrefabFactory = make;
+            return MissionManager.Instance.m_PopPanel.GetComponentInChildren<T>();
+        }
+
+        // A drag of the part by that much, sent to it as the input module sends it.
+        static void Drag(Component part, Vector2 by)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current) { delta = by };
+            ExecuteEvents.Execute(part.gameObject, data, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute(part.gameObject, data, ExecuteEvents.dragHandler);
+            ExecuteEvents.Execute(part.gameObject, data, ExecuteEvents.endDragHandler);
+        }
+
+        [Fact]
+        public void RockerLockOpensOnItsPushes()
+        {
+            Launch();
+            LockRockerBase rocker = OpenPop<LockRockerBase>("LockRockerBase", l => l.m_Key = "13");
+            RectTransform stick = rocker.m_Rocker.m_trans;
+            Vector2 home = stick.anchoredPosition;
+            // Down, Down is wrong: the stick springs back. Up, Right opens the lock and the stick stays.
+            foreach (Vector2 push in new[] { Vector2.down, Vector2.down, Vector2.up, Vector2.right })
+            {
+                Assert.False(GameDataManager.GetOpreationData("LockRockerBaseOpen"));
+                Assert.Equal(home, stick.anchoredPosition);
+                Drag(rocker.m_Rocker, push * 50);
+                Engine.RunSeconds(1);
+            }
+            Assert.True(GameDataManager.GetOpreationData("LockRockerBaseOpen"));
+            Assert.Equal(home + new Vector2(40, 0), stick.anchoredPosition);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void JigsawLockTakesPiecesFromTheBagAndOpensWhenAllAreInPlace()
+        {
+            Launch();
+            System.Action<LockJigsawBase> data = l =>
+            {
+                l.m_PartName = "PC_M13_Hairdryer0";
+                l.m_Parts = new[] { l.m_Parts[0], l.m_Parts[1] };
+                l.m_Parts[0].m_Trigger.raycastTarget = l.m_Parts[1].m_Trigger.raycastTarget = false;
+                l.m_Parts[1].m_TargetPos = new Vector2(100, 0);
+            };
+            LockJigsawBase jigsaw = OpenPop("LockJigsawBase", data);
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            // A piece set from the bag is there to drag, also when the lock is opened anew.
+            bag.SelectItem(bag.GetItem(GameDataManager.GetItemInfo("PC_M13_Hairdryer02"), false));
+            jigsaw.Btn_SetPart();
+            Assert.False(bag.IsContain("PC_M13_Hairdryer02"));
+            MissionManager.Instance.DestroyBagPop("LockJigsawBase");
+            Engine.Frame();
+            jigsaw = OpenPop("LockJigsawBase", data);
+            JigsawPart piece = jigsaw.m_Parts[1];
+            Assert.True(piece.m_Trigger.color.a == 1f && piece.m_Trigger.raycastTarget);
+            // Near its place a piece snaps there; all in place opens the lock.
+            Drag(piece, new Vector2(90, 10));
+            Assert.Equal(new Vector2(100, 0), piece.m_trans.anchoredPosition);
+            Assert.False(GameDataManager.GetOpreationData("LockJigsawBaseOpen"));
+            Drag(jigsaw.m_Parts[0], new Vector2(5, 5));
+            Assert.True(GameDataManager.GetOpreationData("LockJigsawBaseOpen"));
+            TestGame.NoExceptions();
+        }
+    }
+}
