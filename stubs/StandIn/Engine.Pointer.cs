@@ -30,31 +30,6 @@ namespace StandIn
             return ClickAt(target.transform.position);
         }
 
-        // A drag from one screen position to another in steps: down, begin drag, drags, end drag, up (no click).
-        public static GameObject Drag(Vector2 from, Vector2 to, int steps = 5)
-        {
-            PointerEventData data = Press(from);
-            if (data == null)
-            {
-                return null;
-            }
-            GameObject hit = data.pointerCurrentRaycast.gameObject;
-            GameObject dragged = ExecuteEvents.GetEventHandler<IDragHandler>(hit);
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.initializePotentialDrag);
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
-            for (int i = 1; i <= steps; i++)
-            {
-                Vector2 position = Vector2.Lerp(from, to, (float)i / steps);
-                data.delta = position - data.position;
-                data.position = position;
-                Input.mousePosition = position;
-                ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
-            }
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
-            ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
-            return dragged;
-        }
-
         // Raycasts at the position and sends pointer down; null when nothing is hit.
         private static PointerEventData Press(Vector2 position)
         {

@@ -147,34 +147,6 @@ namespace StandIn
             OnReset?.Invoke();
         }
 
-        /// <summary>Sends a message (e.g. OnApplicationPause(bool), OnApplicationQuit) to every script on active scene objects.</summary>
-        public static void Broadcast(string message, params object[] args)
-        {
-            foreach (GameObject root in s_Roots.ToArray())
-            {
-                BroadcastIn(root, message, args);
-            }
-        }
-
-        static void BroadcastIn(GameObject go, string message, object[] args)
-        {
-            if (!go.m_ActiveSelf || go.m_Destroyed)
-            {
-                return;
-            }
-            foreach (Component c in go.m_Components.ToArray())
-            {
-                if (c.m_Awoken && !c.m_Destroyed)
-                {
-                    Send(c, message, args);
-                }
-            }
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-            {
-                BroadcastIn(child.m_GameObject, message, args);
-            }
-        }
-
         // ---- Scene bookkeeping ----
 
         internal static void AddRoot(GameObject go)
