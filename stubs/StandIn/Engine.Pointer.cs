@@ -24,12 +24,6 @@ namespace StandIn
             return pressed;
         }
 
-        // A tap at the centre (the position) of target: whatever is on top there gets it.
-        public static GameObject Click(GameObject target)
-        {
-            return ClickAt(target.transform.position);
-        }
-
         // Raycasts at the position and sends pointer down; null when nothing is hit.
         private static PointerEventData Press(Vector2 position)
         {

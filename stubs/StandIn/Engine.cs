@@ -413,7 +413,7 @@ namespace StandIn
             }
         }
 
-        // Runs the coroutine to its next wait; a yielded IEnumerator (or CustomYieldInstruction) runs nested.
+        // Runs the coroutine to its next wait; a yielded IEnumerator runs nested.
         static void Step(Coroutine co)
         {
             while (!co.m_Done)

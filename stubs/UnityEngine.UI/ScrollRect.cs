@@ -10,7 +10,6 @@ namespace UnityEngine.UI
         {
             Unrestricted,
             Elastic,
-            Clamped,
         }
 
         [SerializeField] private RectTransform m_Content;
@@ -20,12 +19,6 @@ namespace UnityEngine.UI
         private Vector2 m_PointerStart;
         private Vector2 m_ContentStart;
         private bool m_Dragging;
-
-        public RectTransform content
-        {
-            get { return m_Content; }
-            set { m_Content = value; }
-        }
 
         public MovementType movementType
         {

@@ -16,12 +16,6 @@ namespace UnityEngine.UI
             set { m_Text = value ?? ""; }
         }
 
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
-        }
-
         public HorizontalWrapMode horizontalOverflow
         {
             get { return m_HorizontalOverflow; }

@@ -63,8 +63,6 @@ namespace UnityEngine
             m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
         }
 
-        public byte[] bytes => m_Bytes;
-
         /// <summary>The bytes as UTF-8, without a byte-order mark.</summary>
         public string text
         {
@@ -88,7 +86,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; }
     }
 
     public class Shader : Object
@@ -105,15 +102,6 @@ namespace UnityEngine
         public Material(Shader shader)
         {
             this.shader = shader;
-        }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
-            m_Vectors = new Dictionary<string, Vector4>(source.m_Vectors);
-            m_Textures = new Dictionary<string, Texture>(source.m_Textures);
         }
 
         public Shader shader { get; set; }
@@ -158,20 +146,10 @@ namespace UnityEngine
             return bundle;
         }
 
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (AssetBundle b in s_Loaded.ToArray())
-            {
-                b.Unload(unloadAllObjects);
-            }
-        }
-
         public T LoadAsset<T>(string name) where T : Object
         {
             return LoadAsset(name, typeof(T)) as T;
         }
-
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
 
         public Object LoadAsset(string name, Type type)
         {
@@ -199,14 +177,6 @@ namespace UnityEngine
                 m_Cache[key] = asset;
             }
             return asset;
-        }
-
-        public bool Contains(string name) => FindFile(name) != null;
-
-        /// <summary>The data files of the folder (lower case, with extension).</summary>
-        public string[] GetAllAssetNames()
-        {
-            return Directory.GetFiles(m_Folder).Select(f => Path.GetFileName(f).ToLowerInvariant()).ToArray();
         }
 
         public void Unload(bool unloadAllLoadedObjects)

@@ -119,11 +119,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, null);
-        }
-
         // Calls the (usually private) method of that name after time seconds of scaled time.
         public void Invoke(string methodName, float time)
         {

@@ -40,31 +40,12 @@ namespace UnityEngine
     {
     }
 
-    // A wait that the coroutine polls once a frame while keepWaiting is true.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
     // An operation that finishes later; a coroutine that yields it waits until isDone.
     public class AsyncOperation : YieldInstruction
     {
         bool m_IsDone;
 
         public virtual bool isDone => m_IsDone;
-
-        public virtual float progress => m_IsDone ? 1f : 0f;
 
         // For subclasses that finish by being told so.
         protected internal void SetDone()

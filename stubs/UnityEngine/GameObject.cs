@@ -15,10 +15,6 @@ namespace UnityEngine
         internal bool m_Dying;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, null)
         {
         }

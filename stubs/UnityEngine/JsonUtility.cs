@@ -64,16 +64,6 @@ namespace UnityEngine
             return ReadObject(obj, doc.RootElement, 0);
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null)
-            {
-                return;
-            }
-            using JsonDocument doc = Parse(json);
-            ReadObject(objectToOverwrite, doc.RootElement, 0);
-        }
-
         static JsonDocument Parse(string json)
         {
             try

@@ -13,31 +13,17 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest : IDisposable
     {
-        public enum Result
-        {
-            InProgress,
-            Success,
-            ConnectionError,
-            ProtocolError,
-        }
-
         StandIn.HttpFetch m_Fetch;
 
         public string url;
         public string method;
         // Seconds; 0 = no limit.
         public int timeout;
-        public DownloadHandler downloadHandler;
 
         public UnityWebRequest(string url, string method)
         {
             this.url = url;
             this.method = method;
-        }
-
-        public static UnityWebRequest Get(string url)
-        {
-            return new UnityWebRequest(url, "GET") { downloadHandler = new DownloadHandler() };
         }
 
         public static UnityWebRequest Head(string url)
@@ -48,10 +34,6 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             m_Fetch = new StandIn.HttpFetch(method, url, timeout);
-            if (downloadHandler != null)
-            {
-                downloadHandler.m_Fetch = m_Fetch;
-            }
             return new UnityWebRequestAsyncOperation(this);
         }
 
@@ -63,59 +45,6 @@ namespace UnityEngine.Networking
         bool Finished
         {
             get { return m_Fetch != null && m_Fetch.Done; }
-        }
-
-        public Result result
-        {
-            get
-            {
-                if (!Finished)
-                {
-                    return Result.InProgress;
-                }
-                if (m_Fetch.Error != null)
-                {
-                    return Result.ConnectionError;
-                }
-                return m_Fetch.StatusCode >= 400 ? Result.ProtocolError : Result.Success;
-            }
-        }
-
-        public bool isNetworkError
-        {
-            get { return result == Result.ConnectionError; }
-        }
-
-        public bool isHttpError
-        {
-            get { return result == Result.ProtocolError; }
-        }
-
-        // Null while running and after success.
-        public string error
-        {
-            get
-            {
-                switch (result)
-                {
-                    case Result.ConnectionError:
-                        return m_Fetch.Error;
-                    case Result.ProtocolError:
-                        return "HTTP/1.1 " + m_Fetch.StatusCode + " " + m_Fetch.Reason;
-                    default:
-                        return null;
-                }
-            }
-        }
-
-        public long responseCode
-        {
-            get { return Finished ? m_Fetch.StatusCode : 0; }
-        }
-
-        public float downloadProgress
-        {
-            get { return m_Fetch == null ? 0f : m_Fetch.Progress; }
         }
 
         public string GetResponseHeader(string name)
@@ -139,25 +68,6 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class DownloadHandler
-    {
-        internal StandIn.HttpFetch m_Fetch;
-
-        public byte[] data
-        {
-            get { return m_Fetch != null && m_Fetch.Done ? m_Fetch.Body : null; }
-        }
-
-        public string text
-        {
-            get
-            {
-                byte[] d = data;
-                return d == null ? null : System.Text.Encoding.UTF8.GetString(d);
-            }
-        }
-    }
-
     // What SendWebRequest returns; a coroutine that yields it waits until the request is done.
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
@@ -171,11 +81,6 @@ namespace UnityEngine.Networking
         public override bool isDone
         {
             get { return webRequest.isDone; }
-        }
-
-        public override float progress
-        {
-            get { return webRequest.downloadProgress; }
         }
     }
 }
@@ -195,8 +100,6 @@ namespace StandIn
         readonly ManualResetEventSlim m_Finished = new ManualResetEventSlim();
         volatile bool m_Done;
         volatile bool m_Aborted;
-        long m_Received;
-        long m_Length = -1;
 
         public string Error;
         public int StatusCode;
@@ -229,19 +132,6 @@ namespace StandIn
             return m_Done;
         }
 
-        public float Progress
-        {
-            get
-            {
-                if (m_Done)
-                {
-                    return 1f;
-                }
-                long length = Interlocked.Read(ref m_Length);
-                return length > 0 ? (float)Interlocked.Read(ref m_Received) / length : 0f;
-            }
-        }
-
         public void Abort()
         {
             if (!m_Done)
@@ -267,7 +157,6 @@ namespace StandIn
                     {
                         headers[h.Key] = string.Join(", ", h.Value);
                     }
-                    Interlocked.Exchange(ref m_Length, response.Content.Headers.ContentLength ?? -1);
                     var body = new MemoryStream();
                     using (Stream stream = await response.Content.ReadAsStreamAsync(m_Cancel.Token))
                     {
@@ -276,7 +165,6 @@ namespace StandIn
                         while ((n = await stream.ReadAsync(buffer, 0, buffer.Length, m_Cancel.Token)) > 0)
                         {
                             body.Write(buffer, 0, n);
-                            Interlocked.Add(ref m_Received, n);
                         }
                     }
                     StatusCode = (int)response.StatusCode;

@@ -29,11 +29,6 @@ namespace UnityEngine
             m_Name = value;
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         public override int GetHashCode()
         {
             return m_InstanceId;
@@ -75,15 +70,10 @@ namespace UnityEngine
             return !IsNull(o);
         }
 
-        // Deferred to the end of the frame (or t seconds later).
+        // Deferred to the end of the frame.
         public static void Destroy(Object obj)
         {
             Engine.DestroyLater(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.DestroyLater(obj, t);
         }
 
         public static void DontDestroyOnLoad(Object target)

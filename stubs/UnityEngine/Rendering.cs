@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Keeps its state; isPlaying stays true after Play until Stop or Pause.</summary>
+    /// <summary>Keeps its state; isPlaying stays true after Play until Pause.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
@@ -11,19 +11,12 @@ namespace UnityEngine
         public bool loop { get; set; }
         public float pitch { get; set; } = 1f;
         public bool playOnAwake { get; set; } = true;
-        public float time { get; set; }
         /// <summary>The last clip given to PlayOneShot (record only).</summary>
         public AudioClip LastOneShot { get; private set; }
 
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-            time = 0;
         }
 
         public void Pause()
@@ -35,16 +28,10 @@ namespace UnityEngine
         {
             LastOneShot = clip;
         }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            LastOneShot = clip;
-        }
     }
 
     public class AudioListener : Behaviour
     {
-        public static bool pause { get; set; }
     }
 
     /// <summary>Screen and world coordinates are the same here.</summary>
@@ -87,7 +74,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool blocksRaycasts { get; set; } = true;
-        public bool interactable { get; set; } = true;
     }
 
     public class CanvasRenderer : Component
@@ -129,7 +115,6 @@ namespace UnityEngine
         }
 
         public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's static services (Application, PlayerPrefs, Screen, Input, SystemInfo, Debug, Resources), its enums and attributes (the Unity engine is not available here).
+// Stand-in for UnityEngine's static services (Application, PlayerPrefs, Screen, Input, Debug, Resources), its enums and attributes (the Unity engine is not available here).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,6 @@ namespace UnityEngine
         Russian = 30,
         ChineseSimplified = 40,
         ChineseTraditional = 41,
-        Unknown = 42,
     }
 
     public enum NetworkReachability
@@ -139,25 +138,9 @@ namespace UnityEngine
             return Ints.TryGetValue(key, out int v) ? v : defaultValue;
         }
 
-        public static int GetInt(string key) => GetInt(key, 0);
-
         public static void SetInt(string key, int value)
         {
             Ints[key] = value;
-            Save();
-        }
-
-        public static bool HasKey(string key) => Ints.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            Ints.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Ints.Clear();
             Save();
         }
 
@@ -202,12 +185,6 @@ namespace UnityEngine
         }
     }
 
-    public static class SystemInfo
-    {
-        /// <summary>Settable by the host.</summary>
-        public static string deviceUniqueIdentifier { get; set; } = "standin-device-0000000000000001";
-    }
-
     /// <summary>Prints to stdout and raises Application.logMessageReceived.</summary>
     public static class Debug
     {
@@ -237,8 +214,6 @@ namespace UnityEngine
         {
             return Load(path, typeof(T)) as T;
         }
-
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         public static Object Load(string path, Type type)
         {
@@ -293,13 +268,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
-        public UnityException(string message) : base(message)
-        {
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -132,12 +132,6 @@ namespace UnityEngine
             return m_Parent != null ? m_Parent.m_Children : null;
         }
 
-        public int GetSiblingIndex()
-        {
-            List<Transform> s = Siblings();
-            return s == null ? 0 : s.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             List<Transform> s = Siblings();

@@ -19,11 +19,6 @@ namespace UnityEngine
             get { return m_Fetch.PollDone(); }
         }
 
-        public float progress
-        {
-            get { return m_Fetch.Progress; }
-        }
-
         // Null while running and after success (read before isDone by the callers, so it waits too).
         public string error
         {
@@ -39,11 +34,6 @@ namespace UnityEngine
                 }
                 return m_Fetch.StatusCode >= 400 ? m_Fetch.StatusCode + " " + m_Fetch.Reason : null;
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Fetch.Done ? m_Fetch.Body : null; }
         }
 
         public string text

@@ -40,18 +40,11 @@ public static class TalkingDataGA
 public class TDGAAccount
 {
     public string AccountId;
-    public int Level;
 
     public static TDGAAccount SetAccount(string accountId)
     {
         TalkingDataGA.Calls.Add("SetAccount:" + accountId);
         return new TDGAAccount { AccountId = accountId };
-    }
-
-    public void SetLevel(int level)
-    {
-        Level = level;
-        TalkingDataGA.Calls.Add("SetLevel:" + level);
     }
 }
 

@@ -15,11 +15,6 @@ public abstract class UIDETB : MonoBehaviour, IPointerDownHandler, IDragHandler,
     bool m_Erasing;
     bool m_Completed;
 
-    public bool IsCompleted
-    {
-        get { return m_Completed; }
-    }
-
     // Share of the area wiped, 0..1.
     public float Progress
     {
