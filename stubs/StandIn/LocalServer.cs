@@ -19,8 +19,6 @@ namespace StandIn
 
         // "http://127.0.0.1:PORT"
         public string Url { get; }
-        // Request lines received, e.g. "HEAD http://www.baidu.com/" (for tests).
-        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
         LocalServer(string resourceFolder)
         {
@@ -88,7 +86,6 @@ namespace StandIn
                     }
                     string method = parts[0];
                     string target = parts[1];
-                    Requests.Enqueue(method + " " + target);
                     string path = target.StartsWith("http://") ? new Uri(target).AbsolutePath : target.Split('?')[0];
                     path = Uri.UnescapeDataString(path);
                     int at = path.IndexOf("/gamebox/");

@@ -65,8 +65,6 @@ public class ASCSDKInterface
     public readonly List<string> Calls = new List<string>();
     // Every SubmitGameData in order (for tests).
     public readonly List<ASCExtraGameData> SubmittedData = new List<ASCExtraGameData>();
-    // Every Pay in order (for tests).
-    public readonly List<ASCPayParams> Payments = new List<ASCPayParams>();
 
     public void Init()
     {
@@ -98,7 +96,6 @@ public class ASCSDKInterface
     public void Pay(ASCPayParams data)
     {
         Calls.Add("Pay:" + data.productId);
-        Payments.Add(data);
         int id;
         int.TryParse(data.productId, out id);
         OnPayCallBack?.Invoke(StandInPays ? CallBackStatus.kCallBackSuccess : CallBackStatus.kCallBackFail, id);
