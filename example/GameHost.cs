@@ -98,6 +98,22 @@ namespace Example
                 {
                     add(c);
                 }
+                // A lock's triggers are buttons.
+                if (c.GetType().GetField("m_Triggers")?.GetValue(c) is Image[] triggers)
+                {
+                    foreach (Image t in triggers.Where(t => t != null && t.GetComponent<Button>() == null))
+                    {
+                        t.gameObject.AddComponent<Button>();
+                    }
+                }
+                // A part's field of a mission's type points at the open mission it stands in.
+                foreach (FieldInfo f in c.GetType().GetFields().Where(f => typeof(Game02.MissionBase).IsAssignableFrom(f.FieldType)))
+                {
+                    if (Game02.GameManager.Instance != null && f.FieldType.IsInstanceOfType(Game02.MissionManager.Instance.m_MissionNow))
+                    {
+                        f.SetValue(c, Game02.MissionManager.Instance.m_MissionNow);
+                    }
+                }
             }
             return prefab;
         }
@@ -114,8 +130,9 @@ namespace Example
             { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); if (c is Scrpts.Game01.Window_AlreadyBuyTip h) h.m_TipImage.gameObject.AddComponent<AspectRatioFitter>(); } },
             { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); if (c is Game02.UIRoot g) g.m_PopPanel.gameObject.AddComponent<RectMask2D>(); if (c is Scrpts.Game01.UIRoot h) h.m_PopPanel.gameObject.AddComponent<RectMask2D>(); } },
             { "Window_Bag", c => { if (c is Game02.Window_Bag b) { b.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>(); b.m_BagItemPrefab = Engine.BlankPrefab("BagItem", typeof(RectTransform), typeof(Game02.BagItem)); b.m_BagItemPrefab.transform.SetParent(c.transform, false); } } },
-            { "M1Box", c => { foreach (Image t in ((belnolor.M1Box)c).m_Triggers) t.gameObject.AddComponent<Button>(); } },
-            { "LockChessMoveBase", c => { if (c is Scrpts.Game01.LockBase l) foreach (Image t in l.m_Triggers) t.gameObject.AddComponent<Button>(); } },
+            { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
+            { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
+            { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject.AddComponent<Game02.PCMChunkObject>() },
         };
 
         // The child at that path (made if missing), carrying that component.

@@ -911,15 +911,7 @@ namespace StandIn
             {
                 Type ft = f.FieldType;
                 object current = f.GetValue(c);
-                if (f.IsDefined(typeof(HideInInspector), true))
-                {
-                    // Serialized but set by code: Unity still loads it as an empty array, list or class, never null.
-                    if (current == null)
-                    {
-                        f.SetValue(c, EmptyValue(ft));
-                    }
-                }
-                else if (ft.IsArray && IsFillable(ft.GetElementType()))
+                if (ft.IsArray && IsFillable(ft.GetElementType()))
                 {
                     Array a = current as Array;
                     if (a == null || a.Length == 0)

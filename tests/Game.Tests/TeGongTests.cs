@@ -11,13 +11,13 @@ namespace Game.Tests
 {
     using Game02;
 
-    public class TeGongTests
+    public partial class TeGongTests
     {
         static string s_Work;
 
         // Starts the hub, lays TeGong's bundles as downloaded (with the version key), launches it from the game list
         // and starts mission 1 from TeGong's start window.
-        static Mission1 Launch(bool startMission = true)
+        internal static Mission1 Launch(bool startMission = true)
         {
             s_Work = TestGame.Prepare();
             Game.GameManager gm = GameHost.StartScene();
@@ -42,10 +42,10 @@ namespace Game.Tests
             return MissionManager.Instance.m_MissionNow as Mission1;
         }
 
-        static string Persistent(string file) => Path.Combine(s_Work, "persistent", file);
-        static T Window<T>(WindowName name) where T : WindowBase => WindowManager.Instance.GetWindow<T>(name);
-        static bool IsOpen(WindowBase window) => window != null && window.gameObject.activeSelf;
-        static void Click(Component c) => ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        internal static string Persistent(string file) => Path.Combine(s_Work, "persistent", file);
+        internal static T Window<T>(WindowName name) where T : WindowBase => WindowManager.Instance.GetWindow<T>(name);
+        internal static bool IsOpen(WindowBase window) => window != null && window.gameObject.activeSelf;
+        internal static void Click(Component c) => ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
 
         [Fact]
         public void StartWindowListsTheOpenMissionsAndDeletesASaveAfterSettingsGoHome()
@@ -148,7 +148,7 @@ namespace Game.Tests
         }
 
         // Opens the pop of that prefab as a bag item does, its data set as the scene file would.
-        static T OpenPop<T>(string name, System.Action<T> data) where T : LockBase
+        internal static T OpenPop<T>(string name, System.Action<T> data) where T : LockBase
         {
             System.Func<string, string, GameObject> make = Engine.PrefabFactory;
             Engine.PrefabFactory = (b, n) =>
@@ -168,7 +168,7 @@ namespace Game.Tests
         }
 
         // A drag of the part by that much, sent to it as the input module sends it.
-        static void Drag(Component part, Vector2 by)
+        internal static void Drag(Component part, Vector2 by)
         {
             PointerEventData data = new PointerEventData(EventSystem.current) { delta = by };
             ExecuteEvents.Execute(part.gameObject, data, ExecuteEvents.beginDragHandler);
