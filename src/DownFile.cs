@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -60,15 +59,7 @@ public class DownFile : MonoBehaviour
     {
         try
         {
-            //http_proxy 指定的代理
-            HttpClientHandler handler = new HttpClientHandler();
-            string proxy = Environment.GetEnvironmentVariable("http_proxy");
-            if (!string.IsNullOrEmpty(proxy))
-            {
-                handler.Proxy = new WebProxy(proxy);
-                handler.UseProxy = true;
-            }
-            using (HttpClient client = new HttpClient(handler))
+            using (HttpClient client = new HttpClient())
             using (HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, token))
             {
                 if (!response.IsSuccessStatusCode)
