@@ -18,7 +18,7 @@ namespace Game.Tests
             return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), MissionManager.Instance.m_MissionNow.transform).GetComponent<T>();
         }
 
-        // Selects that item in the bag, giving it first.
+        // Selects that item in the bag, giving it first; a second Hold of the held item puts it down.
         static void Hold(string item)
         {
             Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
@@ -34,7 +34,7 @@ namespace Game.Tests
         {
             Launch();
             Game02.GameManager.Instance.GoTo(3);
-            Assert.IsType<Mission4>(MissionManager.Instance.m_MissionNow);
+            Mission4 mission = (Mission4)MissionManager.Instance.m_MissionNow;
             // Its opening chat is 5.
             Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
             Engine.RunFrames(2);
@@ -70,6 +70,7 @@ namespace Game.Tests
             ComputersPanel computers = ScenePart<ComputersPanel>();
             computers.Init();
             computers.Btn_Open();
+            Assert.Equal("Text 2400", computers.m_computersContet.text);
             ScrollRect scroll = computers.gameObject.AddComponent<ScrollRect>();
             computers.roll(scroll);
             Assert.False(GameDataManager.GetOpreationData("PCM4LookComputers"));
@@ -77,7 +78,8 @@ namespace Game.Tests
             computers.roll(scroll);
             Assert.True(GameDataManager.GetOpreationData("PCM4LookComputers"));
 
-            // The larder (its door shut till then): its cups want vodka, rum and coffee; empty hands pour out, a wrong drink keeps it shut.
+            // The larder (its door shut till then): its cups want vodka, rum and coffee; rum first in cup 0 is replaced,
+            // empty hands pour a cup out, and it opens on the last right drink, using the drinks up.
             LarderPlanel larder = ScenePart<LarderPlanel>();
             larder.m_OpreationName = "PCM4LarderOpen";
             larder.m_Triggers = new[] { larder.m_Triggers[0], larder.m_Triggers[1], larder.m_Triggers[2] };
@@ -92,14 +94,19 @@ namespace Game.Tests
             Click(door);
             Assert.False(GameDataManager.GetOpreationData("PCM4OpenLarder"));
             Hold("M4Rum");
-            larder.Btn_TriggerClick(0);
+            Click(larder.m_Triggers[0]);
             Hold("M4Vodka");
-            larder.Btn_TriggerClick(0);
+            Click(larder.m_Triggers[0]);
             Hold("M4Rum");
-            larder.Btn_TriggerClick(1);
-            Assert.False(GameDataManager.GetOpreationData("PCM4LarderOpen"));
+            Click(larder.m_Triggers[1]);
+            Hold("M4Rum");
+            Click(larder.m_Triggers[1]);
+            Assert.Equal("Text 2404", UIRoot.Instance.m_TopText.text);
             Hold("M4Cup");
-            larder.Btn_TriggerClick(2);
+            Click(larder.m_Triggers[2]);
+            Assert.False(GameDataManager.GetOpreationData("PCM4LarderOpen"));
+            Hold("M4Rum");
+            Click(larder.m_Triggers[1]);
             Assert.True(GameDataManager.GetOpreationData("PCM4LarderOpen"));
             Assert.False(Window<Window_Bag>(WindowName.Window_Bag).IsContain("M4Rum"));
 
@@ -108,6 +115,10 @@ namespace Game.Tests
             Engine.RunSeconds(1.5f);
             Assert.True(GameDataManager.GetOpreationData("PCM4OpenLarder"));
             Assert.True(door.m_lockImage.color.a == 0 && door.m_openLockImage.color.a == 1);
+
+            // The mission's next goes on to mission 5.
+            mission.Btn_Next();
+            Assert.IsType<Mission5>(MissionManager.Instance.m_MissionNow);
             TestGame.NoExceptions();
         }
 
@@ -225,7 +236,8 @@ namespace Game.Tests
             EaserTip wipe = ScenePart<EaserTip>();
             wipe.m_ShowImages[0].color = Color.clear;
             Rub(wipe);
-            Assert.Equal(0f, wipe.Progress);
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(0f, wipe.m_ShowImages[0].color.a);
             GetOrSetItem spray = ScenePart<GetOrSetItem>();
             spray.m_OperationName = "PCM5UseDecontaminate";
             spray.m_NeedItemName = "M5Decontaminate";
@@ -233,11 +245,129 @@ namespace Game.Tests
             spray.Init();
             Hold("M5Decontaminate");
             Click(spray);
-            Assert.True(GameDataManager.GetOpreationData("PCM5UseDecontaminate"));
+            Assert.True(GameDataManager.GetOpreationData("PCM5UseDecontaminate") && !bag.IsContain("M5Decontaminate"));
             Rub(wipe);
             Engine.RunSeconds(1.2f);
             Assert.Equal(1f, wipe.m_ShowImages[0].color.a);
             Assert.True(wipe.m_RayCastTrueImages[0].raycastTarget);
+
+            // The mission's next goes on to mission 6.
+            mission.Btn_Next();
+            Assert.IsType<Mission6>(MissionManager.Instance.m_MissionNow);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission6StaffLocksWallCaseAndCarGameOpenOnTheirRightInputsAndEndInMission7()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(5);
+            Mission6 mission = (Mission6)MissionManager.Instance.m_MissionNow;
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+
+            // The fountain plays its eight frames, 0.3 s each, then rests.
+            Engine.RunSeconds(0.45f);
+            Assert.Same(mission.m_fountainSprite[1], mission.m_fountainImage.sprite);
+            Engine.RunSeconds(2.2f);
+            Assert.False(mission.m_fountainImage.gameObject.activeSelf);
+
+            // The staff map: nothing in hand sets nothing; with pieces B and C it stays shut, D completes it and gives the stave.
+            StaffMapCaseLock map = ScenePart<StaffMapCaseLock>();
+            map.m_OpreationName = "PCM6StaffMap";
+            map.m_Triggers = new[] { map.m_Triggers[0], map.m_Triggers[1], map.m_Triggers[2] };
+            map.m_Key = new[] { 1, 1, 1 };
+            map.m_GetItemName = new[] { "M6StaveDebris" };
+            map.Init();
+            map.Btn_Open();
+            map.Btn_StaffMapClick();
+            Hold("M6StaveDebrisB");
+            Click(map.m_Triggers[2]);
+            Hold("M6StaveDebrisC");
+            map.Btn_StaffMapClick();
+            Assert.False(GameDataManager.GetOpreationData("PCM6StaffMap"));
+            Hold("M6StaveDebrisD");
+            map.Btn_StaffMapClick();
+            Assert.True(GameDataManager.GetOpreationData("PCM6StaffMap") && GameDataManager.GetOpreationData("PCM6GetM6StaveDebris"));
+            Assert.True(bag.IsContain("M6StaveDebris"));
+
+            // The wall case: digits 3-0 are wrong, 3-1 fades the lid and slides the key out before it counts as open.
+            M6WallCaseLock wall = ScenePart<M6WallCaseLock>();
+            wall.m_OpreationName = "PCM6WallCase";
+            wall.m_Triggers = new[] { wall.m_Triggers[0], wall.m_Triggers[1] };
+            wall.m_Key = new[] { 3, 1 };
+            wall.Init();
+            wall.Btn_Open();
+            for (int i = 0; i < 3; i++)
+            {
+                Click(wall.m_Triggers[0]);
+            }
+            Assert.Equal("3", wall.m_main_Texts[0].text);
+            Engine.RunSeconds(2);
+            Assert.False(GameDataManager.GetOpreationData("PCM6WallCase"));
+            Click(wall.m_Triggers[1]);
+            Assert.False(GameDataManager.GetOpreationData("PCM6WallCase"));
+            Engine.RunSeconds(1.6f);
+            Assert.True(GameDataManager.GetOpreationData("PCM6WallCase"));
+            Assert.Equal(new Vector3(-12, -36, 0), wall.m_keyImage.transform.localPosition);
+
+            // The staff case, a keyboard of twelve notes: 0-8-2 is wrong; with two deleted, 10-5 opens it and the staff shows the tune.
+            StaffCaseLock staff = ScenePart<StaffCaseLock>();
+            staff.m_OpreationName = "PCM6StaffCase";
+            staff.m_Key = new[] { 0, 10, 5 };
+            staff.Init();
+            staff.Btn_Open();
+            foreach (int note in new[] { 0, 8, 2 })
+            {
+                staff.Btn_TriggerClick(note);
+            }
+            Assert.False(GameDataManager.GetOpreationData("PCM6StaffCase"));
+            staff.Btn_Delete();
+            staff.Btn_Delete();
+            staff.Btn_TriggerClick(10);
+            staff.Btn_TriggerClick(5);
+            Assert.True(GameDataManager.GetOpreationData("PCM6StaffCase"));
+            Assert.Same(staff.m_Sprites[10], staff.m_staffImage[1].sprite);
+
+            // The car game: a brake far from the mark misses and shows the shadow, whose touch lets the car pass again.
+            CarGamePanel car = ScenePart<CarGamePanel>();
+            car.m_IllustrationObject.gameObject.SetActive(false);
+            car.Init();
+            car.Btn_Open();
+            Assert.False(bag.gameObject.activeSelf);
+            Engine.RunFrames(2);
+            car.Stop();
+            Assert.True(car.m_shadowImage.raycastTarget);
+            Assert.Equal("Game over", car.m_clewText.text);
+            car.TouchShadow();
+            Assert.True(car.m_bgImage.raycastTarget && !car.m_shadowImage.raycastTarget);
+            // Its skip costs 1 gold: refused with none.
+            Game.DataManager.Gold = 0;
+            car.BreakButtonTouch();
+            Window_CW cw = Window<Window_CW>(WindowName.Window_CW);
+            Assert.True(IsOpen(cw));
+            cw.Btn_CWCancel();
+            Assert.False(car.m_IllustrationObject.gameObject.activeSelf);
+            // A brake while the car is on the mark opens the comic; its end leads to mission 7.
+            Transform mark = car.m_triangleImage.transform;
+            Assert.True(Engine.RunUntil(() => mark.localPosition.x > 390 && mark.localPosition.x < 450, 300));
+            car.Stop();
+            Assert.True(car.m_IllustrationObject.gameObject.activeSelf);
+            car.m_IllustrationObject.Btn_Skip();
+            cw.Btn_CWYes();
+            Assert.IsType<Mission7>(MissionManager.Instance.m_MissionNow);
+
+            // Back in mission 6, a paid skip of the car also opens the comic; the mission's next goes on to 7.
+            Game02.GameManager.Instance.GoTo(5);
+            CarGamePanel paid = ScenePart<CarGamePanel>();
+            paid.m_IllustrationObject.gameObject.SetActive(false);
+            paid.Init();
+            paid.Btn_Open();
+            Game.DataManager.Gold = 1;
+            paid.BreakButtonTouch();
+            Assert.True(paid.m_IllustrationObject.gameObject.activeSelf && Game.DataManager.Gold == 0);
+            mission.Btn_Next();
+            Assert.IsType<Mission7>(MissionManager.Instance.m_MissionNow);
+            Assert.True(GameDataManager.GetOpreationData("M6Finish"));
             TestGame.NoExceptions();
         }
 
