@@ -132,7 +132,7 @@ namespace Example
             { "Window_Bag", c => { if (c is Game02.Window_Bag b) { b.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>(); b.m_BagItemPrefab = Engine.BlankPrefab("BagItem", typeof(RectTransform), typeof(Game02.BagItem)); b.m_BagItemPrefab.transform.SetParent(c.transform, false); } } },
             { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
             { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
-            { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject.AddComponent<Game02.PCMChunkObject>() },
+            { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject = Engine.BlankPrefab("m_chunkObject", typeof(RectTransform), typeof(Image), typeof(Game02.PCMChunkObject)) },
         };
 
         // The child at that path (made if missing), carrying that component.
