@@ -11,10 +11,10 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // A part of the open mission's scene, made by the prefab rule and laid under the mission.
-        static T PartIn<T>(MissionBase mission) where T : Component
+        // A part of the open mission's scene, made by the prefab rule and laid under the mission (or a part of it).
+        static T PartIn<T>(Component parent) where T : Component
         {
-            return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), mission.transform).GetComponent<T>();
+            return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), parent.transform).GetComponent<T>();
         }
 
         // Reads the open chat to its end.
@@ -38,6 +38,13 @@ namespace Game.Tests
             }
         }
 
+        // Drags the part with the pointer ending at that point of its parent.
+        static void DragTo(Component part, Vector2 point)
+        {
+            Input.mousePosition = part.transform.parent.TransformPoint(point);
+            Drag(part, Vector2.zero);
+        }
+
         [Fact]
         public void Mission13PlaysItsArtOnceAndOpensTheComputerAndTheSwitchLockOnTheirCodes()
         {
@@ -45,10 +52,11 @@ namespace Game.Tests
             Game02.GameManager.Instance.GoTo(12);
             Mission13 mission = MissionManager.Instance.m_MissionNow as Mission13;
             // The art plays on the first visit; skipping it saves that it was seen.
-            Assert.True(mission.m_IllustrationObject.gameObject.activeSelf);
-            mission.m_IllustrationObject.Btn_Skip();
+            Window_Illustration art = mission.m_IllustrationObject;
+            Assert.True(art.m_Images[0].gameObject.activeSelf && !art.m_Images[1].gameObject.activeSelf);
+            art.Btn_Skip();
             Window<Window_CW>(WindowName.Window_CW).Btn_CWYes();
-            Assert.True(GameDataManager.GetQuidData(QuidName.PlayPCM13Illustration));
+            Assert.True(!art.gameObject.activeSelf && GameDataManager.GetQuidData(QuidName.PlayPCM13Illustration));
 
             // The computer: a wrong code is cleared and leaves it shut, the right one opens it.
             PCM13ComputerEnter computer = PartIn<PCM13ComputerEnter>(mission);
@@ -78,6 +86,7 @@ namespace Game.Tests
             Press(lk, 0, 1, 0, 0, 0, 0, 2, 0);
             Assert.Equal("19", lk.m_Texts[1].text + lk.m_Texts[5].text);
             Assert.True(GameDataManager.GetOpreationData("PCM13Switch"));
+            // Its cursor keeps blinking on the last digit.
             Engine.RunSeconds(1);
 
             // On the next visit the art is not played again: the mission's chat starts instead.
@@ -116,6 +125,8 @@ namespace Game.Tests
             Game02.GameManager.Instance.GoTo(14);
             Mission15 mission = MissionManager.Instance.m_MissionNow as Mission15;
             Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            PCM15Game game = mission.m_game;
+            game.gameObject.SetActive(false);
             // The corn, used before the colour game is won, does nothing.
             Use_PC_M15Corn corn = PartIn<Use_PC_M15Corn>(mission);
             corn.m_OperationName = "PCM15UseCorn";
@@ -131,7 +142,6 @@ namespace Game.Tests
             Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
             Assert.True(IsOpen(chat));
             ReadChat();
-            PCM15Game game = mission.m_game;
             Assert.True(game.gameObject.activeSelf);
             Assert.Equal("100/100 160/160 Round 3", game.m_leftHpText.text + " " + game.m_rightHpText.text + " " + game.m_roundText.text);
 
@@ -168,6 +178,205 @@ namespace Game.Tests
             Engine.RunSeconds(2);
             Assert.True(corn.m_maizeImage.color.a == 0f && corn.m_showObject[0].activeSelf);
             Assert.True(GameDataManager.GetOpreationData("PCM15UseCorn"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission16PlacesTheCardOnItsMarkThenPlaysBilliardsAndShowsTheFiction()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(15);
+            MissionBase mission = MissionManager.Instance.m_MissionNow;
+            // The table pop with its card, opened as the scene's pop.
+            M16TablePopup table = PartIn<M16TablePopup>(mission);
+            M16CardMove card = PartIn<M16CardMove>(table);
+            card.m_OperationName = "PCM16Card";
+            card.m_targetPoint = new Vector2(100, 50);
+            card.m_excursion = 10;
+            card.width = 400;
+            card.height = 300;
+            table.m_OperationsNew = new OperationBaseNew[] { card };
+            M16TouchBall ball = PartIn<M16TouchBall>(table);
+            ball.m_OperationName = "PCM16Billiards";
+            ball.m_NeedOperationName = "PCM16Card";
+            ball.m_closePop = null;
+            table.Init();
+            table.Btn_Open();
+            Assert.True(table.gameObject.activeSelf);
+
+            // Billiards before the card is placed: nothing plays.
+            Click(ball);
+            Assert.Null(ball.m_ballAnim.LastPlayed);
+            // The card follows the pointer inside its box, not beyond; dropped off its mark it stays movable.
+            RectTransform rt = (RectTransform)card.transform;
+            DragTo(card, new Vector2(60, 0));
+            DragTo(card, new Vector2(300, 0));
+            Assert.Equal(new Vector2(60, 0), rt.anchoredPosition);
+            Assert.False(GameDataManager.GetOpreationData("PCM16Card"));
+            // Dropped on its mark it is saved and moves no more.
+            DragTo(card, new Vector2(105, 45));
+            DragTo(card, new Vector2(0, 0));
+            Assert.Equal(new Vector2(105, 45), rt.anchoredPosition);
+            Assert.True(GameDataManager.GetOpreationData("PCM16Card"));
+
+            // Now the cue plays the ball: the arm shows, the animation runs, and 3 s later the arm goes.
+            Click(ball);
+            Assert.Equal("M16BallAnim", ball.m_ballAnim.LastPlayed);
+            Assert.Equal(1f, ball.m_ballArmImage.color.a);
+            Assert.True(GameDataManager.GetOpreationData("PCM16Billiards"));
+            Engine.RunSeconds(5);
+            Assert.Equal(0f, ball.m_ballArmImage.color.a);
+            table.Btn_Close();
+            Assert.False(table.gameObject.activeSelf);
+            // Opened anew, the card sits on its mark.
+            rt.anchoredPosition = Vector2.zero;
+            table.Init();
+            Assert.Equal(new Vector2(100, 50), rt.anchoredPosition);
+
+            // The fiction opens as a bag pop and closes.
+            MissionManager.Instance.OpenBagPop("PC_M16Fiction");
+            PC_M16Fiction fiction = MissionManager.Instance.m_PopPanel.GetComponentInChildren<PC_M16Fiction>();
+            Assert.True(fiction.gameObject.activeSelf);
+            fiction.Btn_Close();
+            Assert.False(fiction.gameObject.activeSelf);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission17OpensTheBassOnItsTuneThenTheHoleTheHandleAndTheScreen()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(16);
+            MissionBase mission = MissionManager.Instance.m_MissionNow;
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            // The bass, a pop of the scene: a wrong tune leaves it shut, its tune anywhere in the notes opens it.
+            M17BassPanel bass = PartIn<M17BassPanel>(mission);
+            bass.m_OpreationName = "PCM17Bass";
+            bass.m_Key = "3142";
+            bass.Init();
+            bass.Btn_Open();
+            Press(bass, 3, 1, 4, 0);
+            Assert.False(GameDataManager.GetOpreationData("PCM17Bass"));
+            Press(bass, 3, 1, 4, 2);
+            Assert.True(GameDataManager.GetOpreationData("PCM17Bass"));
+            Assert.False(bass.m_Triggers[0].GetComponent<Button>().interactable);
+            bass.Btn_Close();
+
+            // The fence slides only after the bass; then the dagger is in the bag.
+            PCM17HoleImage hole = PartIn<PCM17HoleImage>(mission);
+            hole.m_OperationName = "PCM17Hole";
+            hole.m_NeedOperationName = "PCM17Bass";
+            hole.m_closePop = null;
+            // The handle takes the dagger; the screen's button works once the handle is turned.
+            PCM17HandleSetItem handle = PartIn<PCM17HandleSetItem>(mission);
+            handle.m_OperationName = "PCM17Handle";
+            handle.m_NeedItemName = "PC_M17Dagger";
+            handle.m_ItemDestroy = true;
+            handle.m_closePop = null;
+            M17UButton button = PartIn<M17UButton>(mission);
+            button.m_OperationName = "PCM17UButton";
+            button.m_NeedOperationName = "PCM17Handle";
+            button.m_closePop = null;
+            button.m_screenImage.color = Color.clear;
+
+            // Handle and button before their turn: nothing.
+            Click(handle);
+            Click(button);
+            Engine.RunSeconds(1);
+            Assert.False(GameDataManager.GetOpreationData("PCM17Handle") || GameDataManager.GetOpreationData("PCM17UButton"));
+            Click(hole);
+            Engine.RunSeconds(4);
+            Assert.Equal(-10f, hole.m_holeImage.rectTransform.localPosition.y);
+            Assert.True(bag.IsContain("PC_M17Dagger"));
+            // The handle with the dagger selected turns to -30 degrees and uses it up.
+            Assert.True(bag.GetItem("PC_M17Dagger", out BagItem dagger));
+            Click(dagger);
+            Click(handle);
+            Engine.RunSeconds(2);
+            Assert.Equal(330f, handle.m_holeImage.rectTransform.localEulerAngles.z, 1);
+            Assert.False(bag.IsContain("PC_M17Dagger"));
+            Click(button);
+            Engine.RunSeconds(5);
+            Assert.Equal(1f, button.m_screenImage.color.a);
+            Assert.True(GameDataManager.GetOpreationData("PCM17UButton"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission18OpensThePianoCupHammerAndKeyDoorAndEndsTheGameWithTG_OverSaved()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(17);
+            Mission18 mission = MissionManager.Instance.m_MissionNow as Mission18;
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            // The piano, a pop of the scene: a wrong tune leaves it shut, its tune opens it.
+            PCM18PianoPanel piano = PartIn<PCM18PianoPanel>(mission);
+            piano.m_OpreationName = "PCM18Piano";
+            piano.m_Key = "4213";
+            piano.Init();
+            piano.Btn_Open();
+            Press(piano, 4, 2, 1, 4);
+            Assert.False(GameDataManager.GetOpreationData("PCM18Piano"));
+            Press(piano, 4, 2, 1, 3);
+            Assert.True(GameDataManager.GetOpreationData("PCM18Piano"));
+            piano.Btn_Close();
+
+            // The hot cup pours after the piano; the hammer breaks the floor after the cup and gives the key.
+            HotCupSetItem cup = PartIn<HotCupSetItem>(mission);
+            cup.m_OperationName = "PCM18HotCup";
+            cup.m_NeedOperationName = "PCM18Piano";
+            cup.m_closePop = null;
+            PCM18UndergroundOrItem hammer = PartIn<PCM18UndergroundOrItem>(mission);
+            hammer.m_OperationName = "PCM18Underground";
+            hammer.m_NeedOperationName = "PCM18HotCup";
+            hammer.m_GetItemName = new[] { "PCM18Key" };
+            hammer.m_closePop = null;
+            PCM18UseKey door = PartIn<PCM18UseKey>(mission);
+            door.m_OperationName = "PCM18UseKey";
+            door.m_NeedItemName = "PCM18Key";
+            door.m_ItemDestroy = true;
+            door.m_closePop = null;
+            // Hammer and door before their turn: nothing.
+            Click(hammer);
+            Click(door);
+            Engine.RunSeconds(1);
+            Assert.False(bag.IsContain("PCM18Key") || GameDataManager.GetOpreationData("PCM18UseKey"));
+            cup.m_pourImage.color = Color.clear;
+            Click(cup);
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(1f, cup.m_pourImage.color.a);
+            Engine.RunSeconds(2);
+            Assert.True(cup.m_pourImage.color.a == 0f && GameDataManager.GetOpreationData("PCM18HotCup"));
+            Click(hammer);
+            Engine.RunSeconds(4);
+            Assert.True(bag.GetItem("PCM18Key", out BagItem key) && GameDataManager.GetOpreationData("PCM18Underground"));
+
+            // The key on the door: after the chat the closing art of this mission plays.
+            Click(key);
+            Click(door);
+            Assert.False(bag.IsContain("PCM18Key"));
+            ReadChat();
+            Window_Illustration art = mission.m_IllustrationObject;
+            mission.showMission.gameObject.SetActive(false);
+            mission.m_buttonObject.SetActive(false);
+            Assert.True(door.m_mission18 == mission && art.gameObject.activeSelf);
+            for (int i = 0; i < 40 && art.gameObject.activeSelf; i++)
+            {
+                art.Btn_Click();
+                Engine.RunFrames(1);
+            }
+            // The ending: TG_Over saved in the hub's settings, text 1114 typed, then the closing buttons.
+            Assert.Equal("1", Game.DataManager.GetSetttingData("TG_Over", "0"));
+            Assert.True(mission.showMission.gameObject.activeSelf && !mission.m_buttonObject.activeSelf);
+            Engine.RunSeconds(2.5f);
+            Assert.Equal("The end.", mission.m_WaitText.text);
+            Assert.True(mission.m_buttonObject.activeSelf);
+            mission.Btn_Like();
+            Assert.Equal(AppConst.LikeUrl, Application.LastOpenedURL);
+            mission.Btn_MoreGame();
+            Assert.Equal(AppConst.MoreGameUrl, Application.LastOpenedURL);
+            mission.Btn_BackGame();
+            Assert.True(IsOpen(Window<Window_Start>(WindowName.Window_Start)));
             TestGame.NoExceptions();
         }
     }
