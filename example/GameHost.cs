@@ -133,6 +133,7 @@ namespace Example
             { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
             { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject.AddComponent<Game02.PCMChunkObject>() },
+            { "LockMazeBase", c => ((Game02.LockMazeBase)c).m_SetTrigger.gameObject.AddComponent<Button>() },
         };
 
         // The child at that path (made if missing), carrying that component.

@@ -39,16 +39,12 @@ namespace Game02
                     }
                 }
                 isClick[index] = true;
-                clickNumber[index]++;
             }
-            else
+            clickNumber[index]++;
+            // Reaching the target count ends this trigger's run so another may start.
+            if (clickNumber[index] == m_Key[index])
             {
-                clickNumber[index]++;
-                // Reaching the target count ends this trigger's run so another may start.
-                if (clickNumber[index] == m_Key[index])
-                {
-                    isClick[index] = false;
-                }
+                isClick[index] = false;
             }
 
             // One click too many also resets, e.g. a fourth click where 3 are required.

@@ -117,7 +117,7 @@ namespace Game02
                 // A filled slot clicked again returns its item to the bag and is emptied.
                 ItemInfo info = GameDataManager.GetItemInfo(m_ItemNames[m_MyKey[index]]);
                 m_Bag.GetItem(info,true,true);
-                GameDataManager.SaveMissionData(m_OpreationName + "Set" + index, string.Empty);
+                GameDataManager.SaveMissionData(m_OpreationName + "Set" + index, "-1");
                 m_MyKey[index] = -1;
                 m_Triggers[index].Hide();
             }

@@ -1,5 +1,6 @@
 // TeGong's jobs, launched from the hub and run through Game02's own classes.
 using System.IO;
+using System.Linq;
 using Example;
 using StandIn;
 using UnityEngine;
@@ -147,8 +148,9 @@ namespace Game.Tests
             TestGame.NoExceptions();
         }
 
-        // Opens the pop of that prefab as a bag item does, its data set as the scene file would.
-        internal static T OpenPop<T>(string name, System.Action<T> data) where T : LockBase
+        // Opens the pop of that prefab as a bag item does, its data set as the scene file would; it keeps that many
+        // of its trigger buttons.
+        internal static T OpenPop<T>(string name, System.Action<T> data, int triggers = 0) where T : LockBase
         {
             System.Func<string, string, GameObject> make = Engine.PrefabFactory;
             Engine.PrefabFactory = (b, n) =>
@@ -157,7 +159,7 @@ namespace Game.Tests
                 if (n == name && p.GetComponent<T>() is T pop)
                 {
                     pop.m_OpreationName = name + "Open";
-                    pop.m_Triggers = new Image[0];
+                    pop.m_Triggers = pop.m_Triggers.Take(triggers).ToArray();
                     data(pop);
                 }
                 return p;
