@@ -142,12 +142,16 @@ namespace Game.Tests
             Tap(rotate, 1);
             Assert.True(Opened("LockRotateBase"));
 
-            // Moving parts step by their distance from where they started.
-            LockMoveBase move = OpenPop<LockMoveBase>("LockMoveBase", l => { l.m_Key = new[] { 2, 0 }; l.m_MaxKey = 3; l.m_Distance = new Vector2(0, 10); }, 2);
+            // Moving parts step by their distance from where they started, and start over when the pop is opened again.
+            LockMoveBase move = OpenPop<LockMoveBase>("LockMoveBase", l => { l.m_Key = new[] { 2, 0 }; l.m_MaxKey = 3; l.m_Distance = new Vector2(0, 10); l.isInit = true; }, 2);
             Vector2 start = move.m_MoveTrans[0].anchoredPosition;
             Tap(move, 0);
             Engine.RunSeconds(1);
             Assert.Equal(start + new Vector2(0, 10), move.m_MoveTrans[0].anchoredPosition);
+            Assert.False(Opened("LockMoveBase"));
+            move.Btn_Open();
+            Assert.Equal(start, move.m_MoveTrans[0].anchoredPosition);
+            Tap(move, 0);
             Assert.False(Opened("LockMoveBase"));
             Tap(move, 0);
             Assert.True(Opened("LockMoveBase"));
