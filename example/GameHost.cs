@@ -134,6 +134,7 @@ namespace Example
             { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject = Engine.BlankPrefab("m_chunkObject", typeof(RectTransform), typeof(Image), typeof(Game02.PCMChunkObject)) },
             { "StaffCaseLock", c => ((Game02.StaffCaseLock)c).m_Sprites = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
+            { "LockMazeBase", c => ((Game02.LockMazeBase)c).m_SetTrigger.gameObject.AddComponent<Button>() },
         };
 
         // The child at that path (made if missing), carrying that component.
