@@ -131,7 +131,7 @@ namespace Example
             { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); if (c is Game02.UIRoot g) g.m_PopPanel.gameObject.AddComponent<RectMask2D>(); if (c is Scrpts.Game01.UIRoot h) h.m_PopPanel.gameObject.AddComponent<RectMask2D>(); } },
             { "Window_Bag", c => { if (c is Game02.Window_Bag b) { b.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>(); b.m_BagItemPrefab = Engine.BlankPrefab("BagItem", typeof(RectTransform), typeof(Game02.BagItem)); b.m_BagItemPrefab.transform.SetParent(c.transform, false); } } },
             { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
-            { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
+            { "LightingPanel", c => { GameObject room = Engine.BlankPrefab("m_MyDarkRoom", typeof(RectTransform), typeof(Game02.FixLighting)); room.transform.SetParent(c.transform, false); ((Game02.LightingPanel)c).m_MyDarkRoom = room; } },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject.AddComponent<Game02.PCMChunkObject>() },
         };
 
