@@ -13,36 +13,6 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // Runs open (a bag click or OpenBagPop) while the prefab of that name gets the data a scene file sets.
-        static T WithScene<T>(string name, System.Action<T> data, System.Action open) where T : BagPopBase
-        {
-            System.Func<string, string, GameObject> make = Engine.PrefabFactory;
-            Engine.PrefabFactory = (b, n) =>
-            {
-                GameObject p = make(b, n);
-                if (n == name && p.GetComponent<T>() is T pop)
-                {
-                    data(pop);
-                }
-                return p;
-            };
-            open();
-            Engine.PrefabFactory = make;
-            return MissionManager.Instance.m_PopPanel.GetComponentInChildren<T>();
-        }
-
-        // A lock opened as a bag pop, saving name + "Open", with its first n triggers and that data.
-        static T OpenLock<T>(string name, int n, System.Action<T> data) where T : LockBase
-        {
-            System.Action<T> lockData = l =>
-            {
-                l.m_OpreationName = name + "Open";
-                l.m_Triggers = l.m_Triggers.Take(n).ToArray();
-                data(l);
-            };
-            return WithScene(name, lockData, () => MissionManager.Instance.OpenBagPop(name));
-        }
-
         static ItemInfo MadeItem(string name, ItemType type) => new ItemInfo(name, new Sprite(), type, new Sprite());
 
         [Fact]
@@ -144,7 +114,7 @@ namespace Game.Tests
         {
             Launch();
             // Number case: 1 1 is wrong, 2 1 opens it once the link and lid have slid.
-            CodeCaseLock codeCase = OpenLock<CodeCaseLock>("CodeCaseLock", 2, l => l.m_Key = new[] { 2, 1 });
+            CodeCaseLock codeCase = OpenPop<CodeCaseLock>("CodeCaseLock", l => l.m_Key = new[] { 2, 1 }, 2);
             Click(codeCase.m_Triggers[0]);
             Click(codeCase.m_Triggers[1]);
             Engine.RunSeconds(2);
@@ -157,7 +127,7 @@ namespace Game.Tests
             Assert.Equal(new Vector2(334, 85), new Vector2(codeCase.m_linkImage.transform.localPosition.x, codeCase.m_lib.transform.localPosition.y));
 
             // Wallpaper wheels of two pictures: picture 1 on the first only is wrong; on both it slides open.
-            WallGearLock gear = OpenLock<WallGearLock>("WallGearLock", 2, l => { l.m_Key = new[] { 1, 1 }; l.m_Sprites = l.m_Sprites.Take(2).ToArray(); });
+            WallGearLock gear = OpenPop<WallGearLock>("WallGearLock", l => { l.m_Key = new[] { 1, 1 }; l.m_Sprites = l.m_Sprites.Take(2).ToArray(); }, 2);
             Click(gear.m_Triggers[0]);
             Engine.RunSeconds(2);
             Assert.True(gear.m_mainFormImages[0].sprite == gear.m_Sprites[1] && gear.m_Triggers[0].sprite == gear.m_Sprites[1]);
@@ -175,7 +145,7 @@ namespace Game.Tests
             Launch();
             // Tiles showing 1 2 0: swapping the first two is wrong; then the first and last is right.
             System.Action<DrawingLock> tiles = l => { l.m_Key = new[] { 0, 1, 2 }; l.m_MyKey = new[] { 1, 2, 0 }; };
-            DrawingLock drawing = OpenLock("DrawingLock", 3, tiles);
+            DrawingLock drawing = OpenPop("DrawingLock", tiles, 3);
             Assert.Equal(drawing.m_Sprites[1], drawing.m_Triggers[0].sprite);
             Click(drawing.m_Triggers[0]);
             Click(drawing.m_Triggers[1]);
@@ -188,7 +158,7 @@ namespace Game.Tests
             Assert.Equal(292f, drawing.m_drawImage.transform.localPosition.x, 2);
 
             // Another drawing skipped: without gold the store is offered; with it the drawer opens for 2.
-            drawing = OpenLock("DrawingLock2", 3, tiles);
+            drawing = OpenPop("DrawingLock2", tiles, 3);
             Game.DataManager.Gold = 1;
             drawing.SwitchBreak();
             Assert.Equal("Not enough gold.", Window<Window_CW>(WindowName.Window_CW).m_CWContent.text);
@@ -207,7 +177,7 @@ namespace Game.Tests
             Launch();
             // Pipes of four turns, keys 1 and 0, the second straight (a half turn off is right too).
             System.Action<WaterPipelineLock> pipes = l => { l.m_MaxKey = 4; l.m_Key = new[] { 1, 0 }; l.isStraightPipe = new[] { false, true }; };
-            WaterPipelineLock pipeline = OpenLock("WaterPipelineLock", 2, pipes);
+            WaterPipelineLock pipeline = OpenPop("WaterPipelineLock", pipes, 2);
             Click(pipeline.m_Triggers[1]);
             Engine.RunSeconds(2);
             Assert.False(GameDataManager.GetOpreationData("WaterPipelineLockOpen"));
@@ -221,7 +191,7 @@ namespace Game.Tests
             Assert.Equal(1f, pipeline.m_flowImage[7].color.a);
 
             // Another pipeline skipped for 2 gold: the pipes snap to their key and the water flows.
-            pipeline = OpenLock("WaterPipelineLock2", 2, pipes);
+            pipeline = OpenPop("WaterPipelineLock2", pipes, 2);
             Game.DataManager.Gold = 5;
             pipeline.SwitchBreak();
             Engine.RunSeconds(1.5f);
@@ -229,7 +199,7 @@ namespace Game.Tests
             Assert.Equal(-90f, pipeline.m_Triggers[0].rectTransform.localEulerAngles.z - 360f, 1);
 
             // The safe's dial of four: one turn is wrong, two open it.
-            SafePop safe = OpenLock<SafePop>("SafePop", 1, l => { l.m_MaxKey = 4; l.m_Key = new[] { 2 }; });
+            SafePop safe = OpenPop<SafePop>("SafePop", l => { l.m_MaxKey = 4; l.m_Key = new[] { 2 }; }, 1);
             Click(safe.m_Triggers[0]);
             Engine.RunSeconds(1);
             Assert.False(GameDataManager.GetOpreationData("SafePopOpen"));
@@ -243,7 +213,7 @@ namespace Game.Tests
         {
             Launch();
             // Key: right, right, left (trigger 0 turns right, 1 left).
-            SafeDepositBoxLock box = OpenLock<SafeDepositBoxLock>("SafeDepositBoxLock", 2, l => { l.m_Key = "001"; l.m_Power = 30; });
+            SafeDepositBoxLock box = OpenPop<SafeDepositBoxLock>("SafeDepositBoxLock", l => { l.m_Key = "001"; l.m_Power = 30; }, 2);
             RectTransform dial = box.m_Trans;
             // Left, left, right is wrong; a fourth turn spins the dial back to zero.
             foreach (int turn in new[] { 1, 1, 0, 0 })

@@ -13,15 +13,6 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // Clicks the lock's triggers in that order, as the player taps them.
-        static void Tap(LockBase lk, params int[] triggers)
-        {
-            foreach (int i in triggers)
-            {
-                Click(lk.m_Triggers[i]);
-            }
-        }
-
         static bool Opened(string name) => GameDataManager.GetOpreationData(name + "Open");
 
         [Fact]

@@ -11,12 +11,6 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // A part of the open mission's scene, made by the prefab rule and laid under the mission (or a part of it).
-        static T PartIn<T>(Component parent) where T : Component
-        {
-            return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), parent.transform).GetComponent<T>();
-        }
-
         // Reads the open chat to its end.
         static void ReadChat()
         {
@@ -26,15 +20,6 @@ namespace Game.Tests
             {
                 chat.Btn_ContentClick();
                 Engine.RunFrames(1);
-            }
-        }
-
-        // Presses the lock's trigger buttons in that order.
-        static void Press(LockBase lk, params int[] triggers)
-        {
-            foreach (int t in triggers)
-            {
-                Click(lk.m_Triggers[t]);
             }
         }
 
@@ -59,31 +44,31 @@ namespace Game.Tests
             Assert.True(!art.gameObject.activeSelf && GameDataManager.GetQuidData(QuidName.PlayPCM13Illustration));
 
             // The computer: a wrong code is cleared and leaves it shut, the right one opens it.
-            PCM13ComputerEnter computer = PartIn<PCM13ComputerEnter>(mission);
+            PCM13ComputerEnter computer = Part<PCM13ComputerEnter>(mission);
             computer.m_OpreationName = "PCM13Computer";
             computer.m_Key = "0512";
             computer.Init();
-            Press(computer, 0, 5, 1, 3);
+            Tap(computer, 0, 5, 1, 3);
             Assert.Equal("0513", computer.m_Text.text);
             computer.BtnEnter();
             Assert.Equal("", computer.m_Text.text);
             Assert.False(GameDataManager.GetOpreationData("PCM13Computer"));
-            Press(computer, 0, 5, 1, 2);
+            Tap(computer, 0, 5, 1, 2);
             computer.BtnEnter();
             Assert.True(GameDataManager.GetOpreationData("PCM13Computer"));
 
             // The six-digit switch lock (0 next, 1 up, 2 down): six digits of 0 are wrong and set back.
-            LockClickSwitchNumber lk = PartIn<LockClickSwitchNumber>(mission);
+            LockClickSwitchNumber lk = Part<LockClickSwitchNumber>(mission);
             lk.m_OpreationName = "PCM13Switch";
             lk.m_Key = new[] { 0, 1, 0, 0, 0, 9 };
             lk.Init();
-            Press(lk, 1, 0, 0, 0, 0, 0, 0);
+            Tap(lk, 1, 0, 0, 0, 0, 0, 0);
             Assert.Equal("0", lk.m_Texts[0].text);
             Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
             Assert.True(IsOpen(chat) && !GameDataManager.GetOpreationData("PCM13Switch"));
             ReadChat();
             // 0, up to 1, 0, 0, 0, down from 0 to 9 opens it.
-            Press(lk, 0, 1, 0, 0, 0, 0, 2, 0);
+            Tap(lk, 0, 1, 0, 0, 0, 0, 2, 0);
             Assert.Equal("19", lk.m_Texts[1].text + lk.m_Texts[5].text);
             Assert.True(GameDataManager.GetOpreationData("PCM13Switch"));
             // Its cursor keeps blinking on the last digit.
@@ -106,7 +91,7 @@ namespace Game.Tests
             Mission14 mission = MissionManager.Instance.m_MissionNow as Mission14;
             Assert.Equal("Mission 14", Window<Window_Common>(WindowName.Window_Common).m_MissionNameText.text);
             // A panel of the scene opens (its opening saved) and the mission's close button shuts it.
-            M14PanelBase panel = PartIn<M14PanelBase>(mission);
+            M14PanelBase panel = Part<M14PanelBase>(mission);
             panel.m_OpenPanelName = "PCM14OpenDesk";
             panel.Init();
             panel.gameObject.SetActive(false);
@@ -128,7 +113,7 @@ namespace Game.Tests
             PCM15Game game = mission.m_game;
             game.gameObject.SetActive(false);
             // The corn, used before the colour game is won, does nothing.
-            Use_PC_M15Corn corn = PartIn<Use_PC_M15Corn>(mission);
+            Use_PC_M15Corn corn = Part<Use_PC_M15Corn>(mission);
             corn.m_OperationName = "PCM15UseCorn";
             corn.m_NeedOperationName = OperationName.PCM15PlayGame;
             corn.m_maizeImage.color = Color.clear;
@@ -188,15 +173,15 @@ namespace Game.Tests
             Game02.GameManager.Instance.GoTo(15);
             MissionBase mission = MissionManager.Instance.m_MissionNow;
             // The table pop with its card, opened as the scene's pop.
-            M16TablePopup table = PartIn<M16TablePopup>(mission);
-            M16CardMove card = PartIn<M16CardMove>(table);
+            M16TablePopup table = Part<M16TablePopup>(mission);
+            M16CardMove card = Part<M16CardMove>(table);
             card.m_OperationName = "PCM16Card";
             card.m_targetPoint = new Vector2(100, 50);
             card.m_excursion = 10;
             card.width = 400;
             card.height = 300;
             table.m_OperationsNew = new OperationBaseNew[] { card };
-            M16TouchBall ball = PartIn<M16TouchBall>(table);
+            M16TouchBall ball = Part<M16TouchBall>(table);
             ball.m_OperationName = "PCM16Billiards";
             ball.m_NeedOperationName = "PCM16Card";
             ball.m_closePop = null;
@@ -250,30 +235,30 @@ namespace Game.Tests
             MissionBase mission = MissionManager.Instance.m_MissionNow;
             Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
             // The bass, a pop of the scene: a wrong tune leaves it shut, its tune anywhere in the notes opens it.
-            M17BassPanel bass = PartIn<M17BassPanel>(mission);
+            M17BassPanel bass = Part<M17BassPanel>(mission);
             bass.m_OpreationName = "PCM17Bass";
             bass.m_Key = "3142";
             bass.Init();
             bass.Btn_Open();
-            Press(bass, 3, 1, 4, 0);
+            Tap(bass, 3, 1, 4, 0);
             Assert.False(GameDataManager.GetOpreationData("PCM17Bass"));
-            Press(bass, 3, 1, 4, 2);
+            Tap(bass, 3, 1, 4, 2);
             Assert.True(GameDataManager.GetOpreationData("PCM17Bass"));
             Assert.False(bass.m_Triggers[0].GetComponent<Button>().interactable);
             bass.Btn_Close();
 
             // The fence slides only after the bass; then the dagger is in the bag.
-            PCM17HoleImage hole = PartIn<PCM17HoleImage>(mission);
+            PCM17HoleImage hole = Part<PCM17HoleImage>(mission);
             hole.m_OperationName = "PCM17Hole";
             hole.m_NeedOperationName = "PCM17Bass";
             hole.m_closePop = null;
             // The handle takes the dagger; the screen's button works once the handle is turned.
-            PCM17HandleSetItem handle = PartIn<PCM17HandleSetItem>(mission);
+            PCM17HandleSetItem handle = Part<PCM17HandleSetItem>(mission);
             handle.m_OperationName = "PCM17Handle";
             handle.m_NeedItemName = "PC_M17Dagger";
             handle.m_ItemDestroy = true;
             handle.m_closePop = null;
-            M17UButton button = PartIn<M17UButton>(mission);
+            M17UButton button = Part<M17UButton>(mission);
             button.m_OperationName = "PCM17UButton";
             button.m_NeedOperationName = "PCM17Handle";
             button.m_closePop = null;
@@ -310,28 +295,28 @@ namespace Game.Tests
             Mission18 mission = MissionManager.Instance.m_MissionNow as Mission18;
             Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
             // The piano, a pop of the scene: a wrong tune leaves it shut, its tune opens it.
-            PCM18PianoPanel piano = PartIn<PCM18PianoPanel>(mission);
+            PCM18PianoPanel piano = Part<PCM18PianoPanel>(mission);
             piano.m_OpreationName = "PCM18Piano";
             piano.m_Key = "4213";
             piano.Init();
             piano.Btn_Open();
-            Press(piano, 4, 2, 1, 4);
+            Tap(piano, 4, 2, 1, 4);
             Assert.False(GameDataManager.GetOpreationData("PCM18Piano"));
-            Press(piano, 4, 2, 1, 3);
+            Tap(piano, 4, 2, 1, 3);
             Assert.True(GameDataManager.GetOpreationData("PCM18Piano"));
             piano.Btn_Close();
 
             // The hot cup pours after the piano; the hammer breaks the floor after the cup and gives the key.
-            HotCupSetItem cup = PartIn<HotCupSetItem>(mission);
+            HotCupSetItem cup = Part<HotCupSetItem>(mission);
             cup.m_OperationName = "PCM18HotCup";
             cup.m_NeedOperationName = "PCM18Piano";
             cup.m_closePop = null;
-            PCM18UndergroundOrItem hammer = PartIn<PCM18UndergroundOrItem>(mission);
+            PCM18UndergroundOrItem hammer = Part<PCM18UndergroundOrItem>(mission);
             hammer.m_OperationName = "PCM18Underground";
             hammer.m_NeedOperationName = "PCM18HotCup";
             hammer.m_GetItemName = new[] { "PCM18Key" };
             hammer.m_closePop = null;
-            PCM18UseKey door = PartIn<PCM18UseKey>(mission);
+            PCM18UseKey door = Part<PCM18UseKey>(mission);
             door.m_OperationName = "PCM18UseKey";
             door.m_NeedItemName = "PCM18Key";
             door.m_ItemDestroy = true;

@@ -91,23 +91,6 @@ namespace Game.Tests
             TestGame.NoExceptions();
         }
 
-        // A part of the open mission's scene, made by the prefab rule and held under the mission.
-        static T Part<T>() where T : Component
-        {
-            return UnityEngine.Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), MissionManager.Instance.m_MissionNow.transform).GetComponent<T>();
-        }
-
-        // The player taps the item in the bag unless it is selected already (a second tap puts it down).
-        static void SelectInBag(string name)
-        {
-            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
-            Assert.True(bag.GetItem(name, out BagItem item));
-            if (!bag.IsSelect(name))
-            {
-                Click(item);
-            }
-        }
-
         // Images the scene holds hidden until a puzzle shows them.
         static void Hidden(params Image[] images)
         {

@@ -12,23 +12,6 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // A part of the open mission's scene, as the prefab rule gives it.
-        static T ScenePart<T>() where T : Component
-        {
-            return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), MissionManager.Instance.m_MissionNow.transform).GetComponent<T>();
-        }
-
-        // Selects that item in the bag, giving it first; a second Hold of the held item puts it down.
-        static void Hold(string item)
-        {
-            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
-            if (!bag.GetItem(item, out BagItem held))
-            {
-                held = bag.GetItem(GameDataManager.GetItemInfo(item), false);
-            }
-            bag.SelectItem(held);
-        }
-
         [Fact]
         public void Mission4TvShowsTheCodeOnItsChannelOrderAndTheLarderOpensOnItsDrinks()
         {
@@ -42,7 +25,7 @@ namespace Game.Tests
             Assert.Equal("Chat 5", chat.m_ContentText.text);
 
             // The TV: channels while off only hint; switched on, a wrong order gives snow, 3-5-2-1-4 shows the code.
-            M4WatchTv tv = ScenePart<M4WatchTv>();
+            M4WatchTv tv = Part<M4WatchTv>();
             tv.Init();
             tv.Btn_Open();
             tv.OnClickChannel(3);
@@ -67,7 +50,7 @@ namespace Game.Tests
             Assert.Same(tv.m_tvSprite[10], tv.m_mainTvImage.sprite);
 
             // The computers: read to the bottom, not before.
-            ComputersPanel computers = ScenePart<ComputersPanel>();
+            ComputersPanel computers = Part<ComputersPanel>();
             computers.Init();
             computers.Btn_Open();
             Assert.Equal("Text 2400", computers.m_computersContet.text);
@@ -80,32 +63,34 @@ namespace Game.Tests
 
             // The larder (its door shut till then): its cups want vodka, rum and coffee; rum first in cup 0 is replaced,
             // empty hands pour a cup out, and it opens on the last right drink, using the drinks up.
-            LarderPlanel larder = ScenePart<LarderPlanel>();
+            LarderPlanel larder = Part<LarderPlanel>();
             larder.m_OpreationName = "PCM4LarderOpen";
             larder.m_Triggers = new[] { larder.m_Triggers[0], larder.m_Triggers[1], larder.m_Triggers[2] };
             larder.m_Key = new[] { 1, 2, 3 };
             larder.Init();
             larder.Btn_Open();
-            OpenLarderGetOrSetItem door = ScenePart<OpenLarderGetOrSetItem>();
+            OpenLarderGetOrSetItem door = Part<OpenLarderGetOrSetItem>();
             door.m_OperationName = "PCM4OpenLarder";
             door.m_NeedOperationName = "PCM4LarderOpen";
             door.m_openLockImage.color = Color.clear;
             door.Init();
             Click(door);
             Assert.False(GameDataManager.GetOpreationData("PCM4OpenLarder"));
-            Hold("M4Rum");
+            SelectInBag("M4Rum");
             Click(larder.m_Triggers[0]);
-            Hold("M4Vodka");
+            SelectInBag("M4Vodka");
             Click(larder.m_Triggers[0]);
-            Hold("M4Rum");
+            SelectInBag("M4Rum");
             Click(larder.m_Triggers[1]);
-            Hold("M4Rum");
+            // The held rum put down: the cup is poured out with empty hands.
+            Window<Window_Bag>(WindowName.Window_Bag).GetItem("M4Rum", out BagItem rum);
+            Click(rum);
             Click(larder.m_Triggers[1]);
             Assert.Equal("Text 2404", UIRoot.Instance.m_TopText.text);
-            Hold("M4Cup");
+            SelectInBag("M4Cup");
             Click(larder.m_Triggers[2]);
             Assert.False(GameDataManager.GetOpreationData("PCM4LarderOpen"));
-            Hold("M4Rum");
+            SelectInBag("M4Rum");
             Click(larder.m_Triggers[1]);
             Assert.True(GameDataManager.GetOpreationData("PCM4LarderOpen"));
             Assert.False(Window<Window_Bag>(WindowName.Window_Bag).IsContain("M4Rum"));
@@ -132,7 +117,7 @@ namespace Game.Tests
             mission.m_beamImage2.transform.localPosition = new Vector3(300, 20, 0);
 
             // The beam's sequence: 1-2 is wrong and clears; 2-1 then start opens it and moves the beam and key.
-            LockSequenceBase beam = ScenePart<LockSequenceBase>();
+            LockSequenceBase beam = Part<LockSequenceBase>();
             Assert.Same(mission, beam.m_mission);
             beam.m_OpreationName = "PCM5MoveBeam";
             beam.m_Key = "21";
@@ -151,7 +136,7 @@ namespace Game.Tests
             Assert.Equal(-240f, mission.m_keyImage.transform.localPosition.y);
 
             // The gears turn only once the sudoku is set.
-            GearLock gears = ScenePart<GearLock>();
+            GearLock gears = Part<GearLock>();
             gears.m_OpreationName = "PCM5GearOpen";
             gears.m_Triggers = new[] { gears.m_Triggers[0], gears.m_Triggers[1] };
             gears.m_MaxKey = 6;
@@ -161,7 +146,7 @@ namespace Game.Tests
             Assert.Equal("Text 2505", UIRoot.Instance.m_TopText.text);
 
             // The sudoku: a wrong cell and a break without gold keep it shut; its numbers open it.
-            SudokuLock sudoku = ScenePart<SudokuLock>();
+            SudokuLock sudoku = Part<SudokuLock>();
             sudoku.m_OpreationName = "PCM5SetSudokuLock";
             sudoku.m_Triggers = new[] { sudoku.m_Triggers[0], sudoku.m_Triggers[1] };
             sudoku.m_Texts = new[] { sudoku.m_Texts[0], sudoku.m_Texts[1] };
@@ -182,7 +167,7 @@ namespace Game.Tests
             Assert.False(sudoku.m_breakButton.gameObject.activeSelf);
 
             // A second sudoku is skipped for gold: it shows its answer.
-            SudokuLock paid = ScenePart<SudokuLock>();
+            SudokuLock paid = Part<SudokuLock>();
             paid.m_OpreationName = "PCM5SudokuSkip";
             paid.m_Key = new[] { 3, 4, 5, 6, 7, 8, 9, 1 };
             paid.Init();
@@ -203,7 +188,7 @@ namespace Game.Tests
             Assert.True(GameDataManager.GetOpreationData("PCM5GearOpen"));
 
             // The distribution box: cutting needs the tongs; wires 0 and 2 cut open it and use them up.
-            DistributionBoxPanel box = ScenePart<DistributionBoxPanel>();
+            DistributionBoxPanel box = Part<DistributionBoxPanel>();
             box.m_OpreationName = "PCM5CutWire";
             box.m_Triggers = new[] { box.m_Triggers[0], box.m_Triggers[1], box.m_Triggers[2] };
             box.m_Key = new[] { 1, 0, 1 };
@@ -211,7 +196,7 @@ namespace Game.Tests
             box.Btn_Open();
             Click(box.m_Triggers[0]);
             Assert.Equal("Text 2500", UIRoot.Instance.m_TopText.text);
-            Hold("M5Tongs");
+            SelectInBag("M5Tongs");
             Click(box.m_Triggers[0]);
             Assert.False(GameDataManager.GetOpreationData("PCM5CutWire"));
             Click(box.m_Triggers[2]);
@@ -219,7 +204,7 @@ namespace Game.Tests
             Assert.False(bag.IsContain("M5Tongs"));
 
             // The code case: each symbol steps on a click; symbols 2 and 1 open it, the main view in step.
-            M5CodeCaseLock codeCase = ScenePart<M5CodeCaseLock>();
+            M5CodeCaseLock codeCase = Part<M5CodeCaseLock>();
             codeCase.m_OpreationName = "PCM5CodeCase";
             codeCase.m_Triggers = new[] { codeCase.m_Triggers[0], codeCase.m_Triggers[1] };
             codeCase.m_Key = new[] { 2, 1 };
@@ -233,17 +218,17 @@ namespace Game.Tests
             Assert.Same(codeCase.m_Sprites[2], codeCase.m_mainTriggers[0].sprite);
 
             // The wipe: no use before the decontaminant is used; then rubbing it clean shows what is under it.
-            EaserTip wipe = ScenePart<EaserTip>();
+            EaserTip wipe = Part<EaserTip>();
             wipe.m_ShowImages[0].color = Color.clear;
             Rub(wipe);
             Engine.RunSeconds(1.2f);
             Assert.Equal(0f, wipe.m_ShowImages[0].color.a);
-            GetOrSetItem spray = ScenePart<GetOrSetItem>();
+            GetOrSetItem spray = Part<GetOrSetItem>();
             spray.m_OperationName = "PCM5UseDecontaminate";
             spray.m_NeedItemName = "M5Decontaminate";
             spray.m_ItemDestroy = true;
             spray.Init();
-            Hold("M5Decontaminate");
+            SelectInBag("M5Decontaminate");
             Click(spray);
             Assert.True(GameDataManager.GetOpreationData("PCM5UseDecontaminate") && !bag.IsContain("M5Decontaminate"));
             Rub(wipe);
@@ -272,7 +257,7 @@ namespace Game.Tests
             Assert.False(mission.m_fountainImage.gameObject.activeSelf);
 
             // The staff map: nothing in hand sets nothing; with pieces B and C it stays shut, D completes it and gives the stave.
-            StaffMapCaseLock map = ScenePart<StaffMapCaseLock>();
+            StaffMapCaseLock map = Part<StaffMapCaseLock>();
             map.m_OpreationName = "PCM6StaffMap";
             map.m_Triggers = new[] { map.m_Triggers[0], map.m_Triggers[1], map.m_Triggers[2] };
             map.m_Key = new[] { 1, 1, 1 };
@@ -280,18 +265,18 @@ namespace Game.Tests
             map.Init();
             map.Btn_Open();
             map.Btn_StaffMapClick();
-            Hold("M6StaveDebrisB");
+            SelectInBag("M6StaveDebrisB");
             Click(map.m_Triggers[2]);
-            Hold("M6StaveDebrisC");
+            SelectInBag("M6StaveDebrisC");
             map.Btn_StaffMapClick();
             Assert.False(GameDataManager.GetOpreationData("PCM6StaffMap"));
-            Hold("M6StaveDebrisD");
+            SelectInBag("M6StaveDebrisD");
             map.Btn_StaffMapClick();
             Assert.True(GameDataManager.GetOpreationData("PCM6StaffMap") && GameDataManager.GetOpreationData("PCM6GetM6StaveDebris"));
             Assert.True(bag.IsContain("M6StaveDebris"));
 
             // The wall case: digits 3-0 are wrong, 3-1 fades the lid and slides the key out before it counts as open.
-            M6WallCaseLock wall = ScenePart<M6WallCaseLock>();
+            M6WallCaseLock wall = Part<M6WallCaseLock>();
             wall.m_OpreationName = "PCM6WallCase";
             wall.m_Triggers = new[] { wall.m_Triggers[0], wall.m_Triggers[1] };
             wall.m_Key = new[] { 3, 1 };
@@ -311,7 +296,7 @@ namespace Game.Tests
             Assert.Equal(new Vector3(-12, -36, 0), wall.m_keyImage.transform.localPosition);
 
             // The staff case, a keyboard of twelve notes: 0-8-2 is wrong; with two deleted, 10-5 opens it and the staff shows the tune.
-            StaffCaseLock staff = ScenePart<StaffCaseLock>();
+            StaffCaseLock staff = Part<StaffCaseLock>();
             staff.m_OpreationName = "PCM6StaffCase";
             staff.m_Key = new[] { 0, 10, 5 };
             staff.Init();
@@ -329,7 +314,7 @@ namespace Game.Tests
             Assert.Same(staff.m_Sprites[10], staff.m_staffImage[1].sprite);
 
             // The car game: a brake far from the mark misses and shows the shadow, whose touch lets the car pass again.
-            CarGamePanel car = ScenePart<CarGamePanel>();
+            CarGamePanel car = Part<CarGamePanel>();
             car.m_IllustrationObject.gameObject.SetActive(false);
             car.Init();
             car.Btn_Open();
@@ -358,7 +343,7 @@ namespace Game.Tests
 
             // Back in mission 6, a paid skip of the car also opens the comic; the mission's next goes on to 7.
             Game02.GameManager.Instance.GoTo(5);
-            CarGamePanel paid = ScenePart<CarGamePanel>();
+            CarGamePanel paid = Part<CarGamePanel>();
             paid.m_IllustrationObject.gameObject.SetActive(false);
             paid.Init();
             paid.Btn_Open();

@@ -13,12 +13,6 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // A part of the open mission's scene, made by the prefab rule and placed under that parent.
-        static T PlacePart<T>(Transform parent) where T : Component
-        {
-            return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), parent).GetComponent<T>();
-        }
-
         // The line the open chat types, read to its end; the chat is then clicked shut.
         static string ReadChatAndClose()
         {
@@ -27,20 +21,6 @@ namespace Game.Tests
             string line = IsOpen(chat) ? chat.m_ContentText.text : "";
             chat.Btn_ContentClick();
             return line;
-        }
-
-        // A bag item (taken first if the bag lacks it), selected as a tap on it does.
-        static void SelectInBag(string name)
-        {
-            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
-            if (!bag.GetItem(name, out BagItem item))
-            {
-                item = bag.GetItem(GameDataManager.GetItemInfo(name), false);
-            }
-            if (!bag.IsSelect(name))
-            {
-                bag.SelectItem(item);
-            }
         }
 
         [Fact]
@@ -58,7 +38,7 @@ namespace Game.Tests
             Assert.Equal("Chat 200", ReadChatAndClose());
 
             // The wall: a right hold first only hints; skipping it with no gold is refused.
-            BGmag wall = PlacePart<BGmag>(mission.m_Pop.transform);
+            BGmag wall = Part<BGmag>(mission.m_Pop.transform);
             wall.window.raycastTarget = false;
             Engine.Frame();
             wall.IClickRightBut2();
@@ -94,7 +74,7 @@ namespace Game.Tests
             Assert.Equal("Chat 201", ReadChatAndClose());
 
             // The truck's case: a wrong code leaves it shut with its card out; the right one opens it and hides the card.
-            TruckCaseLock truckCase = PlacePart<TruckCaseLock>(mission.transform);
+            TruckCaseLock truckCase = Part<TruckCaseLock>(mission.transform);
             truckCase.m_OpreationName = "M7TruckCaseOpen";
             truckCase.m_Key = new[] { 2, 1 };
             truckCase.m_Texts = truckCase.m_Texts.Take(2).ToArray();
@@ -110,7 +90,7 @@ namespace Game.Tests
             Assert.False(truckCase.SuitcaseCard.activeSelf);
 
             // The dial lock: a turn of one dial turns the others; one turn is wrong, a second opens it.
-            Locked dials = PlacePart<Locked>(mission.transform);
+            Locked dials = Part<Locked>(mission.transform);
             dials.m_OpreationName = "M7DialsOpen";
             dials.m_MaxKey = 4;
             dials.m_Key = new[] { 1, 1, 2 };
@@ -125,7 +105,7 @@ namespace Game.Tests
 
             // The flower: without the item it needs (the scene names it; M7Key stands in) it stays dry; with it the three
             // watering frames play and the paper shows.
-            WaterFlower flower = PlacePart<WaterFlower>(mission.transform);
+            WaterFlower flower = Part<WaterFlower>(mission.transform);
             flower.m_OperationName = "M7WaterFlower";
             flower.m_NeedItemName = "M7Key";
             flower.m_FloatingTextId = "2706";
@@ -144,14 +124,14 @@ namespace Game.Tests
             Assert.Equal("Chat 202", ReadChatAndClose());
 
             // Beside the bed: the bed and what lies below it each tell their line.
-            BesideOfBed bed = PlacePart<BesideOfBed>(mission.transform);
+            BesideOfBed bed = Part<BesideOfBed>(mission.transform);
             bed.IClickBed();
             Assert.Equal("Text 2700", UIRoot.Instance.m_TopText.text);
             bed.IClickBelow();
             Assert.Equal("Text 2701", UIRoot.Instance.m_TopText.text);
 
             // The broken light flickers (dark by 3.3 s, lighting again from 4 s) until its loop is cancelled.
-            FixLighting light = PlacePart<FixLighting>(mission.transform);
+            FixLighting light = Part<FixLighting>(mission.transform);
             Engine.RunSeconds(3.5f);
             Assert.Equal(0, light.Lighting.color.a);
             Engine.RunSeconds(2);
@@ -180,7 +160,7 @@ namespace Game.Tests
             Assert.Contains("Time：23", common.m_TimerText.text);
 
             // The painting: no pencil paints nothing, a wrong colour is no right one; the five right colours finish it.
-            Draw draw = PlacePart<Draw>(mission.transform);
+            Draw draw = Part<Draw>(mission.transform);
             draw.Btn_Open();
             Assert.Equal("Text 2802", UIRoot.Instance.m_TopText.text);
             Color blank = draw.Sky.color;
@@ -203,13 +183,13 @@ namespace Game.Tests
             Assert.Equal("Chat 216", ReadChatAndClose());
 
             // The picture and the floor note that they were looked at.
-            PlacePart<Picture>(mission.transform).Btn_Open();
-            PlacePart<FloorPop>(mission.transform).Btn_Open();
+            Part<Picture>(mission.transform).Btn_Open();
+            Part<FloorPop>(mission.transform).Btn_Open();
             Assert.True(GameDataManager.GetOpreationData("M8LookPicture") && GameDataManager.GetOpreationData("M8LookFloor"));
             MissionManager.Instance.CloseAllPop();
 
             // The pencil case: a wrong code leaves it shut, the right one opens it and puts its card away.
-            PencilCaseLock pencilCase = PlacePart<PencilCaseLock>(mission.transform);
+            PencilCaseLock pencilCase = Part<PencilCaseLock>(mission.transform);
             pencilCase.m_OpreationName = "M8PencilCaseOpen";
             pencilCase.m_Key = new[] { 1, 3 };
             pencilCase.m_Texts = pencilCase.m_Texts.Take(2).ToArray();
@@ -226,7 +206,7 @@ namespace Game.Tests
             Assert.False(pencilCase.PencilcaseCard.activeSelf);
 
             // The red line shows only through the videocamera, which it uses up; the room then says so.
-            ShowRedLine redLine = PlacePart<ShowRedLine>(mission.transform);
+            ShowRedLine redLine = Part<ShowRedLine>(mission.transform);
             redLine.m_MyImageRaycastTrue[0].raycastTarget = false;
             redLine.Btn_Open();
             Assert.Equal("Chat 213", ReadChatAndClose());
@@ -289,7 +269,7 @@ namespace Game.Tests
             Assert.True(mission.m_MyPanel.activeSelf);
 
             // The light switch: wrong wire heights flip it off again; three steps on each wire light the dark room.
-            LightingPanel switchPanel = PlacePart<LightingPanel>(mission.m_MyPanel.transform);
+            LightingPanel switchPanel = Part<LightingPanel>(mission.m_MyPanel.transform);
             switchPanel.m_OpreationName = "M9LightingPanelOpen";
             switchPanel.Init();
             Assert.Equal("Chat 220", ReadChatAndClose());
@@ -315,7 +295,7 @@ namespace Game.Tests
             Assert.Equal("Text 2902", UIRoot.Instance.m_TopText.text);
 
             // The big chest gives the screwdriver head once.
-            BigChestPop chest = PlacePart<BigChestPop>(mission.transform);
+            BigChestPop chest = Part<BigChestPop>(mission.transform);
             chest.Init();
             chest.Btn_Open();
             Assert.Equal("Text 2900", UIRoot.Instance.m_TopText.text);
@@ -326,7 +306,7 @@ namespace Game.Tests
             MissionManager.Instance.CloseAllPop();
 
             // The speaker opens only with the bolt driver, which it uses up.
-            SpeakersPop speaker = PlacePart<SpeakersPop>(mission.transform);
+            SpeakersPop speaker = Part<SpeakersPop>(mission.transform);
             speaker.GetMagnetBut.raycastTarget = false;
             speaker.Init();
             speaker.IWantMagnet();
@@ -338,7 +318,7 @@ namespace Game.Tests
             Assert.False(bag.IsContain("M9Boltdriver") || speaker.OpenBut.raycastTarget);
 
             // The maze chest: without the magnet it stays shut; the magnet starts the maze.
-            MazeChestPop maze = PlacePart<MazeChestPop>(mission.transform);
+            MazeChestPop maze = Part<MazeChestPop>(mission.transform);
             maze.NextBut.SetActive(false);
             maze.ResetBut.SetActive(false);
             maze.Init();
@@ -352,12 +332,12 @@ namespace Game.Tests
             Assert.False(bag.IsContain("M9Magnet"));
 
             // The arrows move the magnet while held and stop when let go; reset puts it back at the start.
-            Magnet magnet = PlacePart<Magnet>(maze.transform);
+            Magnet magnet = Part<Magnet>(maze.transform);
             magnet.NextBtn = maze.NextBut;
             magnet.ResetBtn = maze.ResetBut;
-            foreach ((MoveBase arrow, Vector2 way) in new (MoveBase, Vector2)[] { (PlacePart<UpButton>(maze.transform), Vector2.up),
-                (PlacePart<RightButton>(maze.transform), Vector2.right), (PlacePart<DownButton>(maze.transform), Vector2.down),
-                (PlacePart<LeftButton>(maze.transform), Vector2.left) })
+            foreach ((MoveBase arrow, Vector2 way) in new (MoveBase, Vector2)[] { (Part<UpButton>(maze.transform), Vector2.up),
+                (Part<RightButton>(maze.transform), Vector2.right), (Part<DownButton>(maze.transform), Vector2.down),
+                (Part<LeftButton>(maze.transform), Vector2.left) })
             {
                 arrow.m_Magnet = magnet.gameObject;
                 Vector2 from = magnet.transform.position;
@@ -397,7 +377,7 @@ namespace Game.Tests
             Game.DataManager.Gold = 2;
             maze.NextLevel();
             Assert.True(Game.DataManager.Gold == 0 && GameDataManager.GetOpreationData("M9CostGold"));
-            MazeChestPop reopened = PlacePart<MazeChestPop>(mission.transform);
+            MazeChestPop reopened = Part<MazeChestPop>(mission.transform);
             reopened.m_ReallyKey.raycastTarget = false;
             reopened.Init();
             Assert.True(reopened.m_ReallyKey.raycastTarget && !reopened.NextBut.activeSelf);

@@ -148,9 +148,8 @@ namespace Game.Tests
             TestGame.NoExceptions();
         }
 
-        // Opens the pop of that prefab as a bag item does, its data set as the scene file would; it keeps that many
-        // of its trigger buttons.
-        internal static T OpenPop<T>(string name, System.Action<T> data, int triggers = 0) where T : LockBase
+        // Runs open (a bag click or OpenBagPop) while the prefab of that name gets the data a scene file sets.
+        internal static T WithScene<T>(string name, System.Action<T> data, System.Action open) where T : BagPopBase
         {
             System.Func<string, string, GameObject> make = Engine.PrefabFactory;
             Engine.PrefabFactory = (b, n) =>
@@ -158,15 +157,55 @@ namespace Game.Tests
                 GameObject p = make(b, n);
                 if (n == name && p.GetComponent<T>() is T pop)
                 {
-                    pop.m_OpreationName = name + "Open";
-                    pop.m_Triggers = pop.m_Triggers.Take(triggers).ToArray();
                     data(pop);
                 }
                 return p;
             };
-            MissionManager.Instance.OpenBagPop(name);
+            open();
             Engine.PrefabFactory = make;
             return MissionManager.Instance.m_PopPanel.GetComponentInChildren<T>();
+        }
+
+        // Opens the lock of that prefab as a bag item does, saving name + "Open", its data set as the scene file
+        // would; it keeps that many of its trigger buttons.
+        internal static T OpenPop<T>(string name, System.Action<T> data, int triggers = 0) where T : LockBase
+        {
+            System.Action<T> lockData = pop =>
+            {
+                pop.m_OpreationName = name + "Open";
+                pop.m_Triggers = pop.m_Triggers.Take(triggers).ToArray();
+                data(pop);
+            };
+            return WithScene(name, lockData, () => MissionManager.Instance.OpenBagPop(name));
+        }
+
+        // A part of the open mission's scene, made by the prefab rule and laid under that parent (else the mission).
+        internal static T Part<T>(Component parent = null) where T : Component
+        {
+            return Object.Instantiate(GameHost.MakePrefab("tg_prefabs", typeof(T).Name), (parent ?? MissionManager.Instance.m_MissionNow).transform).GetComponent<T>();
+        }
+
+        // Clicks the lock's triggers in that order, as the player taps them.
+        internal static void Tap(LockBase lk, params int[] triggers)
+        {
+            foreach (int i in triggers)
+            {
+                Click(lk.m_Triggers[i]);
+            }
+        }
+
+        // A bag item (taken first if the bag lacks it), selected as a tap on it does unless it is selected already.
+        internal static void SelectInBag(string name)
+        {
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            if (!bag.GetItem(name, out BagItem item))
+            {
+                item = bag.GetItem(GameDataManager.GetItemInfo(name), false);
+            }
+            if (!bag.IsSelect(name))
+            {
+                bag.SelectItem(item);
+            }
         }
 
         // A drag of the part by that much, sent to it as the input module sends it.
