@@ -44,7 +44,7 @@ namespace Game02
             } 
             // After the videocamera has been used, or the mission is done, the room itself stops
             // taking touches and the exit and red-line buttons take them instead.
-            if (GameDataManager.GetOpreationData("M8UseVideocamera")|| GameDataManager.GetOpreationData("M8Finish"))
+            if (GameDataManager.GetOpreationData("PCM8UseVideocamera")|| GameDataManager.GetOpreationData("M8Finish"))
             {
                 m_TouchBut.raycastTarget = false;
                 m_OutBut.raycastTarget = true;

@@ -219,6 +219,11 @@ namespace Game.Tests
             Assert.False(bag.IsContain("M8Videocamera") || redLine.m_MyTouchBut.raycastTarget);
             Assert.Equal("Chat 218", ReadChatAndClose());
             MissionManager.Instance.CloseAllPop();
+            // Back in the room, the used camera leaves the touch on the exit and the red line, not the room.
+            common.Btn_Home();
+            Game02.GameManager.Instance.StartMission(7);
+            mission = (Mission8)MissionManager.Instance.m_MissionNow;
+            Assert.True(mission.m_OutBut.raycastTarget && !mission.m_TouchBut.raycastTarget);
 
             // Doors: the other one is shut, this one opens.
             mission.IClickOtherDoor();
