@@ -133,7 +133,19 @@ namespace Example
             { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
             { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject.AddComponent<Game02.PCMChunkObject>() },
+            { "MovePosMgr", c => { Game02.MovePosMgr m = (Game02.MovePosMgr)c; m.m_IClickPos = Grow(m.m_IClickPos, 12, c); m.m_IClickPosImage = Grow(m.m_IClickPosImage, 12, c); m.m_BottleGoPoint = Grow(m.m_BottleGoPoint, 12, c); } },
         };
+
+        // The array made that long with blank children like its others, for a class that indexes it beyond the blank length.
+        static T[] Grow<T>(T[] a, int length, Component owner) where T : Component
+        {
+            return a.Concat(Enumerable.Range(a.Length, length - a.Length).Select(i =>
+            {
+                GameObject blank = Engine.BlankPrefab(a[0].name.Split(' ')[0] + " (" + i + ")", typeof(RectTransform), typeof(T));
+                blank.transform.SetParent(owner.transform, false);
+                return blank.GetComponent<T>();
+            })).ToArray();
+        }
 
         // The child at that path (made if missing), carrying that component.
         static void Child(Transform parent, string path, Type component)
