@@ -116,5 +116,113 @@ namespace Game.Tests
             Assert.True(bag.gameObject.activeSelf);
             TestGame.NoExceptions();
         }
+
+        [Fact]
+        public void Mission11FindsTheSilencerCracksBothComputersAndShootsBothSoldiers()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(10);
+            Mission11 mission = MissionManager.Instance.m_MissionNow as Mission11;
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            mission.m_LittleGame.SetActive(false);
+            EndChat();
+
+            // The piano: a wrong melody locks the keys a moment; the right one moves the silencer out.
+            PianoPop piano = Placed<PianoPop>(mission, p => p.m_Key = new[] { 5, 3, 1, 13, 0 });
+            piano.Btn_Open();
+            foreach (int key in new[] { 5, 3, 1, 13, 2 })
+            {
+                piano.IClickPianoKey(key);
+            }
+            Assert.True(piano.StopTouchBut.raycastTarget && !piano.m_PianoKey[0].raycastTarget);
+            Engine.RunSeconds(1.5f);
+            Assert.True(!piano.StopTouchBut.raycastTarget && piano.m_PianoKey[0].raycastTarget);
+            foreach (int key in piano.m_Key)
+            {
+                piano.IClickPianoKey(key);
+            }
+            EndChat();
+            Engine.RunSeconds(2);
+            Assert.True(GameDataManager.GetOpreationData("PCM11GetSilence") && piano.GetSilenceBut.raycastTarget && !piano.m_PianoBut.raycastTarget);
+
+            // The left computer takes its digits on Enter: too few or wrong ones are cleared, the code opens it.
+            LeftComputerPop left = Placed<LeftComputerPop>(mission, l => { l.m_OpreationName = "LeftComputerPop"; l.m_Key = new[] { 2, 0, 1, 7 }; });
+            left.Btn_Open();
+            EndChat();
+            foreach (int[] digits in new[] { new[] { 2, 0, 1 }, new[] { 2, 0, 1, 6 }, left.m_Key })
+            {
+                Assert.False(GameDataManager.GetOpreationData("LeftComputerPop"));
+                foreach (int d in digits)
+                {
+                    Click(left.m_Triggers[d]);
+                }
+                left.IClickEnterBut();
+            }
+            Assert.True(GameDataManager.GetOpreationData("LeftComputerPop"));
+
+            // The right computer: a wrong word is refused, the password in any case opens it.
+            RightComputerPop right = Placed<RightComputerPop>(mission, r => { r.m_OpreationName = "RightComputerPop"; r.m_Key = "kill"; });
+            right.Btn_Open();
+            EndChat();
+            foreach (string c in new[] { "k", "i", "l", "o" })
+            {
+                right.Btn_TriggerClick(c);
+            }
+            right.ClickEnterBut();
+            Assert.Equal("Wrong password,Please input again", right.m_ContentText.text);
+            foreach (string c in new[] { "K", "I", "L", "L" })
+            {
+                right.Btn_TriggerClick(c);
+            }
+            right.ClickEnterBut();
+            Assert.True(GameDataManager.GetOpreationData("RightComputerPop"));
+
+            // The water dispenser fills only the empty cup; the man's hand moves once.
+            WaterDispenserPop water = Placed<WaterDispenserPop>(mission);
+            water.ICatchWater();
+            Engine.RunSeconds(2);
+            Assert.False(GameDataManager.GetOpreationData("PCM11FullWater"));
+            Hold("M11Watercup");
+            water.ICatchWater();
+            Engine.RunSeconds(2);
+            Assert.True(GameDataManager.GetOpreationData("PCM11FullWater") && bag.IsContain("M11Cupfilledwithwater") && !bag.IsContain("M11Watercup"));
+            Placed<ManBodyPop>(mission).IMoveManHand();
+            Assert.True(GameDataManager.GetOpreationData("PCM11Moved"));
+            EndChat();
+
+            // No gun, no shooting; the silenced pistol opens the sniper game.
+            mission.IReadyTokill();
+            Assert.False(mission.m_LittleGame.activeSelf);
+            EndChat();
+            Hold("M11Pistolwithasilencer");
+            mission.IReadyTokill();
+            Assert.True(mission.m_LittleGame.activeSelf && GameDataManager.GetOpreationData("M11UseGun") && !bag.IsContain("M11Pistolwithasilencer"));
+            KillGamePanel sniper = Placed<KillGamePanel>(mission.m_LittleGame.transform);
+
+            // Too little gold buys no skip; two misses lose the round and it starts again.
+            Game.DataManager.Gold = 1;
+            sniper.ICostGold();
+            Assert.Equal("Not enough gold.", Window<Window_CW>(WindowName.Window_CW).m_CWContent.text);
+            Window<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+            sniper.Soldier1.transform.localPosition = new Vector3(0, 200, 0);
+            sniper.Soldier2.transform.localPosition = new Vector3(0, -200, 0);
+            sniper.Sight.transform.localPosition = Vector3.zero;
+            sniper.IShootSomeOne();
+            sniper.IShootSomeOne();
+            EndChat();
+            Assert.True(sniper.m_GameOverText.text.Length > 0 && sniper.Soldier1.gameObject.activeSelf && !GameDataManager.GetOpreationData("IWin"));
+            sniper.TouchShadow();
+
+            // The sight on each soldier in turn: both fall, the game is won and mission 12 opens.
+            foreach (Image soldier in new[] { sniper.Soldier1, sniper.Soldier2 })
+            {
+                sniper.Sight.transform.localPosition = soldier.transform.localPosition;
+                sniper.IShootSomeOne();
+            }
+            Assert.True(GameDataManager.GetOpreationData("IWin") && !sniper.Soldier2.gameObject.activeSelf);
+            EndChat();
+            Assert.Equal(MissionName.G2_Mission12, MissionManager.Instance.m_MissionNow.m_MissionName);
+            TestGame.NoExceptions();
+        }
     }
 }
