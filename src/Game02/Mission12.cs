@@ -130,10 +130,10 @@ namespace Game02
 
         public void OverIllustration()
         {
-            // The flag is saved after GoTo; the next button checks it so the illustration plays
-            // only once.
-            GameManager.Instance.GoTo(12, true);
+            // Saved before GoTo, into this mission's data, which the next button checks so the
+            // illustration plays only once.
             GameDataManager.SaveOperationData("PCM12ActionFinish");
+            GameManager.Instance.GoTo(12, true);
         }
 
         public void IClickBut()

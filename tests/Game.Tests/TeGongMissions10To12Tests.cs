@@ -1,4 +1,5 @@
 // TeGong's missions 10 to 12, opened through Game02.GameManager with their scene parts placed as the scenes hold them.
+using System.Linq;
 using Example;
 using StandIn;
 using UnityEngine;
@@ -21,11 +22,11 @@ namespace Game.Tests
             return part;
         }
 
-        // That item put in the bag and selected, as a player picks it.
+        // That item selected in the bag (put there first if it isn't), as a player picks it.
         static void Hold(string item)
         {
             Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
-            bag.SelectItem(bag.GetItem(GameDataManager.GetItemInfo(item), false));
+            bag.SelectItem(bag.GetItem(item, out BagItem held) ? held : bag.GetItem(GameDataManager.GetItemInfo(item), false));
         }
 
         // Clicks through the open chat until it closes.
@@ -222,6 +223,143 @@ namespace Game.Tests
             Assert.True(GameDataManager.GetOpreationData("IWin") && !sniper.Soldier2.gameObject.activeSelf);
             EndChat();
             Assert.Equal(MissionName.G2_Mission12, MissionManager.Instance.m_MissionNow.m_MissionName);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission12BreaksTheChestWiresTheLightOpensTheWindowLocksAndGoesOnAfterItsStory()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(11);
+            Mission12 mission = MissionManager.Instance.m_MissionNow as Mission12;
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            EndChat();
+
+            // The chest breaks only under the hammer; the dagger cuts the cable free.
+            mission.IClickBut();
+            EndChat();
+            mission.IClickWire();
+            EndChat();
+            Assert.False(GameDataManager.GetOpreationData("PCM12ChestBroken") || GameDataManager.GetOpreationData("PCM12GetWire"));
+            Hold("M12Hammer");
+            mission.IClickBut();
+            Hold("M12Dagger");
+            mission.IClickWire();
+            Assert.True(GameDataManager.GetOpreationData("PCM12ChestBroken") && GameDataManager.GetOpreationData("PCM12GetWire"));
+            Assert.True(bag.IsContain("M12Cable") && !bag.IsContain("M12Dagger") && !bag.IsContain("M12Hammer"));
+            Engine.RunSeconds(1);
+
+            // The light takes the cable and opens the red wire puzzle, then the green one.
+            LightingPop lighting = Placed<LightingPop>(mission);
+            GreenMgr green = Placed<GreenMgr>(mission, g => { g.m_OpreationName = "PCM12GreenMgr"; g.m_LightPop = lighting; });
+            RedMgr red = Placed<RedMgr>(mission, r => { r.m_OpreationName = "PCM12RedMgr"; r.m_MyGreen = green; });
+            lighting.m_red = red;
+            lighting.m_green = green;
+            lighting.Btn_Open();
+            Hold("M12Cable");
+            lighting.ShowFixed();
+            Assert.True(red.gameObject.activeSelf && GameDataManager.GetOpreationData("PCM12UseCable") && !bag.IsContain("M12Cable"));
+
+            // A layer left shut stops the current at its barrier and the puzzle resets.
+            red.IClickBut0();
+            red.IClickBut1();
+            red.IClickFristBarrier();
+            Engine.RunSeconds(1);
+            Assert.True(red.m_FristBarrie.raycastTarget && !GameDataManager.GetOpreationData("PCM12RedMgr"));
+            // Each layer opened before its barrier: the current runs through to the green puzzle.
+            red.IClickBut0();
+            red.IClickFristBarrier();
+            foreach (System.Action[] step in new[] { new System.Action[] { red.IClickBut1, red.IClickBarrier0 }, new System.Action[] { red.IClickBut2, red.IClickBarrier1 },
+                new System.Action[] { red.IClickBut3, red.IClickBarrier2 }, new System.Action[] { red.IClickBut4, red.IClickBarrier3 } })
+            {
+                step[0]();
+                step[1]();
+            }
+            Engine.RunSeconds(1);
+            Assert.True(GameDataManager.GetOpreationData("PCM12RedMgr") && green.gameObject.activeSelf);
+            green.IClickBut0();
+            green.IClickFristBarrier();
+            foreach (System.Action[] step in new[] { new System.Action[] { green.IClickBut1, green.IClickBarrier0 }, new System.Action[] { green.IClickBut2, green.IClickBarrier1 },
+                new System.Action[] { green.IClickBut3, green.IClickBarrier2 }, new System.Action[] { green.IClickBut4, green.IClickBarrier3 } })
+            {
+                step[0]();
+                step[1]();
+            }
+            Engine.RunSeconds(1);
+            Assert.True(GameDataManager.GetOpreationData("PCM12GreenMgr") && !green.m_MyFixBut.raycastTarget);
+            EndChat();
+
+            // The window's colour lock and number lock: a wrong setting stays shut; both set open the window.
+            ColorLockMgr colors = Placed<ColorLockMgr>(mission, l =>
+            {
+                l.m_OpreationName = "PCM12ColorLockMgr";
+                l.m_Key = new[] { 5, 3, 1, 0 };
+                l.m_Triggers = l.m_Triggers.Take(4).ToArray();
+            });
+            NumberLockMgr numbers = Placed<NumberLockMgr>(mission, l =>
+            {
+                l.m_OpreationName = "PCM12NumberLockMgr";
+                l.m_Key = new[] { 2, 1 };
+                l.m_Triggers = l.m_Triggers.Take(2).ToArray();
+                l.m_Texts = l.m_Texts.Take(2).ToArray();
+                l.m_MyImageRaycastTrue = l.m_MyImageRaycastTrue.Take(1).ToArray();
+                l.m_MyImageRaycastTrue[0].raycastTarget = false;
+            });
+            colors.Btn_Open();
+            Click(colors.m_Triggers[1]);
+            Assert.False(GameDataManager.GetOpreationData("PCM12ColorLockMgr"));
+            Click(colors.m_Triggers[0]);
+            Assert.True(GameDataManager.GetOpreationData("PCM12ColorLockMgr"));
+            numbers.Btn_Open();
+            Click(numbers.m_Triggers[0]);
+            Assert.False(GameDataManager.GetOpreationData("PCM12NumberLockMgr") || numbers.m_MyImageRaycastTrue[0].raycastTarget);
+            foreach (int t in new[] { 0, 1 })
+            {
+                Click(numbers.m_Triggers[t]);
+            }
+            Assert.True(GameDataManager.GetOpreationData("PCM12NumberLockMgr") && numbers.m_MyImageRaycastTrue[0].raycastTarget && !numbers.gameObject.activeSelf);
+            EndChat();
+
+            // The painting's six lights: out of order they all go out, in order the painting slides aside.
+            PaintingPop painting = Placed<PaintingPop>(mission, l =>
+            {
+                l.m_OpreationName = "M12PaintingPop";
+                l.m_Triggers = l.m_Triggers.Take(6).ToArray();
+                l.m_Lighting = l.m_Lighting.Take(6).ToArray();
+            });
+            painting.Btn_Open();
+            foreach (int light in new[] { 1, 0, 2, 3, 4, 5 })
+            {
+                Click(painting.m_Triggers[light]);
+            }
+            Engine.RunSeconds(1.5f);
+            Assert.True(painting.m_Lighting[0].color.a == 0 && !GameDataManager.GetOpreationData("M12PaintingPop"));
+            for (int light = 0; light < 6; light++)
+            {
+                Click(painting.m_Triggers[light]);
+            }
+            Assert.True(GameDataManager.GetOpreationData("M12PaintingPop") && !painting.m_PaintingBg.gameObject.activeSelf);
+
+            // The board shows its secret only to the mirror on the stick.
+            BoardBg board = Placed<BoardBg>(mission);
+            board.IClickBoard();
+            EndChat();
+            Assert.False(GameDataManager.GetOpreationData("PCM12UseRightItem"));
+            Hold("M12Selfiestickwithamirror");
+            board.IClickBoard();
+            Assert.True(GameDataManager.GetOpreationData("PCM12UseRightItem") && !bag.IsContain("M12Selfiestickwithamirror"));
+            EndChat();
+
+            // Next: the chat, then the story, then mission 13; back in mission 12, Next goes straight on.
+            mission.Btn_Next();
+            EndChat();
+            Assert.True(mission.m_IllustrationObject.gameObject.activeSelf);
+            mission.m_IllustrationObject.Btn_Skip();
+            Window<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+            Assert.Equal(MissionName.G2_Mission13, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Game02.GameManager.Instance.GoTo(11);
+            (MissionManager.Instance.m_MissionNow as Mission12).Btn_Next();
+            Assert.Equal(MissionName.G2_Mission13, MissionManager.Instance.m_MissionNow.m_MissionName);
             TestGame.NoExceptions();
         }
     }
