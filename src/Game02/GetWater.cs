@@ -49,9 +49,8 @@ namespace Game02 {
         #endregion
         public override void Btn_Open()
         {
-            // Reads "M10GetRightWater" while GetRightWater saves "PCM10GetRightWater", so this
-            // check depends on how GameDataManager maps the two keys.
-            if (GameDataManager.GetOpreationData("M10GetRightWater"))
+            // Once the right water is saved the cups stay shut and only the chat answers.
+            if (GameDataManager.GetOpreationData("PCM10GetRightWater"))
             {
                 Window_Chat.ChargeStartChat("277", false);
                 return;

@@ -42,7 +42,7 @@ namespace Game02
         {
             // Restores the saved progress when the level is entered again; each saved key rebuilds
             // the matching visual state.
-            if (GameDataManager.GetOpreationData("M10GetRightWater"))
+            if (GameDataManager.GetOpreationData("PCM10GetRightWater"))
             {
                 m_GetWaterBut.raycastTarget = false;
             }
@@ -66,9 +66,7 @@ namespace Game02
             // Called after the door state is restored but before the fire and feather state.
             base.Init(Name);
        
-            // Reads "M10Fired" while IWantFire saves "PCM10Fired", so this check depends on how
-            // GameDataManager maps the two keys.
-            if (GameDataManager.GetOpreationData("M10Fired"))
+            if (GameDataManager.GetOpreationData("PCM10Fired"))
             {
                 m_MyFire.Show();
                 m_MyFireBut.raycastTarget = false;

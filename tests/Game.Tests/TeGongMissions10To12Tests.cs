@@ -26,7 +26,10 @@ namespace Game.Tests
         static void Hold(string item)
         {
             Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
-            bag.SelectItem(bag.GetItem(item, out BagItem held) ? held : bag.GetItem(GameDataManager.GetItemInfo(item), false));
+            if (!bag.IsSelect(item))
+            {
+                bag.SelectItem(bag.GetItem(item, out BagItem held) ? held : bag.GetItem(GameDataManager.GetItemInfo(item), false));
+            }
         }
 
         // Clicks through the open chat until it closes.
@@ -360,6 +363,133 @@ namespace Game.Tests
             Game02.GameManager.Instance.GoTo(11);
             (MissionManager.Instance.m_MissionNow as Mission12).Btn_Next();
             Assert.Equal(MissionName.G2_Mission13, MissionManager.Instance.m_MissionNow.m_MissionName);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission10KitchenMeasuresTheWaterCooksThePanAndKeepsTheFireAfterAReturn()
+        {
+            Launch();
+            // The scene holds the pan's button off until the fire burns.
+            System.Func<string, string, GameObject> make = Engine.PrefabFactory;
+            Engine.PrefabFactory = (b, n) =>
+            {
+                GameObject p = make(b, n);
+                if (p.GetComponent<Mission10>() is Mission10 m)
+                {
+                    m.m_MyPanBut.raycastTarget = false;
+                }
+                return p;
+            };
+            Game02.GameManager.Instance.GoTo(9);
+            Engine.PrefabFactory = make;
+            Mission10 mission = MissionManager.Instance.m_MissionNow as Mission10;
+            Assert.False(mission.m_MyPanBut.raycastTarget);
+            Window_Bag bag = Window<Window_Bag>(WindowName.Window_Bag);
+            EndChat();
+
+            // The fridge gives the egg and the beef once each; emptied, its empty shelf answers.
+            Refrigerator fridge = Placed<Refrigerator>(mission);
+            fridge.IClickOpen();
+            fridge.IClickEgg();
+            fridge.IClickEgg();
+            fridge.IClickBeef();
+            Assert.True(bag.IsContain("M10Egg") && bag.IsContain("M10Beefshredded") && fridge.NullBut.raycastTarget);
+            Engine.RunSeconds(1);
+
+            // The cups of 10, 7 and 3: pouring back and forth gives nothing; the pours to 5 give the water once.
+            GetWater cups = Placed<GetWater>(mission);
+            cups.Btn_Open();
+            System.Action[] big = { cups.IColickBig }, medium = { cups.IColickMedium }, small = { cups.IColickSmall };
+            foreach (System.Action[][] pour in new[] { new[] { big, medium }, new[] { medium, big } })
+            {
+                pour[0][0]();
+                pour[1][0]();
+            }
+            Assert.False(bag.IsContain("M1050mlwater"));
+            foreach (System.Action[][] pour in new[] { new[] { big, medium }, new[] { medium, small }, new[] { small, big }, new[] { medium, small },
+                new[] { small, big }, new[] { medium, small }, new[] { big, medium }, new[] { medium, small } })
+            {
+                pour[0][0]();
+                pour[1][0]();
+            }
+            Assert.True(bag.IsContain("M1050mlwater") && GameDataManager.GetOpreationData("PCM10GetRightWater") && !cups.gameObject.activeSelf);
+            Engine.RunSeconds(1);
+            cups.Btn_Open();
+            Assert.False(cups.gameObject.activeSelf);
+            EndChat();
+
+            // The pan: powder before water is refused, a second water spills it all; the right amounts cook the dish.
+            PanMgrPop pan = Placed<PanMgrPop>(mission);
+            Hold("M10Soyabeanpowder");
+            pan.IClickPan();
+            EndChat();
+            Hold("M1050mlwater");
+            pan.IClickPan();
+            pan.IClickPan();
+            Assert.False(GameDataManager.GetOpreationData("PCM10AddAllRight"));
+            EndChat();
+            foreach ((string item, int times) in new[] { ("M1050mlwater", 1), ("M10Egg", 3), ("M10Soyabeanpowder", 4), ("M10Beefshredded", 2) })
+            {
+                Hold(item);
+                for (int i = 0; i < times; i++)
+                {
+                    pan.IClickPan();
+                }
+            }
+            Assert.True(GameDataManager.GetOpreationData("PCM10AddAllRight") && !bag.IsContain("M10Egg") && !bag.IsContain("M1050mlwater"));
+
+            // The beef moved with the spoon: out of order it falls back; in the order 2, 4, 1, 5, 3 the bird seed shows.
+            BeefMgr beef = Placed<BeefMgr>(mission);
+            System.Action[] pieces = { beef.IClickBeef1, beef.IClickBeef2, beef.IClickBeef3, beef.IClickBeef4, beef.IClickBeef5 };
+            Hold("M10Spoon");
+            foreach (int piece in new[] { 1, 2, 3, 4, 5 })
+            {
+                pieces[piece - 1]();
+            }
+            Assert.True(beef.m_Beef1.raycastTarget && !GameDataManager.GetOpreationData("PCM10GetBridSeed"));
+            foreach (int piece in new[] { 2, 4, 1, 5, 3 })
+            {
+                pieces[piece - 1]();
+            }
+            Assert.True(GameDataManager.GetOpreationData("PCM10GetBridSeed") && !bag.IsContain("M10Spoon"));
+
+            // The file cuts the sewer grate open; without it nothing happens.
+            Knife knife = Placed<Knife>(mission);
+            knife.OpenSewer();
+            Assert.False(GameDataManager.GetOpreationData("PCM10OpenSewer"));
+            Hold("M10File");
+            knife.OpenSewer();
+            Engine.RunSeconds(3.5f);
+            Assert.True(GameDataManager.GetOpreationData("PCM10OpenSewer") && knife.m_Box.raycastTarget && !bag.IsContain("M10File"));
+            SewerPop sewer = Placed<SewerPop>(mission);
+            sewer.MyBox();
+            Assert.True(sewer.m_MyBox.activeSelf && !sewer.m_KnifeBut.gameObject.activeSelf);
+
+            // The recipe's last page is seen.
+            RecipePop recipe = Placed<RecipePop>(mission);
+            for (int page = 0; page < 3; page++)
+            {
+                recipe.IClickRightBut();
+            }
+            Assert.True(GameDataManager.GetOpreationData("PCM10PageBottom") && !recipe.m_RightBut.raycastTarget);
+
+            // The match lights the fire, then burns the feather: the table shows its secret.
+            Hold("M10Match");
+            mission.IWantFire();
+            Feather feather = Placed<Feather>(mission);
+            Engine.Frame();
+            Click(feather);
+            Engine.RunSeconds(4);
+            Assert.True(feather.m_Secret.raycastTarget && !bag.IsContain("M10Match"));
+            Assert.True(Placed<TablePop>(mission).m_Secret.raycastTarget);
+
+            // Back from the start window, the mission is built anew: the fire still burns for the pan, the water is done.
+            Window<Window_Common>(WindowName.Window_Common).Btn_BackToStart();
+            Window<Window_Setting>(WindowName.Window_Setting).Btn_Home();
+            Window<Window_Start>(WindowName.Window_Start).Btn_MissionClick(9);
+            mission = MissionManager.Instance.m_MissionNow as Mission10;
+            Assert.True(mission.m_MyPanBut.raycastTarget && !mission.m_GetWaterBut.raycastTarget);
             TestGame.NoExceptions();
         }
     }
