@@ -104,6 +104,18 @@ namespace Game.Tests
             Engine.RunSeconds(1);
             Assert.Equal(new Vector3(20, 0, 0), yard.Role.transform.localPosition);
             yard.TouchShadow();
+            // A reset from the bottle's node puts the player back on the start.
+            yard.IClickPoint(3);
+            Engine.RunSeconds(1);
+            yard.IResetGame();
+            Engine.RunSeconds(1);
+            Assert.Equal(new Vector3(20, 0, 0), yard.Role.transform.localPosition);
+            // Too little gold buys no way out.
+            Game.DataManager.Gold = 1;
+            mission.IClickCostBut();
+            Assert.Equal("Not enough gold.", Window<Window_CW>(WindowName.Window_CW).m_CWContent.text);
+            Window<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+            Assert.Equal(MissionName.G2_Mission10, MissionManager.Instance.m_MissionNow.m_MissionName);
 
             // The bottle thrown next to the door's guard draws him off it; the player walks out through the open door.
             foreach (int node in new[] { 3, 8, 4, 9 })
@@ -192,6 +204,9 @@ namespace Game.Tests
             Assert.True(GameDataManager.GetOpreationData("PCM11FullWater") && bag.IsContain("M11Cupfilledwithwater") && !bag.IsContain("M11Watercup"));
             Placed<ManBodyPop>(mission).IMoveManHand();
             Assert.True(GameDataManager.GetOpreationData("PCM11Moved"));
+            EndChat();
+            Placed<GirlBodyPop>(mission).Btn_Open();
+            Assert.True(IsOpen(Window<Window_Chat>(WindowName.Window_Chat)));
             EndChat();
 
             // No gun, no shooting; the silenced pistol opens the sniper game.
@@ -342,6 +357,10 @@ namespace Game.Tests
                 Click(painting.m_Triggers[light]);
             }
             Assert.True(GameDataManager.GetOpreationData("M12PaintingPop") && !painting.m_PaintingBg.gameObject.activeSelf);
+
+            // The star pop tells its hint.
+            Placed<StarPop>(mission).Btn_Open();
+            Assert.Equal(LanguageManager.Instance.GetText("21202"), UIRoot.Instance.m_TopText.text);
 
             // The board shows its secret only to the mirror on the stick.
             BoardBg board = Placed<BoardBg>(mission);
