@@ -133,8 +133,7 @@ namespace Example
             { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
             { "LightingPanel", c => ((Game02.LightingPanel)c).m_MyDarkRoom.AddComponent<Game02.FixLighting>() },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject.AddComponent<Game02.PCMChunkObject>() },
-            { "MovePosMgr", c => { Game02.MovePosMgr m = (Game02.MovePosMgr)c; m.m_IClickPos = Grow(m.m_IClickPos, 12, c); m.m_IClickPosImage = Grow(m.m_IClickPosImage, 12, c); m.m_BottleGoPoint = Grow(m.m_BottleGoPoint, 12, c); } },
-            { "Knife", c => c.gameObject.AddComponent<Image>() }, { "Feather", c => c.gameObject.AddComponent<Image>() },
+            { "MovePosMgr", c => { Game02.MovePosMgr m = (Game02.MovePosMgr)c; m.m_IClickPos = Grow(m.m_IClickPos, 12, c); m.m_IClickPosImage = Grow(m.m_IClickPosImage, 12, c); m.m_BottleGoPoint = Grow(m.m_BottleGoPoint, 12, c); } }, { "Knife", c => c.gameObject.AddComponent<Image>() }, { "Feather", c => c.gameObject.AddComponent<Image>() },
         };
 
         // The array made that long with blank children like its others, for a class that indexes it beyond the blank length.

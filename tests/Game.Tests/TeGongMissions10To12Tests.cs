@@ -61,7 +61,7 @@ namespace Game.Tests
             mission.IWantFire();
             Assert.True(GameDataManager.GetOpreationData("PCM10Fired") && mission.m_MyPanBut.raycastTarget);
 
-            // The door stays shut without the pliers; they cut it and the way out opens the stealth game.
+            // The match put away, the door stays shut; the pliers cut it and the way out opens the stealth game.
             bag.UseItem(true);
             mission.IClickCutBut();
             mission.IClickLittleGameBut();
@@ -130,6 +130,9 @@ namespace Game.Tests
             mission.M10Btn_Next();
             Assert.Equal(MissionName.G2_Mission11, MissionManager.Instance.m_MissionNow.m_MissionName);
             Assert.True(bag.gameObject.activeSelf);
+            Game02.GameManager.Instance.GoTo(9);
+            mission.IClickLittleGameBut();
+            Assert.Equal(MissionName.G2_Mission11, MissionManager.Instance.m_MissionNow.m_MissionName);
             TestGame.NoExceptions();
         }
 
@@ -176,7 +179,7 @@ namespace Game.Tests
             }
             Assert.True(GameDataManager.GetOpreationData("LeftComputerPop"));
 
-            // The right computer: a wrong word is refused, the password in any case opens it.
+            // The right computer: a wrong word is refused, the password (in capitals too) opens it.
             RightComputerPop right = Placed<RightComputerPop>(mission, r => { r.m_OpreationName = "RightComputerPop"; r.m_Key = "kill"; });
             right.Btn_Open();
             EndChat();
