@@ -91,6 +91,7 @@ namespace Example
                 ? new[] { type, typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster) }
                 : new[] { typeof(RectTransform), typeof(CanvasGroup), typeof(Button), type };
             Engine.BlankParts = new[] { typeof(Image) };
+            Engine.BlankArrayLength = 12;
             GameObject prefab = Engine.BlankPrefab(name, parts.Where(t => t != null).ToArray());
             foreach (MonoBehaviour c in prefab.GetComponentsInChildren<MonoBehaviour>(true))
             {
@@ -130,11 +131,10 @@ namespace Example
             { "Window_AlreadyBuyTip", c => { Child(c.transform, "TipsPanel", null); Child(c.transform, "FirstBuyPanel", null); if (c is Scrpts.Game01.Window_AlreadyBuyTip h) h.m_TipImage.gameObject.AddComponent<AspectRatioFitter>(); } },
             { "UIRoot", c => { if (c is belnolor.UIRoot) foreach (Type t in new[] { typeof(Camera), typeof(belnolor.TransitionManager) }) Child(c.transform, "UICamera", t); if (c is Game02.UIRoot g) g.m_PopPanel.gameObject.AddComponent<RectMask2D>(); if (c is Scrpts.Game01.UIRoot h) h.m_PopPanel.gameObject.AddComponent<RectMask2D>(); } },
             { "Window_Bag", c => { if (c is Game02.Window_Bag b) { b.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>(); b.m_BagItemPrefab = Engine.BlankPrefab("BagItem", typeof(RectTransform), typeof(Game02.BagItem)); b.m_BagItemPrefab.transform.SetParent(c.transform, false); } } },
-            { "M4WatchTv", c => ((Game02.M4WatchTv)c).m_tvSprite = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
             { "LightingPanel", c => { GameObject room = Engine.BlankPrefab("m_MyDarkRoom", typeof(RectTransform), typeof(Game02.FixLighting)); room.transform.SetParent(c.transform, false); ((Game02.LightingPanel)c).m_MyDarkRoom = room; } },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject = Engine.BlankPrefab("m_chunkObject", typeof(RectTransform), typeof(Image), typeof(Game02.PCMChunkObject)) },
-            { "StaffCaseLock", c => ((Game02.StaffCaseLock)c).m_Sprites = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray() },
             { "LockMazeBase", c => ((Game02.LockMazeBase)c).m_SetTrigger.gameObject.AddComponent<Button>() },
+            { "Knife", c => c.gameObject.AddComponent<Image>() }, { "Feather", c => c.gameObject.AddComponent<Image>() },
         };
 
         // The child at that path (made if missing), carrying that component.

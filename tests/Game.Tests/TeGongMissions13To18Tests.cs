@@ -11,18 +11,6 @@ namespace Game.Tests
 
     public partial class TeGongTests
     {
-        // Reads the open chat to its end.
-        static void ReadChat()
-        {
-            Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
-            Engine.RunFrames(2);
-            for (int i = 0; i < 20 && IsOpen(chat); i++)
-            {
-                chat.Btn_ContentClick();
-                Engine.RunFrames(1);
-            }
-        }
-
         // Drags the part with the pointer ending at that point of its parent.
         static void DragTo(Component part, Vector2 point)
         {
@@ -66,7 +54,7 @@ namespace Game.Tests
             Assert.Equal("0", lk.m_Texts[0].text);
             Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
             Assert.True(IsOpen(chat) && !GameDataManager.GetOpreationData("PCM13Switch"));
-            ReadChat();
+            EndChat();
             // 0, up to 1, 0, 0, 0, down from 0 to 9 opens it.
             Tap(lk, 0, 1, 0, 0, 0, 0, 2, 0);
             Assert.Equal("19", lk.m_Texts[1].text + lk.m_Texts[5].text);
@@ -126,7 +114,7 @@ namespace Game.Tests
             Engine.RunSeconds(1.5f);
             Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
             Assert.True(IsOpen(chat));
-            ReadChat();
+            EndChat();
             Assert.True(game.gameObject.activeSelf);
             Assert.Equal("100/100 160/160 Round 3", game.m_leftHpText.text + " " + game.m_rightHpText.text + " " + game.m_roundText.text);
 
@@ -136,7 +124,7 @@ namespace Game.Tests
                 game.ColorButton(5);
             }
             Assert.True(IsOpen(chat));
-            ReadChat();
+            EndChat();
             Assert.Equal("100/100 160/160", game.m_leftHpText.text + " " + game.m_rightHpText.text);
             // A skip with too little gold is refused.
             game.GameSkip();
@@ -151,10 +139,10 @@ namespace Game.Tests
                 game.ColorButton(t % 6);
             }
             Assert.True(GameDataManager.GetOpreationData(OperationName.PCM15PlayGame));
-            ReadChat();
+            EndChat();
             Assert.False(game.gameObject.activeSelf);
             Assert.True(IsOpen(bag));
-            ReadChat();
+            EndChat();
 
             // The corn grows once the game is won; the plant fades in and out and the result shows.
             Click(corn);
@@ -340,7 +328,7 @@ namespace Game.Tests
             Click(key);
             Click(door);
             Assert.False(bag.IsContain("PCM18Key"));
-            ReadChat();
+            EndChat();
             Window_Illustration art = mission.m_IllustrationObject;
             mission.showMission.gameObject.SetActive(false);
             mission.m_buttonObject.SetActive(false);

@@ -169,7 +169,7 @@ namespace Game.Tests
             // A second sudoku is skipped for gold: it shows its answer.
             SudokuLock paid = Part<SudokuLock>();
             paid.m_OpreationName = "PCM5SudokuSkip";
-            paid.m_Key = new[] { 3, 4, 5, 6, 7, 8, 9, 1 };
+            paid.m_Key = new[] { 3, 4, 5, 6, 7, 8, 9, 1, 2, 3, 4, 5 };
             paid.Init();
             paid.Btn_Open();
             Game.DataManager.Gold = 5;

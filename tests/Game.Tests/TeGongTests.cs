@@ -208,6 +208,17 @@ namespace Game.Tests
             }
         }
 
+        // Clicks through the open chat until it closes.
+        internal static void EndChat()
+        {
+            Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
+            Assert.True(Engine.RunUntil(() =>
+            {
+                chat.Btn_ContentClick();
+                return !IsOpen(chat);
+            }, 300));
+        }
+
         // A drag of the part by that much, sent to it as the input module sends it.
         internal static void Drag(Component part, Vector2 by)
         {
