@@ -90,14 +90,19 @@ namespace DG.Tweening
             bool writeLocal = local || mode == RotateMode.LocalAxisAdd;
             return Make(target, duration, tw =>
             {
-                Vector3 s = writeLocal ? target.localEulerAngles : target.eulerAngles;
-                Vector3 e;
                 if (mode == RotateMode.LocalAxisAdd)
                 {
-                    // Added about the local axes (exact for the one-axis turns the game uses).
-                    e = Add(s, end);
+                    // Added about the local axes step by step, so turns that overlap add up (exact for the one-axis turns the game uses).
+                    float done = 0f;
+                    return t =>
+                    {
+                        target.localEulerAngles = Add(target.localEulerAngles, new Vector3(end.x * (t - done), end.y * (t - done), end.z * (t - done)));
+                        done = t;
+                    };
                 }
-                else if (mode == RotateMode.Fast)
+                Vector3 s = writeLocal ? target.localEulerAngles : target.eulerAngles;
+                Vector3 e;
+                if (mode == RotateMode.Fast)
                 {
                     e = new Vector3(s.x + DeltaAngle(s.x, end.x), s.y + DeltaAngle(s.y, end.y), s.z + DeltaAngle(s.z, end.z));
                 }
@@ -107,7 +112,7 @@ namespace DG.Tweening
                 }
                 return t =>
                 {
-                    Vector3 v = t == 1f && mode != RotateMode.LocalAxisAdd ? end : Lerp(s, e, t);
+                    Vector3 v = t == 1f ? end : Lerp(s, e, t);
                     if (writeLocal)
                     {
                         target.localEulerAngles = v;

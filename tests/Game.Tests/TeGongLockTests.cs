@@ -123,11 +123,8 @@ namespace Game.Tests
 
             // Rotating dials turn by a step of 360 / max.
             LockRotateBase rotate = OpenPop<LockRotateBase>("LockRotateBase", l => { l.m_Key = new[] { 1, 3 }; l.m_MaxKey = 4; }, 2);
-            foreach (int i in new[] { 0, 1, 1 })
-            {
-                Tap(rotate, i);
-                Engine.RunSeconds(0.2f);
-            }
+            Tap(rotate, 0, 1, 1);
+            Engine.RunSeconds(0.2f);
             Assert.Equal(180f, rotate.m_Triggers[1].rectTransform.localEulerAngles.z, 1);
             Assert.False(Opened("LockRotateBase"));
             Tap(rotate, 1);
