@@ -120,7 +120,7 @@ namespace Example
         }
 
         // What the scene files give beyond the blank fields: children the code finds by name, the class a
-        // template carries, the products' ids.
+        // template carries, the products' ids, components the code looks up on an object it holds.
         static readonly Dictionary<string, Action<MonoBehaviour>> Parts = new Dictionary<string, Action<MonoBehaviour>>
         {
             { "GameLoading", c => { c.gameObject.AddComponent<CanvasGroup>(); Child(c.transform, "ProgressBar", typeof(ProgressBar)); } },
@@ -134,7 +134,8 @@ namespace Example
             { "LightingPanel", c => { GameObject room = Engine.BlankPrefab("m_MyDarkRoom", typeof(RectTransform), typeof(Game02.FixLighting)); room.transform.SetParent(c.transform, false); ((Game02.LightingPanel)c).m_MyDarkRoom = room; } },
             { "PCM15Game", c => ((Game02.PCM15Game)c).m_chunkObject = Engine.BlankPrefab("m_chunkObject", typeof(RectTransform), typeof(Image), typeof(Game02.PCMChunkObject)) },
             { "LockMazeBase", c => ((Game02.LockMazeBase)c).m_SetTrigger.gameObject.AddComponent<Button>() },
-            { "Knife", c => c.gameObject.AddComponent<Image>() }, { "Feather", c => c.gameObject.AddComponent<Image>() },
+            { "Knife", c => c.gameObject.AddComponent<Image>() },
+            { "Feather", c => c.gameObject.AddComponent<Image>() },
         };
 
         // The child at that path (made if missing), carrying that component.
