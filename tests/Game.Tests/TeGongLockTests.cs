@@ -257,6 +257,27 @@ namespace Game.Tests
             bag.SelectItem(Give("M3BeakerBlue"));
             Tap(set, 0);
             Assert.True(Opened("LockSetItemBase"));
+            // Without taking back (a lock of the scene), a slot refuses an item not its own; one set stays fixed when the lock is made anew.
+            LockSetItemBase OwnSlots()
+            {
+                LockSetItemBase l = Part<LockSetItemBase>();
+                l.m_OpreationName = "SetOwnItems";
+                l.m_ItemNames = new[] { "M3BeakerBlue", "M3BeakerRed" };
+                l.m_Triggers = l.m_Triggers.Take(2).ToArray();
+                l.Init();
+                return l;
+            }
+            set = OwnSlots();
+            bag.SelectItem(Give("M3BeakerRed"));
+            Tap(set, 0);
+            Assert.True(bag.IsContain("M3BeakerRed") && set.m_Triggers[0].raycastTarget);
+            Tap(set, 1);
+            Assert.False(bag.IsContain("M3BeakerRed") || set.m_Triggers[1].raycastTarget);
+            set = OwnSlots();
+            Assert.False(set.m_Triggers[1].raycastTarget);
+            bag.SelectItem(Give("M3BeakerBlue"));
+            Tap(set, 0);
+            Assert.True(GameDataManager.GetOpreationData("SetOwnItems"));
 
             // Maze: the piece is set from the bag, then walks where its cell lets it; the finish cell opens.
             System.Action<LockMazeBase> maze = l =>
@@ -284,6 +305,89 @@ namespace Game.Tests
             Assert.False(Opened("LockMazeBase"));
             Tap(mz, 1);
             Assert.True(Opened("LockMazeBase"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void SolvedLocksOpenAgainFromTheSaveShowingTheirKey()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(4);
+            // Each lock's flag is saved as solving it does; it is made again, as its scene holds it, once the mission is back.
+            List<System.Action> again = new List<System.Action>();
+            void Solved<T>(System.Action<T> data, System.Func<T, bool> showsKey) where T : LockBase
+            {
+                GameDataManager.SaveOperationData(typeof(T).Name + "Open");
+                again.Add(() =>
+                {
+                    T lk = Part<T>();
+                    lk.m_OpreationName = typeof(T).Name + "Open";
+                    lk.m_Triggers = lk.m_Triggers.Take(2).ToArray();
+                    data(lk);
+                    lk.Init();
+                    lk.Btn_Open();
+                    Engine.Frame();
+                    // Open: its key shown, its triggers off, its shut-state images hidden.
+                    Assert.True(showsKey(lk) && lk.m_Triggers.All(t => !t.raycastTarget) && lk.m_HideImages.All(i => i.color.a == 0), typeof(T).Name);
+                });
+            }
+            string Texts(Text[] texts) => string.Concat(texts.Select(t => t.text));
+            bool Turned(Image i, float z) => Mathf.Abs(i.rectTransform.localEulerAngles.z - z) < 0.1f;
+
+            // Text and number dials show their digits.
+            Solved<LockTextBase>(l => { l.m_Texts = l.m_Texts.Take(2).ToArray(); l.m_Key = new[] { 2, 1 }; }, l => Texts(l.m_Texts) == "21");
+            Solved<CodeCaseLock>(l => { l.m_Texts = l.m_Texts.Take(2).ToArray(); l.m_Key = new[] { 2, 1 }; }, l => Texts(l.m_Texts) == "21" && l.m_lib.transform.localPosition.Equals(new Vector3(0, 85, 0)));
+            Solved<PencilCaseLock>(l => { l.m_Texts = l.m_Texts.Take(2).ToArray(); l.m_Key = new[] { 2, 1 }; }, l => Texts(l.m_Texts) == "21" && !l.PencilcaseCard.activeSelf);
+            Solved<SudokuLock>(l => { l.m_Texts = l.m_Texts.Take(2).ToArray(); l.m_Key = new[] { 2, 1 }; }, l => Texts(l.m_Texts) == "21" && !l.m_breakButton.gameObject.activeSelf && !l.m_resetButton.gameObject.activeSelf);
+            Solved<TruckCaseLock>(l => { l.m_Texts = l.m_Texts.Take(2).ToArray(); l.m_Key = new[] { 2, 1 }; }, l => Texts(l.m_Texts) == "21");
+            Solved<LockNumberWordBase>(l => { l.m_Texts = l.m_Texts.Take(2).ToArray(); l.m_Key = new[] { 2, 1 }; }, l => Texts(l.m_Texts) == "21");
+            Solved<LockClickButton>(l => l.m_Key = "34", l => l.m_Text.text == "34");
+            Solved<PCM13ComputerEnter>(l => l.m_Key = "19", l => l.m_Text.text == "19");
+            Solved<LockEnglishWordBase>(l => l.m_Key = "Door", l => l.m_ContentText.text == "Door");
+            Solved<LockSwapBase>(l => l.m_Keys = new[] { "21" }, l => l.m_Texts.All(t => t.color.a == 0));
+            Solved<LockSliderText>(l => { l.m_Key = new[] { 1 }; l.m_ItemSpace = 20; }, l => l.m_ContentTrans[0].anchoredPosition.y == 20);
+
+            // Sprite dials show their key's sprites, also on the main view, the staff and the wall.
+            Solved<LockSpriteBase>(l => l.m_Key = new[] { 2, 1 }, l => l.m_Triggers[0].sprite == l.m_Sprites[2] && l.m_Triggers[1].sprite == l.m_Sprites[1]);
+            Solved<StaffMapCaseLock>(l => l.m_Key = new[] { 1, 1 }, l => l.m_Triggers[0].sprite == l.m_Sprites[1]);
+            Solved<M5CodeCaseLock>(l => { l.m_Key = new[] { 2, 1 }; l.m_mainTriggers = l.m_mainTriggers.Take(2).ToArray(); }, l => l.m_mainTriggers[0].sprite == l.m_Sprites[2]);
+            Solved<StaffCaseLock>(l => l.m_Key = new[] { 2, 1 }, l => l.m_staffImage[0].sprite == l.m_Sprites[2] && l.m_staffImage[1].color.a == 1);
+            Solved<WallGearLock>(l => l.m_Key = new[] { 2, 1 }, l => l.m_mainFormImages[0].sprite == l.m_Sprites[2] && l.m_slassImage.transform.localPosition.y == 158);
+            Solved<DrawingLock>(l => l.m_Key = new[] { 2, 1 }, l => l.m_Triggers[0].sprite == l.m_Sprites[2] && !l.m_breakButton.gameObject.activeSelf && l.m_drawImage.transform.localPosition.x == 292);
+            Solved<LarderPlanel>(l => l.m_Key = new[] { 1, 2 }, l => l.m_water[0].sprite == l.m_cupSprites1[1] && l.m_main_water[1].sprite == l.m_cupSprites2[2]);
+            Solved<DistributionBoxPanel>(l => l.m_Key = new[] { 1, 0 }, l => l.m_breakImage[0].color.a == 1 && l.m_breakImage[1].color.a == 0);
+            Solved<LockSelectBase>(l => l.m_Key = new List<int> { 1 }, l => l.m_Triggers.All(t => t.color.Equals(Color.grey)));
+
+            // Turning dials and gears stand at their key.
+            Solved<LockRotateBase>(l => { l.m_MaxKey = 4; l.m_Key = new[] { 1, 3 }; }, l => Turned(l.m_Triggers[0], 270) && Turned(l.m_Triggers[1], 90));
+            Solved<Locked>(l => { l.m_MaxKey = 4; l.m_Key = new[] { 1, 3 }; }, l => Turned(l.m_Triggers[0], 270));
+            Solved<SafePop>(l => { l.m_MaxKey = 4; l.m_Key = new[] { 1, 3 }; }, l => Turned(l.m_Triggers[1], 90));
+            Solved<WaterPipelineLock>(l => { l.m_MaxKey = 4; l.m_Key = new[] { 1, 3 }; }, l => Turned(l.m_Triggers[0], 270) && !l.m_breakButton.gameObject.activeSelf);
+            Solved<GearLock>(l => { l.m_MaxKey = 6; l.m_Key = new[] { -1, 1 }; }, l => Turned(l.m_Triggers[1], 300));
+
+            // Moving pieces stand where the key puts them.
+            Solved<LockMoveBase>(l => { l.m_Key = new[] { 2, 0 }; l.m_Distance = new Vector2(0, 10); }, l => l.m_MoveTrans[0].anchoredPosition == new Vector2(0, 20));
+            Solved<LockChessMoveBase>(l => { l.m_ColCount = 3; l.m_Key = new[] { 0, 1, 2, -1, 3, 4 }; l.m_Distance = new Vector2(50, 50); }, l => l.m_MoveTrans[2].anchoredPosition == new Vector2(50, -50));
+            Solved<LockMazeBase>(l => { l.m_ColDount = 2; l.m_FinishIndex = 3; l.m_OffsetDis = new Vector2(10, 10); }, l => l.m_ItemImage.rectTransform.anchoredPosition == new Vector2(10, -10) && !l.m_SetTrigger.raycastTarget);
+            Solved<LockHanoiTowerBase>(l => l.m_Infos = new[] { new LockHaoiTowerInfo { m_VerticalLayout = l.m_Triggers[0].rectTransform, m_Key = new[] { 1, 0 }, m_MyKey = new List<HanoiTowerPart>() } }, l => l.m_Parts[1].m_trans.parent == l.m_Triggers[0].rectTransform && !l.m_Parts[0].m_Trigger.raycastTarget);
+            Solved<LockRockerBase>(l => l.m_Key = "13", l => !l.m_Rocker.m_Trigger.raycastTarget);
+
+            // The beam, the sewer's box and the locks that show only their open images.
+            Solved<LockSequenceBase>(l => l.m_Key = "21", l => l.m_mission.m_keyImage.transform.localPosition.y == -240);
+            Solved<SewerPop>(l => l.m_Key = "12", l => !l.m_MyBox.activeSelf);
+            Solved<M6WallCaseLock>(l => l.m_Key = new[] { 3, 1 }, l => l.m_keyImage.transform.localPosition.Equals(new Vector3(-12, -36, 0)));
+            Solved<LockSequenceButtonBase>(l => l.m_Key = "21", l => true);
+            Solved<SafeDepositBoxLock>(l => l.m_Key = "001", l => true);
+            Solved<M17BassPanel>(l => l.m_Key = "21", l => true);
+            Solved<PCM18PianoPanel>(l => l.m_Key = "21", l => true);
+            Solved<WaterChannelPanel>(l => l.m_Key = new[] { 1, 2 }, l => true);
+
+            // Back at the start and in again: the mission's data comes from its file; every lock opens solved.
+            Game02.GameManager.Instance.BackToStart();
+            Game02.GameManager.Instance.StartMission(0);
+            Game02.GameManager.Instance.BackToStart();
+            Game02.GameManager.Instance.StartMission(4);
+            again.ForEach(a => a());
             TestGame.NoExceptions();
         }
 
