@@ -112,6 +112,23 @@ namespace Game.Tests
             Game02.GameManager.Instance.GoTo(9);
             mission.IClickLittleGameBut();
             Assert.Equal(MissionName.G2_Mission11, MissionManager.Instance.m_MissionNow.m_MissionName);
+
+            TestGame.NoExceptions();
+            // A new save with gold: in the yard, the paid way out takes 2 and goes on to mission 11 as the door does.
+            Launch();
+            Game02.GameManager.Instance.GoTo(9);
+            mission = MissionManager.Instance.m_MissionNow as Mission10;
+            EndChat();
+            SelectInBag("M10Pliers");
+            mission.IClickCutBut();
+            mission.IClickLittleGameBut();
+            EndChat();
+            Assert.True(mission.LittleGame.activeSelf);
+            Game.DataManager.Gold = 5;
+            mission.IClickCostBut();
+            Assert.Equal(3, Game.DataManager.Gold);
+            Assert.Equal(MissionName.G2_Mission11, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Assert.True(Window<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf && GameDataManager.GetSetttingData("Mission1Finish", "") == "10");
             TestGame.NoExceptions();
         }
 
@@ -223,6 +240,28 @@ namespace Game.Tests
             Assert.True(GameDataManager.GetOpreationData("IWin") && !sniper.Soldier2.gameObject.activeSelf);
             EndChat();
             Assert.Equal(MissionName.G2_Mission12, MissionManager.Instance.m_MissionNow.m_MissionName);
+
+            // Back in mission 11 after the win, the gun leads straight on to mission 12.
+            Game02.GameManager.Instance.GoTo(10);
+            EndChat();
+            (MissionManager.Instance.m_MissionNow as Mission11).IReadyTokill();
+            Assert.Equal(MissionName.G2_Mission12, MissionManager.Instance.m_MissionNow.m_MissionName);
+
+            TestGame.NoExceptions();
+            // A new save with gold: the paid skip takes 2 and ends the sniper game as the win does.
+            Launch();
+            Game02.GameManager.Instance.GoTo(10);
+            mission = MissionManager.Instance.m_MissionNow as Mission11;
+            EndChat();
+            SelectInBag("M11Pistolwithasilencer");
+            mission.IReadyTokill();
+            sniper = Placed<KillGamePanel>(mission.m_LittleGame.transform);
+            Game.DataManager.Gold = 5;
+            sniper.ICostGold();
+            Assert.True(Game.DataManager.Gold == 3 && GameDataManager.GetOpreationData("IWin") && !sniper.Soldier2.gameObject.activeSelf);
+            EndChat();
+            Assert.Equal(MissionName.G2_Mission12, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Assert.True(Window<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);
             TestGame.NoExceptions();
         }
 
@@ -368,6 +407,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Mission12WirePuzzlesResetAndOpenThroughTheirLockEntries()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(11);
+            Mission12 mission = MissionManager.Instance.m_MissionNow as Mission12;
+            EndChat();
+            LightingPop lighting = Placed<LightingPop>(mission);
+            GreenMgr green = Placed<GreenMgr>(mission, g => { g.m_OpreationName = "PCM12GreenMgr"; g.m_LightPop = lighting; });
+            RedMgr red = Placed<RedMgr>(mission, r => { r.m_OpreationName = "PCM12RedMgr"; r.m_MyGreen = green; });
+            red.Btn_Open();
+
+            // The reset entry shuts an opened layer again, on either puzzle.
+            red.IClickBut0();
+            green.IClickBut0();
+            red.LockReset();
+            green.LockReset();
+            Engine.RunSeconds(1);
+            Assert.True(red.m_MyImage[0].color.a == 1 && red.m_MyOpneImage[0].color.a == 0 && green.m_MyOpneImage[0].color.a == 0);
+
+            // The open entry skips the red wires to the green puzzle, and the green one lights the lamp, both saved.
+            red.LockOpen();
+            Assert.True(GameDataManager.GetOpreationData("PCM12RedMgr") && !red.gameObject.activeSelf && green.gameObject.activeSelf);
+            green.LockOpen();
+            Assert.True(GameDataManager.GetOpreationData("PCM12GreenMgr") && !green.gameObject.activeSelf && lighting.gameObject.activeSelf);
+            Assert.False(green.m_MyFixBut.raycastTarget);
+            EndChat();
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void Mission10KitchenMeasuresTheWaterCooksThePanAndKeepsTheFireAfterAReturn()
         {
             Launch();
@@ -397,6 +466,14 @@ namespace Game.Tests
             fridge.IClickBeef();
             Assert.True(bag.IsContain("M10Egg") && bag.IsContain("M10Beefshredded") && fridge.NullBut.raycastTarget);
             Engine.RunSeconds(1);
+            // Open and emptied, its empty shelf answers.
+            fridge.ITouchNullBut();
+            Assert.True(IsOpen(Window<Window_Chat>(WindowName.Window_Chat)));
+            EndChat();
+            // Shut, the fridge's empty shelf takes no clicks and says nothing.
+            fridge.IClickClose();
+            fridge.ITouchNullBut();
+            Assert.False(IsOpen(Window<Window_Chat>(WindowName.Window_Chat)) || fridge.NullBut.raycastTarget || fridge.RefrigeratorOpen.gameObject.activeSelf);
 
             // The cups of 10, 7 and 3: pouring back and forth gives nothing; the pours to 5 give the water once.
             GetWater cups = Placed<GetWater>(mission);
@@ -483,7 +560,11 @@ namespace Game.Tests
             Click(feather);
             Engine.RunSeconds(4);
             Assert.True(feather.m_Secret.raycastTarget && !bag.IsContain("M10Match"));
-            Assert.True(Placed<TablePop>(mission).m_Secret.raycastTarget);
+            TablePop table = Placed<TablePop>(mission);
+            Assert.True(table.m_Secret.raycastTarget);
+            // The burnt feather's place on the table tells its hint.
+            table.FeatherOver();
+            Assert.Equal("Text 21008", UIRoot.Instance.m_TopText.text);
 
             // Back from the start window, the mission is built anew: the fire still burns for the pan, the water is done.
             Window<Window_Common>(WindowName.Window_Common).Btn_BackToStart();

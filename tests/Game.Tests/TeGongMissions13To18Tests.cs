@@ -132,6 +132,12 @@ namespace Game.Tests
             Assert.Equal("Not enough gold.", cw.m_CWContent.text);
             cw.Btn_CWCancel();
             Assert.True(game.gameObject.activeSelf && !GameDataManager.GetOpreationData(OperationName.PCM15PlayGame));
+            // A restart after two turns sets the board back to its start.
+            game.ColorButton(1);
+            game.ColorButton(2);
+            Assert.Equal("Round 1", game.m_roundText.text);
+            game.GameRest();
+            Assert.Equal("100/100 160/160 Round 3", game.m_leftHpText.text + " " + game.m_rightHpText.text + " " + game.m_roundText.text);
 
             // Each colour in turn brings the enemy to 0: won and saved; after the chat the game closes and the bag is back.
             for (int t = 0; t < 40 && !GameDataManager.GetOpreationData(OperationName.PCM15PlayGame); t++)
@@ -151,6 +157,20 @@ namespace Game.Tests
             Engine.RunSeconds(2);
             Assert.True(corn.m_maizeImage.color.a == 0f && corn.m_showObject[0].activeSelf);
             Assert.True(GameDataManager.GetOpreationData("PCM15UseCorn"));
+
+            TestGame.NoExceptions();
+            // A new save with gold: the paid skip takes 2 and ends the colour game as the win does.
+            Launch();
+            Game.DataManager.Gold = 5;
+            Game02.GameManager.Instance.GoTo(14);
+            game = (MissionManager.Instance.m_MissionNow as Mission15).m_game;
+            Engine.RunSeconds(2.5f);
+            EndChat();
+            game.GameSkip();
+            Assert.True(Game.DataManager.Gold == 3 && GameDataManager.GetOpreationData(OperationName.PCM15PlayGame));
+            EndChat();
+            Assert.True(!game.gameObject.activeSelf && IsOpen(Window<Window_Bag>(WindowName.Window_Bag)));
+            EndChat();
             TestGame.NoExceptions();
         }
 

@@ -140,6 +140,22 @@ namespace Game.Tests
             Engine.RunSeconds(5);
             Assert.Equal(1, light.Lighting.color.a);
             Assert.Equal("Chat 220", ReadChatAndClose());
+
+            TestGame.NoExceptions();
+            // A new save with gold: the paid skip takes one and goes into the room as the climb does.
+            Launch();
+            Game02.GameManager.Instance.GoTo(6);
+            mission = (Mission7)MissionManager.Instance.m_MissionNow;
+            mission.m_IllustrationObject.Btn_Skip();
+            Window<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+            ReadChatAndClose();
+            wall = Part<BGmag>(mission.m_Pop.transform);
+            Engine.Frame();
+            Game.DataManager.Gold = 3;
+            wall.ICostGold();
+            Assert.True(Game.DataManager.Gold == 2 && GameDataManager.GetOpreationData("GoRoom") && !mission.m_Pop.activeSelf);
+            Assert.True(Window<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);
+            Assert.Equal("Chat 201", ReadChatAndClose());
             TestGame.NoExceptions();
         }
 
