@@ -148,7 +148,11 @@ namespace belnolor
                     Camera.main.DOShakePosition(0.25f, 5f, 100, 90f, false).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo).OnComplete(() =>
                     {
                         m_RealBg.enabled = m_RealBg.raycastTarget = false;
-                        m_Chat.StartChat("5", true);
+                        // With a chat or guide on show chat 5 cannot start; the checks run again and retry it.
+                        if (!m_Chat.StartChat("5", true))
+                        {
+                            m_ChargeChat = true;
+                        }
                     });
                 });
                 return;

@@ -198,12 +198,12 @@ namespace belnolor
         /// <param name="FinishCallBack">处理完成回调</param>
         public void HideBlack(bool RightNow, TweenCallback FinishCallBack = null)
         {
-            // Always fades from full black. With RightNow set, raycastTarget is left as it was, so
-            // input stays blocked.
+            // Always fades from full black.
             m_LoadImage.color = Color.black;
             if (RightNow)
             {
                 m_LoadImage.color = Color.clear;
+                m_LoadImage.raycastTarget = false;
                 if (FinishCallBack != null)
                     FinishCallBack();
             }

@@ -141,6 +141,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BlackHiddenAtOnceLetsInputThroughAgain()
+        {
+            Play<MissionBase>(MissionName.Mission2);
+
+            UIRoot.Instance.ShowBlack(true);
+            Assert.True(UIRoot.Instance.m_LoadImage.raycastTarget);
+            UIRoot.Instance.HideBlack(true);
+            Assert.Equal(0f, UIRoot.Instance.m_LoadImage.color.a);
+            Assert.False(UIRoot.Instance.m_LoadImage.raycastTarget);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void BagGetsSelectsUsesAndDeletesItemsAndOpensTheirPops()
         {
             Play<MissionBase>(MissionName.Mission2);
@@ -222,6 +235,35 @@ namespace Game.Tests
                 "Guide11", "Guide12", "Guide13", "Guide14", "Guide17", "Guide18", "Guide19" }, steps);
             Assert.True(Data.IsFirstIn);
             Assert.True(Data.GetOpreationData("WatchChat45"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void Mission1Chat5AfterThePaintingWaitsOutAGuideOnShow()
+        {
+            TestGame.Start();
+            foreach (string op in new[] { "WatchChat3", "WatchChat4", "WatchChat45", "DrawM1Paint" })
+            {
+                Data.SaveOperationData(op);
+            }
+            GameManager.Instance.StartMission(MissionName.Mission1);
+            WaitFor<Mission1>(MissionName.Mission1);
+            Engine.Frame();
+
+            // While the shake runs, the player closes the locked box: chat 64, then its guide.
+            M1Box box = Part<M1Box>("M1Box");
+            box.m_OpreationName = "OpenM1Box";
+            box.Init();
+            box.Btn_Open();
+            UIRoot.Instance.Btn_PopClose();
+            Read();
+            Engine.RunSeconds(2f);
+            Assert.True(UIRoot.Instance.m_Guide.gameObject.activeSelf);
+            UIRoot.Instance.m_Guide.Complete();
+            Engine.RunSeconds(2f);
+
+            Assert.True(Chat.m_IsChatting);
+            Assert.Equal("（对话5）", Chat.m_ContentText.text);
             TestGame.NoExceptions();
         }
 
