@@ -149,10 +149,13 @@ namespace belnolor
             OpenCWYesNo();
             m_YesCallback = () =>
             {
-                // The reward callback runs whatever the ad's success flag reports.
+                // The reward callback runs only for a watched ad.
                 AdManager.Instance.ShowRewardAd((issucceed) =>
                 {
-                    AdFinishCallback();
+                    if (issucceed)
+                    {
+                        AdFinishCallback();
+                    }
                 });
             };
            

@@ -226,12 +226,9 @@ namespace belnolor
             }
             else
             {
-                // On the animated path the trigger is turned off while the title fades in;
-                // HideMissionName's animated path turns it back on, the opposite of the immediate
-                // paths.
                 m_MissionNameBg.Show();
                 m_MissionNameText.Show();
-                m_MapTrigger.raycastTarget = false;
+                m_MapTrigger.raycastTarget = true;
             }
         }
 
@@ -247,7 +244,7 @@ namespace belnolor
             {
                 m_MissionNameBg.Hide();
                 m_MissionNameText.Hide();
-                m_MapTrigger.raycastTarget = true;
+                m_MapTrigger.raycastTarget = false;
             }
         }
 
@@ -305,17 +302,17 @@ namespace belnolor
             m_ScreenImage.raycastTarget = false;
             if (rightNow)
             {
-                // Immediate hide jumps the fade to its transparent end and drops the caption
-                // image.
+                // Immediate hide jumps the fade to its transparent end and drops the captions.
                 m_ScreenImage.DOComplete();
-                m_TitleImage.enabled = false;
+                m_TitleImage.enabled = m_TitleText.enabled = false;
             }
             else
             {
-                // Animated hide replays the fade from opaque to clear while the caption fades out
+                // Animated hide replays the fade from opaque to clear while the captions fade out
                 // alongside.
                 m_ScreenImage.DORestart(true);
                 m_TitleImage.DOFade(0, 1f);
+                m_TitleText.DOFade(0, 1f);
             }
         }
 

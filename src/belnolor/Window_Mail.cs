@@ -38,7 +38,7 @@ namespace belnolor
                   // animation does nothing.
                   m_AppriseTrigger.raycastTarget = m_CancelTrigger.raycastTarget = true;
               });
-            m_AppriseTrigger.SetActive(false);
+            m_AppriseTrigger.raycastTarget = m_CancelTrigger.raycastTarget = false;
         }
 
         public void Btn_MailClick()

@@ -394,6 +394,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RatingWindowOffersItsRateButtonAfterTheSpinAndRatingGivesGold()
+        {
+            Play(MissionName.Mission2);
+            Window_Mail mail = WindowManager.Instance.OpenWindow<Window_Mail>(WindowName.Window_Mail);
+            Engine.Frame();
+            Assert.False(mail.m_AppriseTrigger.raycastTarget);
+            Engine.RunSeconds(1.1f);
+            Assert.True(mail.m_AppriseTrigger.gameObject.activeSelf);
+            Assert.True(mail.m_AppriseTrigger.raycastTarget);
+
+            int gold = GameDataManager.Instance.GoldCount;
+            mail.Btn_MailClick();
+            Answer(true);
+            Assert.True(GameDataManager.Instance.IsApprise);
+            Assert.Equal(gold + 3, GameDataManager.Instance.GoldCount);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void MapSwitchesToThePairedSceneWithACrossFade()
         {
             Window_Common hud = Play(MissionName.Mission8, 4);
@@ -427,6 +446,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TitleFadedInOpensTheMapAndFadedOutDoesNot()
+        {
+            Window_Common hud = Play(MissionName.Mission8, 4);
+
+            hud.HideMissionName();
+            Assert.False(hud.m_MapTrigger.raycastTarget);
+            hud.ShowMissionName();
+            Assert.True(hud.m_MapTrigger.raycastTarget);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void TypedCaptionGoesWithTheBlackScreen()
+        {
+            Window_Common hud = Play(MissionName.Mission2);
+            bool typed = false;
+
+            hud.ShowBlackScreen("2083", () => typed = true);
+            Engine.RunSeconds(1f);
+            Assert.True(typed);
+            hud.HideBlackScreen();
+            Engine.RunSeconds(1.1f);
+            Assert.Equal(0f, hud.m_TitleText.color.a);
+            hud.ShowBlackScreen("2083", () => { });
+            hud.HideBlackScreen(true);
+            Assert.False(hud.m_TitleText.enabled);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void LuckyDrawFromTheHudSpinsAndShowsTheGoldInTheHud()
         {
             Window_Common hud = Play(MissionName.Mission2);
@@ -443,6 +492,21 @@ namespace Game.Tests
             Assert.True(lucky.m_CloseBtn.gameObject.activeSelf);
             Assert.Equal(count - 1, Game.DataManager.LuckyCount);
             Assert.Equal(GameDataManager.Instance.GoldCount.ToString(), hud.m_GoldText.text);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void AdConfirmGivesItsRewardOnlyForAWatchedAd()
+        {
+            Play(MissionName.Mission2);
+            int done = 0;
+
+            WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowADConfirm(3, () => done++);
+            Answer(true);
+            Assert.Equal(1, done);
+            // The SDK's answer for a skipped video, to the handler the dialog's ad call registered.
+            ASCSDKInterface.Instance.OnVideoCallBack(ASCSDKInterface.CallBackStatus.kCallBackFail);
+            Assert.Equal(1, done);
             TestGame.NoExceptions();
         }
 
