@@ -62,6 +62,7 @@ namespace belnolor
             {
                 UIRoot.Instance.ShowFloatingText("连接服务器失败，请检查网络！", true);
             }
+            request.Dispose();
             CoroutineManager.Instance.RemoveCoroutine("ExchangeRequest");
             UIRoot.Instance.CloseLoading(false);
         }

@@ -286,11 +286,8 @@ namespace belnolor
             }
             else
             {
-                // In single-button mode this writes to the yes label, not the OK label that
-                // OpenCWOk shows.
-                m_CWYesText.text = btnTxts[0];
-
                 OpenCWOk();
+                m_CWOKText.text = btnTxts[0];
       
             }
             m_CWTitleText.text = string.Empty;

@@ -114,8 +114,9 @@ namespace belnolor
             else if(GameDataManager.Instance.ChapterIndex >= 5)
             {
                 m_ChangeMail.enabled = true;
-                // This punch loop is started on every Open that reaches this branch and is never
-                // paused in Close.
+                // The loop of an earlier Open is put back and dropped first, so one loop runs.
+                m_ChangeMail.rectTransform.DORewind();
+                m_ChangeMail.rectTransform.DOKill();
                 m_ChangeMail.rectTransform.DOPunchRotation(new Vector3(0, 0, 10), 1, 7).SetLoops(-1, LoopType.Yoyo);
 
             }

@@ -48,14 +48,14 @@ namespace belnolor
             else
             {
                 // Walks back from StepNow to 1 and shows the newest tip already unlocked. Index 0
-                // is never checked. This path returns right after base.Open, so the banner call at
-                // the end of Open is not reached.
+                // is never checked.
                 for (int i = GameDataManager.Instance.StepNow; i > 0; i--)
                 {
                     if (GameDataManager.Instance.GetPurchaseInfo("UnLockTip" + i))
                     {
                         ShowTip(i);
                         base.Open();
+                        AdManager.Instance.HideBannerAd();
                         return;
                     }
                 }
