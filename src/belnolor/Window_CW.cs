@@ -149,10 +149,13 @@ namespace belnolor
             OpenCWYesNo();
             m_YesCallback = () =>
             {
-                // The reward callback runs whatever the ad's success flag reports.
+                // The reward callback runs only for a watched ad.
                 AdManager.Instance.ShowRewardAd((issucceed) =>
                 {
-                    AdFinishCallback();
+                    if (issucceed)
+                    {
+                        AdFinishCallback();
+                    }
                 });
             };
            
@@ -283,11 +286,8 @@ namespace belnolor
             }
             else
             {
-                // In single-button mode this writes to the yes label, not the OK label that
-                // OpenCWOk shows.
-                m_CWYesText.text = btnTxts[0];
-
                 OpenCWOk();
+                m_CWOKText.text = btnTxts[0];
       
             }
             m_CWTitleText.text = string.Empty;
