@@ -102,6 +102,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachMissionKeepsItsOwnFlagsUntilTheSaveIsDeleted()
+        {
+            GameManager gm = Launch();
+            gm.StartGame();
+            GameDataManager.SaveOperationData("M1Lock");
+            gm.StartMission(1);
+            Assert.False(GameDataManager.GetOpreationData("M1Lock"));
+            gm.StartMission(0);
+            Assert.True(GameDataManager.GetOpreationData("M1Lock") && GameDataManager.GetOpreationData("M1Lock", MissionName.Mission1));
+            gm.BackToStart();
+            Win<Window_Start>(WindowName.Window_Start).Btn_DeleteInfos();
+            Assert.False(GameDataManager.GetOpreationData("M1Lock"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void HintsAreViewedAndBoughtWithGoldUntilGoldRunsShort()
         {
             Launch().StartGame();

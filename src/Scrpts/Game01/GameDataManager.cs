@@ -317,7 +317,7 @@ namespace Scrpts.Game01
             SerializationDictionary<string, string> datas = null;
             try
             {
-                datas = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile("Misssion_HC"));
+                datas = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile(m_MissionFileName));
             }
             catch (Exception e)
             {
@@ -434,7 +434,7 @@ namespace Scrpts.Game01
                 m_MissionDic.Add(Key, value);
             }
             string json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
-            FileManager.WriteFile("Misssion_HC", json);
+            FileManager.WriteFile(m_MissionFileName, json);
         }
 
         public static bool GetOpreationData(string Key)
@@ -461,7 +461,7 @@ namespace Scrpts.Game01
             string json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
             // SaveOperationData sets SaveTime, but SaveMissionData does not.
             SaveTime = true;
-            FileManager.WriteFile("Misssion_HC", json);
+            FileManager.WriteFile(m_MissionFileName, json);
         }
 
         /// <summary>

@@ -62,6 +62,7 @@ namespace Scrpts.Game01
             // (Window_Start.Btn_DeleteInfos) or for another mission; the same mission keeps its bag.
             if (Bag == null || GameDataManager.m_MissionDic == null || MissionIndex != GameDataManager.LastMission)
             {
+                GameDataManager.DeleteMissionDic();
                 GameDataManager.GetMissionDatas(MissionIndex);
                 GameDataManager.LastMission = MissionIndex;
                 if (Bag != null)

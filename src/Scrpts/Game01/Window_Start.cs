@@ -61,7 +61,10 @@ namespace Scrpts.Game01
             // does not also change audio.
             bool sound = GameDataManager.IsOpenSound;
             FileManager.DeleteFile("BagData_HC");
-            FileManager.DeleteFile("Misssion_HC");
+            foreach (string name in Enum.GetNames(typeof(MissionName)))
+            {
+                FileManager.DeleteFile(name);
+            }
             GameDataManager.m_BagData.Clear();
             GameDataManager.DeleteMissionDic();
             GameDataManager.m_SettingDic.Remove("Mission1Finish");
