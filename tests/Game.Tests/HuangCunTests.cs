@@ -118,6 +118,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeleteSaveOfTheMissionDropsItsBagAndFlags()
+        {
+            GameManager gm = Launch();
+            gm.StartGame();
+            GameDataManager.SaveGetBagData("M1Key");
+            GameDataManager.SaveOperationData("M1Lock");
+            gm.BackToStart();
+            Win<Window_Start>(WindowName.Window_Start).DeleteSave();
+            gm.StartGame();
+            Assert.True(GameDataManager.m_BagData.Count == 0 && Bag.m_ItemList.Count == 0);
+            Assert.False(GameDataManager.GetOpreationData("M1Lock"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void HintsAreViewedAndBoughtWithGoldUntilGoldRunsShort()
         {
             Launch().StartGame();

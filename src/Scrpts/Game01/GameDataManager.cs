@@ -132,7 +132,7 @@ namespace Scrpts.Game01
         public static void ClearMissionDatas(int MissionIndex)
         {
             string _MissonFileName = ((MissionName)MissionIndex).ToString();
-            string _BagFileName = ((MissionName)MissionIndex).ToString() + "Bag";
+            string _BagFileName = "BagData_HC";
             FileManager.DeleteFile(_MissonFileName);
             FileManager.DeleteFile(_BagFileName);
         }
