@@ -220,8 +220,10 @@ namespace Game.Tests
             GameDataManager.SaveGetBagData("LockChessMoveBase");
             Bag.ResetBagInfo();
             PopBase pop = Object.Instantiate(GameHost.MakePrefab("hc_prefabs", "PopBase"), Now.transform).GetComponent<PopBase>();
+            pop.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 300);
             pop.Btn_Open();
             Assert.True(pop.transform.parent == MissionManager.Instance.m_PopPanel && UIRoot.Instance.m_PopCloseMask.enabled);
+            Assert.Equal(new Vector2(680, 380), UIRoot.Instance.m_PopFg.rectTransform.sizeDelta);
             Common.Btn_PopClose();
             Assert.False(pop.gameObject.activeSelf || UIRoot.Instance.m_PopCloseMask.enabled);
 

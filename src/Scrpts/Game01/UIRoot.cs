@@ -300,7 +300,8 @@ namespace Scrpts.Game01
                 m_PopPanel.sizeDelta = Size;
                 m_PopFgTrans.sizeDelta = Size + new Vector2(80f, 80f);
             }
-            m_PopFgTrans.sizeDelta = new Vector2(700, 400);
+            else
+                m_PopFgTrans.sizeDelta = new Vector2(700, 400);
         }
 
         public void HidePops()
