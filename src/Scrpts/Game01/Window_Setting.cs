@@ -21,7 +21,7 @@ namespace Scrpts.Game01
         public GameObject m_HorizontalGo;
         public GameObject m_MoreGameGo;
 
-        private int m_NowLanguage;
+        private int m_NowLanguage = -1;
 
         private Tweener m_SoundTweener;
 
@@ -53,8 +53,8 @@ namespace Scrpts.Game01
 
         public void RefreshLanguage()
         {
-            // Skips the rebuild when the cached language already matches; the field starts at 0,
-            // so language 0 is not laid out on the first open.
+            // Skips the rebuild when the cached language already matches; the field starts at -1,
+            // so the first open always lays out.
             if (m_NowLanguage == GameDataManager.Language)
             {
                 return;
