@@ -83,7 +83,7 @@ namespace Scrpts.Game01
 
             // PlayOneShot overlaps the effect with whatever the source is playing and leaves its
             // assigned clip unchanged.
-            m_ASBGM.PlayOneShot(AC);
+            m_ASEffect.PlayOneShot(AC);
         }
         public void PlayLoopEffect(SoundName SoundName)
         {

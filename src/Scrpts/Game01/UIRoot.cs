@@ -220,7 +220,8 @@ namespace Scrpts.Game01
         {
             m_LoadingBg.color = Color.black;
             m_LoadingBg.raycastTarget = true;
-            m_LoadingSignTweener.Restart();
+            if (ShowLoadIcon)
+                m_LoadingSignTweener.Restart();
         }
 
         /// <summary>
