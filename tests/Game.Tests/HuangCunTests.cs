@@ -102,6 +102,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachMissionKeepsItsOwnFlagsUntilTheSaveIsDeleted()
+        {
+            GameManager gm = Launch();
+            gm.StartGame();
+            GameDataManager.SaveOperationData("M1Lock");
+            gm.StartMission(1);
+            Assert.False(GameDataManager.GetOpreationData("M1Lock"));
+            gm.StartMission(0);
+            Assert.True(GameDataManager.GetOpreationData("M1Lock") && GameDataManager.GetOpreationData("M1Lock", MissionName.Mission1));
+            gm.BackToStart();
+            Win<Window_Start>(WindowName.Window_Start).Btn_DeleteInfos();
+            Assert.False(GameDataManager.GetOpreationData("M1Lock"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void DeleteSaveOfTheMissionDropsItsBagAndFlags()
+        {
+            GameManager gm = Launch();
+            gm.StartGame();
+            GameDataManager.SaveGetBagData("M1Key");
+            GameDataManager.SaveOperationData("M1Lock");
+            gm.BackToStart();
+            Win<Window_Start>(WindowName.Window_Start).DeleteSave();
+            gm.StartGame();
+            Assert.True(GameDataManager.m_BagData.Count == 0 && Bag.m_ItemList.Count == 0);
+            Assert.False(GameDataManager.GetOpreationData("M1Lock"));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void HintsAreViewedAndBoughtWithGoldUntilGoldRunsShort()
         {
             Launch().StartGame();
@@ -189,8 +220,10 @@ namespace Game.Tests
             GameDataManager.SaveGetBagData("LockChessMoveBase");
             Bag.ResetBagInfo();
             PopBase pop = Object.Instantiate(GameHost.MakePrefab("hc_prefabs", "PopBase"), Now.transform).GetComponent<PopBase>();
+            pop.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 300);
             pop.Btn_Open();
             Assert.True(pop.transform.parent == MissionManager.Instance.m_PopPanel && UIRoot.Instance.m_PopCloseMask.enabled);
+            Assert.Equal(new Vector2(680, 380), UIRoot.Instance.m_PopFg.rectTransform.sizeDelta);
             Common.Btn_PopClose();
             Assert.False(pop.gameObject.activeSelf || UIRoot.Instance.m_PopCloseMask.enabled);
 

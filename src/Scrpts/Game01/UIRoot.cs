@@ -220,7 +220,8 @@ namespace Scrpts.Game01
         {
             m_LoadingBg.color = Color.black;
             m_LoadingBg.raycastTarget = true;
-            m_LoadingSignTweener.Restart();
+            if (ShowLoadIcon)
+                m_LoadingSignTweener.Restart();
         }
 
         /// <summary>
@@ -300,7 +301,8 @@ namespace Scrpts.Game01
                 m_PopPanel.sizeDelta = Size;
                 m_PopFgTrans.sizeDelta = Size + new Vector2(80f, 80f);
             }
-            m_PopFgTrans.sizeDelta = new Vector2(700, 400);
+            else
+                m_PopFgTrans.sizeDelta = new Vector2(700, 400);
         }
 
         public void HidePops()
