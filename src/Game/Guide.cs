@@ -88,6 +88,8 @@ namespace Game
 
             m_GuideType = GuideType;
             m_FinishCallBack = FinishCallBack;
+            // A hint finger may have turned the background off; a guide dims and blocks again.
+            GetComponent<Image>().enabled = true;
             gameObject.SetActive(true);
             //手指动画
             Vector2 Pos1 = Pos + new Vector2(10, 10);
@@ -183,8 +185,10 @@ namespace Game
 
             if (DataManager.GameType == 2)
             {
-                // Game 2 sends to the second hit, expecting the overlay to be the first; fewer
-                // than two hits throws.
+                // Game 2 sends to the second hit, expecting the overlay to be the first; with
+                // nothing under the overlay the click is dropped.
+                if (results.Count < 2)
+                    return;
                 ExecuteEvents.Execute<T>(results[1].gameObject, data, function);
                 Complete();
             }

@@ -305,6 +305,15 @@ namespace Game.Tests
             Assert.Equal(1, hint.color.a);
             Engine.RunSeconds(12);
             Assert.Equal(0, hint.color.a);
+
+            // A later guide dims and blocks again; TeGong's drops a tap in a hole with nothing under it.
+            DataManager.GameType = 2;
+            belnolor.UIRoot.Instance.m_WindowPanels[0].gameObject.SetActive(false);
+            belnolor.UIRoot.Instance.m_LoadImage.raycastTarget = false;
+            guide.InitClick(new Vector2(300, -200), 40, "StepU");
+            Assert.True(guide.GetComponent<Image>().enabled);
+            Assert.Equal(guide.gameObject, Engine.ClickAt(guide.transform.TransformPoint(new Vector3(265, -200, 0))));
+            Assert.True(guide.gameObject.activeSelf);
             TestGame.NoExceptions();
         }
     }
