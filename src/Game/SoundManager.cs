@@ -70,9 +70,9 @@ namespace Game
                 ac = AssetBundleManager.Instance.LoadAsset<AudioClip>(AssetBundleNames.startsounds, SoundName.ToString());
                 m_ACDic.Add(SoundName, ac);
             }
-            if (m_ASBGM != null)
+            if (m_ASEffect != null)
             {
-                m_ASBGM.PlayOneShot(ac);
+                m_ASEffect.PlayOneShot(ac);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Game
 
         public void PlayBGM()
         {
-            if (DataManager.IsOpenSound == false && m_ASBGM == null)
+            if (DataManager.IsOpenSound == false || m_ASBGM == null)
                 return;
             m_ASBGM.Play();
         } 

@@ -77,6 +77,8 @@ namespace Game.Tests
             Assert.False(DataManager.IsOpenSound);
             Assert.False(SoundManager.Instance.m_ASBGM.isPlaying);
             Assert.Equal(0, PlayerPrefs.GetInt("Sound", 1));
+            SoundManager.Instance.PlayBGM();
+            Assert.False(SoundManager.Instance.m_ASBGM.isPlaying);
             Assert.Same(menu.m_SoundBtnSprites[1], menu.m_SoundBtnImage.sprite);
 
             int gold = DataManager.Gold;
