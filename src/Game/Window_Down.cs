@@ -55,7 +55,6 @@ namespace Game
                     StartCoroutine(UnZipFile(path, ExtractPath));
 
                     ASCSDKInterface.Instance.DownloadSuccess(flieName);
-                    DataManager.SaveSetting(gameName, gameName);
                     GameAnalysis.DownEvent("下载成功_" + gameName);
                 }
                 else
@@ -89,10 +88,18 @@ namespace Game
             downloadThread.Start();
         }
         private bool isZipOk;
+        private bool isZipFail;
         void unzipfile()
         {
-            UnZip(m_ZipFile, m_TargetDirectory);
-            isZipOk = true;
+            try
+            {
+                UnZip(m_ZipFile, m_TargetDirectory);
+                isZipOk = true;
+            }
+            catch (Exception)
+            {
+                isZipFail = true;
+            }
         }
 
         /// <summary>
@@ -178,10 +185,21 @@ namespace Game
             }
             else if(isZipOk)
             {
-                m_UnpackText.DOComplete();
+                m_UnpackText.DOKill();
                 UnpackObj.SetActive(false);
                 isZipOk = false;
+                DataManager.SaveSetting(m_GameName, m_GameName);
                 m_GoGameObj.SetActive(true);
+            }
+            else if (isZipFail)
+            {
+                m_UnpackText.DOKill();
+                UnpackObj.SetActive(false);
+                DownObj.SetActive(true);
+                isZipFail = false;
+                m_Text.text = "错误!";
+                OnCallBack(false);
+                m_TryObj.SetActive(true);
             }
         }
         public void Btn_GoGame()

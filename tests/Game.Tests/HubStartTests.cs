@@ -211,6 +211,15 @@ namespace Game.Tests
             Assert.True(RealRunUntil(() => down.m_TryObj.activeSelf));
             Assert.Equal("错误!", down.m_Text.text);
 
+            // A broken file fails to unpack: an error and a retry button again, no version key.
+            string served = Path.Combine(work, "server", "huangcun" + HC_Game.ver + ".zip");
+            File.WriteAllText(served, "not a zip");
+            down.Btn_OnTry();
+            Assert.True(RealRunUntil(() => down.m_TryObj.activeSelf));
+            Assert.Equal("错误!", down.m_Text.text);
+            Assert.Equal("", DataManager.GetSetttingData("HuangCun" + HC_Game.ver, ""));
+            File.Delete(served);
+
             // Retry with the file served: progress, unzip into DownRes, the version key, then the game.
             MakeZip(work, "huangcun" + HC_Game.ver + ".zip", DataManager.gameConfig.list[1].ABNames);
             down.Btn_OnTry();
