@@ -93,7 +93,7 @@ namespace Game02
                 m_ACDic.Add(SoundName, ac);
             }
             // PlayOneShot overlays the effect without replacing the source's current clip.
-            m_ASBGM.PlayOneShot(ac);
+            m_ASEffect.PlayOneShot(ac);
         }
         /// <summary>
         /// 播放按钮音效

@@ -231,7 +231,7 @@ namespace Game02
                 m_ChImages[SideIndex].color = Color.white;
                 m_ChNameTexts[SideIndex].color = Color.white;
                 m_ChNameBg[SideIndex].color = Color.white;
-
+                m_LastSide = SideIndex;
             }
             else
             {
@@ -294,14 +294,15 @@ namespace Game02
             }
 
 
-            // Finished callbacks run after the window has closed, and the field is cleared only
-            // after they return.
+            // Finished callbacks run after the window has closed. The field is cleared before they
+            // run, so a callback that starts the next chat can register that chat's callback.
             base.Close();   
 
             if(m_FinishedCallBack != null)
             {
-                m_FinishedCallBack();
+                Action FinishedCallBack = m_FinishedCallBack;
                 m_FinishedCallBack = null;
+                FinishedCallBack();
             }
         }
 

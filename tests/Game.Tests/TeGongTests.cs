@@ -67,6 +67,8 @@ namespace Game.Tests
             GameDataManager.SaveOperationData("M2Done");
             Window<Window_Bag>(WindowName.Window_Bag).GetItem(GameDataManager.GetItemInfo("M1Broom"), false);
             Window<Window_Common>(WindowName.Window_Common).Btn_BackToStart();
+            // Its button sound goes through the effects' source, not the music's.
+            Assert.True(SoundManager.Instance.m_ASEffect.LastOneShot != null && SoundManager.Instance.m_ASBGM.LastOneShot == null);
             Window_Setting setting = Window<Window_Setting>(WindowName.Window_Setting);
             Assert.True(setting.m_HorizontalGo.activeSelf);
             setting.Btn_Home();
@@ -145,6 +147,38 @@ namespace Game.Tests
             chat.Btn_ContentClick();
             Engine.RunFrames(3);
             Assert.True(GameDataManager.GetQuidData("PlayIllustration") && IsOpen(chat));
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
+        public void ChatSeatsANewSpeakerOppositeTheLastOneAndRunsTheFinishOfAChatItOpens()
+        {
+            Launch();
+            // Soldier A, Soldier B, A again, then Headquarters: the newcomer takes B's side, not A's.
+            string[] lines = { "1_1", "2_1", "3_1", "5_1" };
+            GameDataManager.m_ChatParagraphDic["T"] = lines;
+            for (int i = 0; i < 4; i++)
+            {
+                GameDataManager.m_ChatManDic[lines[i]] = new[] { 1, 2, 1, 3 }[i];
+            }
+            Window_Chat.ChargeStartChat("T", false);
+            Window_Chat chat = Window<Window_Chat>(WindowName.Window_Chat);
+            Engine.RunFrames(2);
+            for (int i = 0; i < 6; i++)
+            {
+                chat.Btn_ContentClick();
+            }
+            Assert.Equal("Headquarters Soldier A", chat.m_ChNameTexts[0].text + " " + chat.m_ChNameTexts[1].text);
+
+            // Its finish opens the next chat with a finish of its own, which runs when that one ends.
+            bool finished = false;
+            Window_Chat.SetFinishCallBack(() =>
+            {
+                Window_Chat.ChargeStartChat("6", false);
+                Window_Chat.SetFinishCallBack(() => finished = true);
+            });
+            EndChat();
+            Assert.True(finished);
             TestGame.NoExceptions();
         }
 
