@@ -37,7 +37,8 @@ namespace Game02
             {
                 for (int i = 0; i < m_MyKey.Length; i++)
                 {
-                    if (m_MyKey[i] != m_Key[i])
+                    // A turn past the key's length is wrong as well.
+                    if (i >= m_Key.Length || m_MyKey[i] != m_Key[i])
                     {
                         m_Triggers[0].raycastTarget = false;
                         m_Triggers[1].raycastTarget = false;

@@ -180,7 +180,10 @@ namespace Game02
         {
             m_LoadingBg.color = Color.black;
             m_LoadingBg.raycastTarget = true;
-            m_LoadingSignTweener.Restart();
+            if (ShowLoadIcon)
+            {
+                m_LoadingSignTweener.Restart();
+            }
         }
         public void CloseLoading(bool Fade = false)
         {
@@ -248,7 +251,10 @@ namespace Game02
                 // The frame is 40 units larger than the cut-out on every side.
                 m_PopFgTrans.sizeDelta = Size + new Vector2(80, 80);
             }
-            m_PopFgTrans.sizeDelta = new Vector2(700, 400);
+            else
+            {
+                m_PopFgTrans.sizeDelta = new Vector2(700, 400);
+            }
         }
         public void HidePops()
         {

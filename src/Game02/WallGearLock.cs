@@ -133,10 +133,9 @@ namespace Game02
             {
                 if (m_MyKey[i] != m_Key[i])
                 {
-                    // A straight pipe also counts as solved two steps past the key. The check only
-                    // accepts m_Key+2, not m_Key-2 modulo m_MaxKey, so a key of 2 or more with a
-                    // max of 4 has only one accepted position.
-                    if (isStraightPipe[i] && m_MyKey[i] == m_Key[i] + 2)
+                    // A straight pipe also counts as solved two steps past the key, wrapped by
+                    // m_MaxKey (with a max of 4, key 2 is also solved at 0).
+                    if (isStraightPipe[i] && m_MyKey[i] == (m_Key[i] + 2) % m_MaxKey)
                     {
                         continue;
                     }

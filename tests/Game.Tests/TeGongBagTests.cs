@@ -29,9 +29,12 @@ namespace Game.Tests
                 needle = Object.Instantiate(GameHost.MakePrefab("tg_prefabs", "GetOrSetItem"), p.transform).GetComponent<GetOrSetItem>();
                 needle.m_OperationName = "PCReadCompass";
                 p.m_Operations = new OperationBase[] { needle };
+                p.GetComponent<RectTransform>().sizeDelta = new Vector2(500, 300);
             };
             CompassBag compass = WithScene("CompassBag", data, () => Click(item));
             Assert.True(compass.gameObject.activeSelf && bag.IsSelect("CompassBag"));
+            // Its frame stands 40 round its size.
+            Assert.Equal(new Vector2(580, 380), UIRoot.Instance.m_PopFg.rectTransform.sizeDelta);
             // A second tap closes it; the operation not done, the compass stays in the bag.
             Click(item);
             Assert.False(compass.gameObject.activeSelf || bag.IsSelectItem());
@@ -189,6 +192,11 @@ namespace Game.Tests
             Engine.RunSeconds(1.5f);
             Assert.True(GameDataManager.GetOpreationData("WaterPipelineLockOpen"));
             Assert.Equal(1f, pipeline.m_flowImage[7].color.a);
+            // A straight pipe of key 2 is right also where it starts, half a turn off.
+            pipeline = OpenPop<WaterPipelineLock>("WaterPipelineLock3", l => { pipes(l); l.m_Key = new[] { 1, 2 }; }, 2);
+            Click(pipeline.m_Triggers[0]);
+            Engine.RunSeconds(1.5f);
+            Assert.True(GameDataManager.GetOpreationData("WaterPipelineLock3Open"));
 
             // Another pipeline skipped for 2 gold: the pipes snap to their key and the water flows.
             pipeline = OpenPop("WaterPipelineLock2", pipes, 2);
@@ -232,6 +240,16 @@ namespace Game.Tests
             }
             Assert.True(GameDataManager.GetOpreationData("SafeDepositBoxLockOpen"));
             Assert.Equal(60f, dial.localEulerAngles.z, 1);
+
+            // A box left to be opened by hand: a turn past its key is wrong and spins the dial back.
+            box = OpenPop<SafeDepositBoxLock>("SafeDepositBoxLock2", l => { l.m_Key = "001"; l.m_Power = 30; l.isAuto = false; }, 2);
+            foreach (int turn in new[] { 0, 0, 1, 0 })
+            {
+                Click(box.m_Triggers[turn]);
+                Engine.RunSeconds(0.3f);
+            }
+            Engine.RunSeconds(1.5f);
+            Assert.Equal(0f, box.m_Trans.localEulerAngles.z, 1);
             TestGame.NoExceptions();
         }
 
