@@ -43,8 +43,10 @@ namespace Game02
                 var info = m_Infos[i];
                 for(int j = 0; j < info.m_Key.Length; j++)
                 {
-                    // The parts named in m_Key are moved onto their solved peg.
+                    // The parts named in m_Key are moved onto their solved peg, each on top of the
+                    // one before, as ChargeMove stacks them.
                     m_Parts[info.m_Key[j]].m_trans.SetParent(info.m_VerticalLayout);
+                    m_Parts[info.m_Key[j]].m_trans.SetAsFirstSibling();
                 }
             }
             base.OpenInit();

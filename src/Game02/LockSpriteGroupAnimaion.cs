@@ -25,7 +25,6 @@ namespace Game02
         public LSpriteGroup[] m_SpriteGroup;
         public AnimationInfo[] m_AnimInfos;
         protected Sequence m_Tweener;
-        int index;
         public override void Init(params string[] itemName)
         {
             // If already solved, the solved state is shown before the sequence is built.
@@ -84,6 +83,7 @@ namespace Game02
             m_Tweener = DOTween.Sequence().SetAutoKill(false).Pause();
             for (int i = 0; i < m_AnimInfos.Length; i++)
             {
+                int index = i;
                 switch (m_AnimInfos[i].m_AnimType)
                 {
                     case AnimType.Move:
@@ -92,14 +92,11 @@ namespace Game02
                         m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOAnchorPos(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(
                             () =>
                             {
-                                // Callbacks are picked by a shared counter in finish order, not by
-                                // i, so with overlapping entries an entry may get another's
-                                // callback.
+                                // Each entry runs its own callback when it finishes.
                                 if (m_AnimInfos[index].m_CallBack != null)
                                 {
                                     m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                                 }
-                                index++;
                                 Debug.Log("Tweener Move OnComplete");
                             }
                         )
@@ -113,7 +110,6 @@ namespace Game02
                                 {
                                     m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                                 }
-                                index++;
                                 Debug.Log("Tweener PunchRotate OnComplete");
                             }
                         )
@@ -127,7 +123,6 @@ namespace Game02
                                     {
                                         m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                                     }
-                                    index++;
                                     Debug.Log("Tweener Rotate OnComplete");
                                 }
                             )
@@ -142,7 +137,6 @@ namespace Game02
                                     {
                                         m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                                     }
-                                    index++;
                                     Debug.Log("Tweener Jump OnComplete");
                                 }
                             )
@@ -157,7 +151,6 @@ namespace Game02
                                     {
                                         m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                                     }
-                                    index++;
                                     Debug.Log("Tweener Fade OnComplete");
                                 }
                             )

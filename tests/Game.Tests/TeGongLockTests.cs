@@ -177,6 +177,28 @@ namespace Game.Tests
             Engine.Frame();
             group = OpenPop("LockSpriteGroupAnimaion", data, 1);
             Assert.Same(group.m_SpriteGroup[0].m_Sprites[2], group.m_Triggers[0].sprite);
+
+            // Two animations, the second ending first: each runs its own callback as it ends.
+            group = OpenPop<LockSpriteGroupAnimaion>("LockSpriteGroupAnimaion2", l =>
+            {
+                data(l);
+                l.m_AnimInfos = new[] { l.m_AnimInfos[0], new AnimationInfo { m_AnimType = AnimType.Move, m_Trans = l.m_ShowImages[1].rectTransform, m_Time = 0.5f } };
+                l.m_AnimInfos[0].m_Delay = 0.5f;
+                l.m_AnimInfos[0].m_CallBack = l.m_ShowImages[0].gameObject.AddComponent<Game02.EventTrigger>();
+                l.m_AnimInfos[1].m_CallBack = l.m_ShowImages[1].gameObject.AddComponent<Game02.EventTrigger>();
+            }, 1);
+            string ended = "";
+            for (int i = 0; i < 2; i++)
+            {
+                int n = i;
+                group.m_AnimInfos[i].m_CallBack.m_CallBackEvent = new UnityEngine.Events.UnityEvent();
+                group.m_AnimInfos[i].m_CallBack.m_CallBackEvent.AddListener(() => ended += n);
+            }
+            Tap(group, 0, 0);
+            Engine.RunSeconds(0.7f);
+            Assert.Equal("1", ended);
+            Engine.RunSeconds(1);
+            Assert.Equal("10", ended);
             TestGame.NoExceptions();
         }
 
@@ -369,7 +391,7 @@ namespace Game.Tests
             Solved<LockMoveBase>(l => { l.m_Key = new[] { 2, 0 }; l.m_Distance = new Vector2(0, 10); }, l => l.m_MoveTrans[0].anchoredPosition == new Vector2(0, 20));
             Solved<LockChessMoveBase>(l => { l.m_ColCount = 3; l.m_Key = new[] { 0, 1, 2, -1, 3, 4 }; l.m_Distance = new Vector2(50, 50); }, l => l.m_MoveTrans[2].anchoredPosition == new Vector2(50, -50));
             Solved<LockMazeBase>(l => { l.m_ColDount = 2; l.m_FinishIndex = 3; l.m_OffsetDis = new Vector2(10, 10); }, l => l.m_ItemImage.rectTransform.anchoredPosition == new Vector2(10, -10) && !l.m_SetTrigger.raycastTarget);
-            Solved<LockHanoiTowerBase>(l => l.m_Infos = new[] { new LockHaoiTowerInfo { m_VerticalLayout = l.m_Triggers[0].rectTransform, m_Key = new[] { 1, 0 }, m_MyKey = new List<HanoiTowerPart>() } }, l => l.m_Parts[1].m_trans.parent == l.m_Triggers[0].rectTransform && !l.m_Parts[0].m_Trigger.raycastTarget);
+            Solved<LockHanoiTowerBase>(l => l.m_Infos = new[] { new LockHaoiTowerInfo { m_VerticalLayout = l.m_Triggers[0].rectTransform, m_Key = new[] { 1, 0 }, m_MyKey = new List<HanoiTowerPart>() } }, l => l.m_Parts[1].m_trans.parent == l.m_Triggers[0].rectTransform && l.m_Triggers[0].rectTransform.GetChild(0) == l.m_Parts[0].m_trans && !l.m_Parts[0].m_Trigger.raycastTarget);
             Solved<LockRockerBase>(l => l.m_Key = "13", l => !l.m_Rocker.m_Trigger.raycastTarget);
 
             // The beam, the sewer's box and the locks that show only their open images.
