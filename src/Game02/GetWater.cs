@@ -314,6 +314,7 @@ namespace Game02 {
             BigCupWater = 10;
             MediumWater = 0;
             SmallWater = 0;
+            IsTakeOnBig = IsTakeOnMedium = IsTakeOnSmall = false;
             m_BigCupWater.rectTransform.sizeDelta = new Vector2(113, 140.1f);
             m_MediumWater.rectTransform.sizeDelta = new Vector2(102.69f, 0);
             m_SmallWater.rectTransform.sizeDelta = new Vector2(68.63f, 0);

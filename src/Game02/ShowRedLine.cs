@@ -5,8 +5,8 @@ using UnityEngine.UI;
 namespace Game02
 {
     /// <summary>
-    /// Red-line popup that opens only while the videocamera is the selected bag item. Using it
-    /// consumes the item.
+    /// Red-line popup that opens while the videocamera is the selected bag item, or once it was
+    /// used. Using it consumes the item.
     /// </summary>
     public class ShowRedLine : PopBase
     {
@@ -14,8 +14,8 @@ namespace Game02
         public Image m_MyTouchBut;
 
         /// <summary>
-        /// Reopens automatically when the camera use was already saved. This still depends on the
-        /// camera being selected, otherwise Btn_Open plays dialogue 213.
+        /// Reopens automatically when the camera use was already saved, the camera being gone by
+        /// then.
         /// </summary>
         private void Awake()
         {
@@ -28,7 +28,7 @@ namespace Game02
         public override void Btn_Open()
         {
             Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-            if (bag.IsSelect("M8Videocamera"))
+            if (bag.IsSelect("M8Videocamera") || GameDataManager.GetOpreationData("PCM8UseVideocamera"))
             {
                 base.Btn_Open();
                 bag.DeleteItem("M8Videocamera");

@@ -101,7 +101,7 @@ namespace Game02
         {
             colorCurr = default(ColorEffect);
             colorType = ColorEffect.UtensilColorNone;
-            updateColor(false);
+            updateColor(true);
             base.Close();
         }
 

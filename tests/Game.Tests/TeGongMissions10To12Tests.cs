@@ -485,6 +485,12 @@ namespace Game.Tests
                 pour[1][0]();
             }
             Assert.False(bag.IsContain("M1050mlwater"));
+            // A reset with a cup lifted sets it down: the next tap lifts a cup, it pours nothing.
+            cups.IColickBig();
+            cups.LockReset();
+            cups.IColickMedium();
+            Assert.Equal(0f, cups.m_MediumWater.rectTransform.sizeDelta.y);
+            cups.IColickMedium();
             foreach (System.Action[][] pour in new[] { new[] { big, medium }, new[] { medium, small }, new[] { small, big }, new[] { medium, small },
                 new[] { small, big }, new[] { medium, small }, new[] { big, medium }, new[] { medium, small } })
             {

@@ -224,6 +224,8 @@ namespace Game.Tests
             toning.OnClickUtensil();
             Assert.True(bag.IsContain("M3BeakerViolet") && GameDataManager.GetOpreationData("M4PigmentOver"));
             Assert.False(bag.IsContain("M3Syringe") || bag.IsContain("M3PigmentYellow") || toning.gameObject.activeSelf);
+            // It closes showing the new beaker, not that the mix came to nothing.
+            Assert.Equal("Beaker violet", UIRoot.Instance.m_TopText.text);
 
             // The channels: red in every slot is wrong and is poured out; each beaker in its own slot opens the lock.
             WaterChannelPanel channels = Part<WaterChannelPanel>();

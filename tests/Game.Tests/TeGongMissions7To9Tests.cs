@@ -240,6 +240,11 @@ namespace Game.Tests
             Game02.GameManager.Instance.StartMission(7);
             mission = (Mission8)MissionManager.Instance.m_MissionNow;
             Assert.True(mission.m_OutBut.raycastTarget && !mission.m_TouchBut.raycastTarget);
+            // The red line, laid anew with the room, opens again as used, the camera gone and no chat.
+            redLine = Part<ShowRedLine>(mission.transform);
+            Assert.True(redLine.transform.parent == MissionManager.Instance.m_PopPanel && !redLine.m_MyTouchBut.raycastTarget);
+            Assert.Equal("", ReadChatAndClose());
+            MissionManager.Instance.CloseAllPop();
 
             // Doors: the other one is shut, this one opens.
             mission.IClickOtherDoor();
