@@ -57,12 +57,17 @@ public class StoreItem : MonoBehaviour
 
     public void Open()
     {
+        // Either child may be missing from the prefab (see Awake).
+        if (m_DoubleText)
+        {
+            if (Game.DataManager.LuckyDoubleBuyTime > 0)
+                m_DoubleText.SetActive(true);
+            else
+                m_DoubleText.SetActive(false);
+        }
 
-        if (Game.DataManager.LuckyDoubleBuyTime > 0)
-            m_DoubleText.SetActive(true);
-        else
-            m_DoubleText.SetActive(false);
-
+        if (!m_FirstBuyObj)
+            return;
         if (m_ID == 1)
         {
             if (Game.DataManager.GetSetttingData("FirstBuy" + m_ID, false))

@@ -63,6 +63,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StoreItemWithoutFirstBuyMarkOrDoubleTextStillBuys()
+        {
+            StartHub();
+            GameObject go = new GameObject("StoreItem", typeof(RectTransform), typeof(Button));
+            go.SetActive(false);
+            go.AddComponent<StoreItem>().m_ID = 2;
+            go.SetActive(true);
+            go.GetComponent<Button>().onClick.Invoke();
+            Assert.Contains("Pay:2", ASCSDKInterface.Instance.Calls);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void StoreCouponCountsDownDoublesOneBuyAndExpires()
         {
             StartHub();
