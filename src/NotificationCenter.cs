@@ -56,7 +56,8 @@ public class NotificationCenter
         string name = enumName.ToString();
         if (notifyDic.ContainsKey(name))
         {
-            notifyDic[name].ForEach(listener => {
+            // A copy, so a listener may add or remove observers while it is notified.
+            new List<NotCenterStruct>(notifyDic[name]).ForEach(listener => {
                 listener.action(args);
             });
         }

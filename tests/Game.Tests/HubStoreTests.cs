@@ -63,6 +63,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StoreBuyNotifiesEveryGoldListenerWhenOneRemovesItself()
+        {
+            StartHub();
+            Window_Store store = Window_Store.OpenWindow();
+            object once = new object(), other = new object();
+            int notified = 0;
+            NotificationCenter.Instance.addObserver(o => NotificationCenter.Instance.RemoveObserver(once), once, NotificationName.RefreshGlod);
+            NotificationCenter.Instance.addObserver(o => notified++, other, NotificationName.RefreshGlod);
+            ASCSDKInterface.StandInPays = true;
+            store.m_StoreItems[1].GetComponent<Button>().onClick.Invoke();
+            NotificationCenter.Instance.RemoveObserver(other);
+            Assert.Equal(1, notified);
+            Assert.Equal(DataManager.Gold.ToString(), store.m_GoldCount.text);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void StoreItemWithoutFirstBuyMarkOrDoubleTextStillBuys()
         {
             StartHub();
