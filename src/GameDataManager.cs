@@ -315,8 +315,12 @@ public class GameDataManager : MonoBehaviour
     {
         m_BagData.Clear();
         FileManager.DeleteFile( m_BagFileName);
-        // Throws if the bag window has not been created.
-        WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).Clear();
+        // The bag window is cleared only if it has been created.
+        Window_Bag window = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+        if (window != null)
+        {
+            window.Clear();
+        }
     }
 
     public void InitMissionData()
