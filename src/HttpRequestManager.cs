@@ -61,8 +61,8 @@ public class HttpRequestManager : MonoBehaviour
             {
                 break;
             }
-            // Gives up after 10 s of frame time; a timeout, an error or bad JSON never calls the
-            // callback.
+            // Gives up after 10 s of frame time; a timeout or an error calls back with the default
+            // value (null for a class), as GetServerTime calls back with 0.
             if (timer > 10.0f)
             {
                 error = "OverTime!";
@@ -81,7 +81,12 @@ public class HttpRequestManager : MonoBehaviour
                 finishCallBack(data);
             }
         }
+        else if (finishCallBack != null)
+        {
+            finishCallBack(default(T));
+        }
 
+        request.Dispose();
         CoroutineManager.Instance.RemoveCoroutine("ExchangeRequest");
     }
 
@@ -134,6 +139,7 @@ public class HttpRequestManager : MonoBehaviour
                 finishCallBack(0);
             }
         }
+        headRequest.Dispose();
     }
 
 }
