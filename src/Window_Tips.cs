@@ -110,15 +110,14 @@ public class Window_Tips : WindowBase
             }
             else if(checkTipIndex <= GameDataManager.Instance.StepNow)
             {
-                // Enabling Next2 inside this loop has no lasting effect, because the lines that
-                // follow always switch the buy arrow back on.
+                // A later tip up to StepNow that is already unlocked gets the free Next2 arrow.
                 for (; checkTipIndex <= GameDataManager.Instance.StepNow; checkTipIndex++)
                 {
                     if (GameDataManager.Instance.GetPurchaseInfo("UnLockTip" + checkTipIndex))
                     {
                         m_NextImage1.enabled = m_ConsumeText.enabled = false;
                         m_NextImage2.enabled = true;
-                        break;
+                        return;
                     }
                 }
                 // At this point no later tip up to StepNow is unlocked, so the loop leaves
