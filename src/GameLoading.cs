@@ -90,7 +90,7 @@ public class GameLoading : WindowBase
             {
                 // Climbs half the bar per second, e.g. 0 to 0.85 takes 1.7 s, and stops at
                 // maxValue.
-                m_ProgressBar.Value = value + 0.5f * Time.deltaTime;
+                m_ProgressBar.Value = Math.Min(value + 0.5f * Time.deltaTime, maxValue);
             }
 
             // Hides only once the value reaches 1, so a cap below 1 keeps the cover up until it is

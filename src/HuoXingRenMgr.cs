@@ -120,8 +120,8 @@ public class HuoXingRenMgr : MonoBehaviour
         extraGameData.serverID = 1;
         extraGameData.serverName = "全平台";
         extraGameData.moneyNum = 1;
-        extraGameData.roleCreateTime = System.DateTime.Now.Second.ToString();
-        extraGameData.roleLevelUpTime = System.DateTime.Now.Second.ToString();
+        extraGameData.roleCreateTime = Norvario.SDK.Tools.Timestamp().ToString();
+        extraGameData.roleLevelUpTime = Norvario.SDK.Tools.Timestamp().ToString();
 
         ASCSDKInterface.Instance.SubmitGameData(extraGameData);
     }
