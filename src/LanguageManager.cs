@@ -101,6 +101,8 @@ public class LanguageManager : MonoBehaviour
         catch (Exception e)
         {
             Debug.LogError("LanguageSprites转换出错： " + e.ToString());
+            // Not the item-name table still held from above.
+            sceneSprites = null;
         }
         // The sprite table has no key column, so language 1 reads Texts[0]. Each sprite is keyed
         // by its row number.

@@ -104,6 +104,12 @@ public class Window_Start : WindowBase
     {
         base.Open();
 
+        // Back on the menu the rain mask takes the width-based bounds again (see Btn_Start).
+        if (UIRoot.Instance.m_MatchHeight)
+        {
+            m_RainMask.Init(-UIRoot.Instance.m_MatchWidthSclae, UIRoot.Instance.m_MatchWidthSclae, -1, 1);
+        }
+
         #region 天气,背景,按钮选项
         RandomChacater();
 
