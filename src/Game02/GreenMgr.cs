@@ -296,6 +296,8 @@ namespace Game02
             m_MyLine.rectTransform.sizeDelta = new Vector2(12,10);
             m_FristBarrie.Show();
             m_FristBarrie.raycastTarget = true;
+            // Every switch closes, so none is the open one.
+            i = 6;
             // Switch 4 has no barrier, so the loop returns before touching m_MyBarrier[4]; those
             // arrays need only four entries.
             for (int a = 0; a < 5; a++)

@@ -389,6 +389,8 @@ namespace Game02
             m_MyLine.rectTransform.sizeDelta = new Vector2(8, 10);
             m_FristBarrie.Show();
             m_FristBarrie.raycastTarget = true;
+            // Every layer closes, so none is the open one.
+            i = 6;
             for (int a = 0; a < 5; a++)
             {
                 m_MyImage[a].Show();
