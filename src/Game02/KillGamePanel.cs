@@ -200,13 +200,13 @@ namespace Game02
         /// </summary>
         private void YouLost()
         {
+            // This stops the pending IsIKillAll from the first shot, so it cannot call the loss
+            // again while its chat is open or end a round that has already been reset.
+            CancelInvoke();
             Window_Chat.ChargeStartChat("245", false);
             Window_Chat.SetFinishCallBack(() =>
             {
                 GameOver();
-                // This stops the pending IsIKillAll from the first shot, so it cannot end a round
-                // that has already been reset.
-                CancelInvoke();
                 Soldier1.gameObject.SetActive(true);
                 Soldier2.gameObject.SetActive(true);
                 // Restart positions: soldiers at y ±178 and the sight at the center line, all at
