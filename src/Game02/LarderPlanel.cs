@@ -94,9 +94,10 @@ namespace Game02
         //倒空
         private void initCupWater(int index)
         {
-            // Only the panel cup is reset; m_main_water keeps showing the previous drink.
             m_water[index].sprite = getCupSprite(index, WaterType.waterTypeNull);
             m_MyKey[index] = 0;
+
+            m_main_water[index].sprite = getCupSprite(index, WaterType.waterTypeNull);
         }
 
         //装水
