@@ -19,8 +19,10 @@ namespace Game02
                 ManBodyMoved.Show();
                 IsIFristClick = false;
             }
-            // This assignment runs after the saved-flag branch, so the flag is true on every Init.
-            IsIFristClick = true;
+            else
+            {
+                IsIFristClick = true;
+            }
             base.Init(paramter);
         }
         public override void Btn_Open()
