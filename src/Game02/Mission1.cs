@@ -195,7 +195,7 @@ namespace Game02
             // The small fan is replaced with one half-second spin and no loop, so it settles after
             // it runs down.
             m_featureFanSeq = DOTween.Sequence();
-            m_featureFanSeq.Append(m_fan_fanImage.transform.DORotate(new Vector3(0, 0, 720), 0.5f).SetEase(Ease.Linear));
+            m_featureFanSeq.Append(m_fan_fanImage.transform.DORotate(new Vector3(0, 0, 720), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear));
         }
 
 
