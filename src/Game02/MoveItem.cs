@@ -64,8 +64,8 @@ namespace Game02
             {
                 if (m_Bag.IsSelect(m_NeedItemName))
                 {
-                    // Only used up when m_ItemDestroy is set.
-                    if (m_ItemDestroy)
+                    // Only used up when m_ItemDestroy is set, and not by a one-off move already made.
+                    if (m_ItemDestroy && (m_CanRewind || m_Value == 0))
                         m_Bag.UseItem(m_ItemDestroy);
                 }
                 else
