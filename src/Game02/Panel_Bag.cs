@@ -81,6 +81,8 @@ namespace Game02
 				ItemInfo iteminfo = GameDataManager.GetItemInfo(GameDataManager.m_BagData[i]);
 				GetItem(iteminfo, false, false);
 			}
+			// Ends the rebuild's scroll tween first, so it can't scroll the list back down.
+			m_VerticalTrans.DOKill(true);
 			m_VerticalTrans.DOAnchorPosY(0f, 0f);
 		}
 		/// <summary>
