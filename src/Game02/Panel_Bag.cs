@@ -255,7 +255,11 @@ namespace Game02
 				// The icon stays hidden until the flying image lands, a second later.
 				CoroutineManager.Instance.DelayStart(1, () =>
 				{
-					FloatingImage(item);
+					// A slot emptied or refilled within that second has no icon of this pickup to show.
+					if (item.m_Info == Info)
+					{
+						FloatingImage(item);
+					}
 				});
 			}
 			else
