@@ -33,6 +33,7 @@ namespace Game02
             SoundManager.Instance.PlayEffect(SoundName.button);
             for (int i = 0; i < m_Texts.Length; i++) {
                 m_Texts[i].text = string.Empty;
+                m_LockTexts[i].text = string.Empty;
             }
             for (int i = 0; i < m_MyKey.Length; i++) {
                 m_MyKey[i] = 0;
