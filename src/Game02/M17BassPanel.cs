@@ -25,7 +25,6 @@ namespace Game02
 
         public override void Btn_TriggerClick(int index)
         {
-            SoundManager.Instance.PlayEffect(SoundName.button);
             // Each press appends its index as decimal text, so index 12 adds two characters.
             m_MyKey += index;
             Btn_StartClick();
