@@ -81,6 +81,8 @@ namespace Game02
 				ItemInfo iteminfo = GameDataManager.GetItemInfo(GameDataManager.m_BagData[i]);
 				GetItem(iteminfo, false, false);
 			}
+			// Ends the rebuild's scroll tween first, so it can't scroll the list back down.
+			m_VerticalTrans.DOKill(true);
 			m_VerticalTrans.DOAnchorPosY(0f, 0f);
 		}
 		/// <summary>
@@ -253,7 +255,11 @@ namespace Game02
 				// The icon stays hidden until the flying image lands, a second later.
 				CoroutineManager.Instance.DelayStart(1, () =>
 				{
-					FloatingImage(item);
+					// A slot emptied or refilled within that second has no icon of this pickup to show.
+					if (item.m_Info == Info)
+					{
+						FloatingImage(item);
+					}
 				});
 			}
 			else
