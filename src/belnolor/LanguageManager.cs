@@ -116,6 +116,8 @@ namespace belnolor
             catch (Exception e)
             {
                 Debug.LogError("LanguageSprites转换出错： " + e.ToString());
+                // Not the item-name table still held from above.
+                itemInfos = null;
             }
             // The sprite table has no key column, so language N reads column N-1. For example,
             // English (2) reads column 1. Sprite IDs are row indices.
