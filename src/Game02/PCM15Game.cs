@@ -71,6 +71,7 @@ namespace Game02
             m_rightHaemal = 160;
             m_leftMaxHaemal = m_leftHaemal;
             m_rightMaxHaemal = m_rightHaemal;
+            oneColor = (PCMChunkObject.PCM_CHUNK_COLOR_TYPE)m_map[0];
             UpdateHaemal();
             UpdateRound();
 
@@ -226,7 +227,8 @@ namespace Game02
                 }
             }
             // Column 0 has no left neighbour in the pass above, so it is joined here when the cell
-            // to its right is owned and it shares either the previous or the new colour.
+            // to its right is owned and it shares either the previous or the new colour; the last
+            // column, never checked downward above, joins below an owned cell of the new colour.
             for (int i = 0; i < row; i++)
             {
                 PCMChunkObject fObject = m_chunkList[i * list];
@@ -238,6 +240,11 @@ namespace Game02
                         fObject.SetType((PCMChunkObject.PCM_CHUNK_COLOR_TYPE)index);
                         AddNowList(fObject);
                     }
+                }
+                PCMChunkObject lObject = m_chunkList[i * list + list - 1];
+                if (i > 0 && IsHaveChunkObject(m_chunkList[(i - 1) * list + list - 1]) && lObject.m_colorType == type)
+                {
+                    AddNowList(lObject);
                 }
             }
 

@@ -138,6 +138,14 @@ namespace Game.Tests
             Assert.Equal("Round 1", game.m_roundText.text);
             game.GameRest();
             Assert.Equal("100/100 160/160 Round 3", game.m_leftHpText.text + " " + game.m_rightHpText.text + " " + game.m_roundText.text);
+            // Along the top row to its last cell: the green cell below it joins though its left neighbour does not.
+            foreach (int c in new[] { 2, 0, 2, 1, 3, 5, 1, 5, 1, 0, 3, 1 })
+            {
+                game.ColorButton(c);
+            }
+            Engine.RunSeconds(1);
+            Assert.Equal(0f, System.Array.Find(game.m_chunkGroup.GetComponentsInChildren<PCMChunkObject>(), c => c.colorId == 27).m_iconImage.color.a);
+            game.GameRest();
 
             // Each colour in turn brings the enemy to 0: won and saved; after the chat the game closes and the bag is back.
             for (int t = 0; t < 40 && !GameDataManager.GetOpreationData(OperationName.PCM15PlayGame); t++)
