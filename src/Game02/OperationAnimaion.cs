@@ -87,12 +87,6 @@ namespace Game02
         protected Sequence m_Tweener;
 
         /// <summary>
-        /// Shared by every per-entry callback. Each completion fires the callback of
-        /// m_AnimInfos[index] and then steps index, so callbacks follow the order tweens finish in,
-        /// not the entry that finished.
-        /// </summary>
-        int index;
-        /// <summary>
         /// 播放动画而已
         /// </summary>
         public override void Init()
@@ -117,26 +111,28 @@ namespace Game02
             m_Tweener = DOTween.Sequence().SetAutoKill(false).Pause();
             for (int i = 0; i < m_AnimInfos.Length; i++)
             {
+                // Copies the loop index so each tween fires its own entry's callback.
+                int index = i;
                 switch (m_AnimInfos[i].m_AnimType)
                 {
                     case AnimType.Move:
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOAnchorPos(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } index++; Debug.Log("Tweener Move OnComplete"); }));
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOAnchorPos(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } Debug.Log("Tweener Move OnComplete"); }));
                         break;
                     case AnimType.PunchRotate:
                         // Elasticity is fixed at 1. Only the vibrato comes from the entry.
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato, 1)).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } index++; Debug.Log("Tweener PunchRotate OnComplete"); });
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato, 1).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } Debug.Log("Tweener PunchRotate OnComplete"); }));
                         break;
                     case AnimType.Rotate:
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time)).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } index++; Debug.Log("Tweener Rotate OnComplete"); });
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } Debug.Log("Tweener Rotate OnComplete"); }));
                         break;
                     case AnimType.Jump:
                         // Jump height is fixed at 50 with one jump. m_Value is the local end
                         // position.
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50, 1, m_AnimInfos[i].m_Time)).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } index++; Debug.Log("Tweener Jump OnComplete"); });
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50, 1, m_AnimInfos[i].m_Time).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } Debug.Log("Tweener Jump OnComplete"); }));
                         break;
                     case AnimType.Fade:
                         // Only m_Value.z is used, as the target alpha.
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image.DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time)).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } index++; Debug.Log("Tweener Fade OnComplete"); });
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image.DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time).OnComplete(() => { if (m_AnimInfos[index].m_CallBack != null) { m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke(); } Debug.Log("Tweener Fade OnComplete"); }));
                         break;
                 }
             }

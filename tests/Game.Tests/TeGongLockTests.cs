@@ -181,6 +181,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnimationOperationRunsEachEntrysCallbackOnEveryForwardPlay()
+        {
+            Launch();
+            string fired = "";
+            OperationAnimaion op = Part<OperationAnimaion>();
+            op.m_OperationName = "PCAnimation";
+            op.m_AnimInfos = new[] { AnimType.Move, AnimType.Rotate }.Select((type, i) =>
+            {
+                EventTrigger callBack = new GameObject("CallBack").AddComponent<EventTrigger>();
+                callBack.m_CallBackEvent = new UnityEngine.Events.UnityEvent();
+                callBack.m_CallBackEvent.AddListener(() => fired += i);
+                return new AnimationInfo { m_AnimType = type, m_Trans = op.GetComponent<RectTransform>(), m_Delay = i, m_CallBack = callBack };
+            }).ToArray();
+            op.Init();
+            // Played, rewound and played again: each entry's callback runs once a forward play.
+            Click(op);
+            Engine.RunSeconds(3);
+            Click(op);
+            Engine.RunSeconds(3);
+            Click(op);
+            Engine.RunSeconds(3);
+            Assert.Equal("0101", fired);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void ArrangementLocksOpenOnTheirSelectionSwapOrSlide()
         {
             Launch();
