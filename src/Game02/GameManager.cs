@@ -101,7 +101,7 @@ namespace Game02
         {
             string[] Names = Enum.GetNames(typeof(MissionName));
 
-            if (MissionIndex > Names.Length)
+            if (MissionIndex >= Names.Length)
             {
                 Debug.Log("-----------已经是最后一关了");
                 return;

@@ -378,6 +378,9 @@ namespace Game.Tests
             Assert.Equal(AppConst.MoreGameUrl, Application.LastOpenedURL);
             mission.Btn_BackGame();
             Assert.True(IsOpen(Window<Window_Start>(WindowName.Window_Start)));
+            // Past the last mission there is none to go to.
+            Game02.GameManager.Instance.GoTo(18);
+            Assert.Equal(17, GameDataManager.LastMission);
             TestGame.NoExceptions();
         }
     }
