@@ -298,7 +298,8 @@ namespace Game02
 
         /// <summary>
         /// Scrolls to the Y offset of the new layer. It reads NumberLayer only after the wait, so
-        /// callers must increment it right after starting the coroutine.
+        /// callers must increment it right after starting the coroutine; a brick clicked meanwhile
+        /// has taken 8 off it, which the read adds back.
         /// </summary>
         IEnumerator BGMoveTo()
         {
@@ -306,7 +307,7 @@ namespace Game02
             if (m_Tweener != null) { m_Tweener.Pause(); m_Tweener.Kill(); }
             // 1.3 s lets the 1.2 s hand and hold animation finish before the scroll.
             yield return new WaitForSeconds(1.3f);
-            switch (NumberLayer)
+            switch (NumberLayer < 0 ? NumberLayer + 8 : NumberLayer)
             {
                 case 1:
                     m_Tweener = transform.DOLocalMoveY(-230, 0.8f);

@@ -59,6 +59,15 @@ namespace Game.Tests
             Assert.True(wall.LeftBrick[1].color.a == 1 && wall.LeftBut[1].raycastTarget && !wall.window.raycastTarget);
             wall.TouchShadow();
             Assert.True(Window<Window_Common>(WindowName.Window_Common).gameObject.activeSelf);
+            // A brick clicked right after a hold, before the wall scrolls: it still scrolls to that hold's layer.
+            wall.IClickLeftBut0();
+            Engine.RunSeconds(1.5f);
+            wall.IClickRightBut2();
+            Engine.RunSeconds(0.5f);
+            wall.IClickLeftBut3();
+            Engine.RunSeconds(2);
+            Assert.Equal(-531.7f, wall.transform.localPosition.y, 1);
+            wall.ResetGame();
             // The sound holds in turn climb to the window.
             foreach (System.Action hold in new System.Action[] { wall.IClickLeftBut0, wall.IClickRightBut2, wall.IClickRightBut3,
                 wall.IClickLeftBut4, wall.IClickRightBut5, wall.IClickLeftBut6 })
