@@ -358,6 +358,7 @@ namespace Game02
                             for (int j = 0; j < m_BottleGoPoint.Length; j++)
                             {
                                 m_BottleGoPoint[j].gameObject.SetActive(false);
+                                m_BottleGoPoint[j].transform.DOKill();
                             }
                         }
                         else
@@ -366,6 +367,7 @@ namespace Game02
                             for (int j = 0; j < m_BottleGoPoint.Length; j++)
                             {
                                 m_BottleGoPoint[j].gameObject.SetActive(false);
+                                m_BottleGoPoint[j].transform.DOKill();
                             }
                         }
 
@@ -703,22 +705,21 @@ namespace Game02
                 {
                     if (enemy2Pos == m_IClickPos[a].m_MyAroundPointId[j])
                     {
-                        // Sight is set from the position before the step, so after stepping down
-                        // it lags: from 9 stepping to 8, it still sees 8, the node it now stands
-                        // on.
-                        enemy2CanSee = enemy2Pos - 1;
                         Debug.Log("2号听到了" + "   位置是：" + a);
                         Is2Arrived = false;
                         enemy2hear = true;
                         enemy2wantto = a;
                         Debug.Log("敌人2号要去" + a);
+                        // Sight is set from the new position, one step on in the direction walked.
                         if (enemy2Pos < enemy2wantto)
                         {
                             enemy2Pos++;
+                            enemy2CanSee = enemy2Pos + 1;
                         }
                         else
                         {
                             enemy2Pos--;
+                            enemy2CanSee = enemy2Pos - 1;
                         }
                         MoveToPoint(m_enemy2, enemy2Pos);
                         break;
@@ -1034,6 +1035,7 @@ namespace Game02
                 for (int i = 0; i < m_BottleGoPoint.Length; i++)
                 {
                     m_BottleGoPoint[i].gameObject.SetActive(false);
+                    m_BottleGoPoint[i].transform.DOKill();
                 }
                 // Clear then rebuild markers, so only node 2's neighbours spin again.
                 StopRotate();
@@ -1131,6 +1133,7 @@ namespace Game02
             for (int i = 0; i < m_BottleGoPoint.Length; i++)
             {
                 m_BottleGoPoint[i].gameObject.SetActive(false);
+                m_BottleGoPoint[i].transform.DOKill();
             }
             StopRotate();
             ResetRotate();

@@ -133,6 +133,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Mission10YardGuardSteppingTowardANoiseWatchesTheNodeAhead()
+        {
+            Launch();
+            Game02.GameManager.Instance.GoTo(9);
+            Mission10 mission = MissionManager.Instance.m_MissionNow as Mission10;
+            mission.LittleGame.SetActive(false);
+            EndChat();
+            // A yard where the door's guard (9) hears the bottle on 8 from afar and steps there, while the guard on 7 runs to it.
+            MovePosMgr yard = Placed<MovePosMgr>(mission, g =>
+            {
+                int[][] ways = { new[] { 1 }, new[] { 0, 2 }, new[] { 1, 3 }, new[] { 2, 4 }, new[] { 3, 6 }, new int[0],
+                    new[] { 4, 7 }, new[] { 6, 8 }, new[] { 7 }, new[] { 8, 10 }, new[] { 9, 11 }, new[] { 10 } };
+                for (int i = 0; i < 12; i++)
+                {
+                    g.m_IClickPos[i].m_PointIdICanMove = ways[i];
+                    g.m_IClickPos[i].m_MyAroundPointId = i == 3 ? new[] { 1, 8 } : i == 8 ? new[] { 7, 9 } : ways[i];
+                }
+            });
+            Engine.Frame();
+            // Stepped down to 8, he looks on to 7: the player walking there is seen.
+            foreach (int node in new[] { 3, 8, 4, 6, 7 })
+            {
+                yard.IClickPoint(node);
+                Engine.RunSeconds(3);
+            }
+            Assert.True(IsOpen(Window<Window_Chat>(WindowName.Window_Chat)));
+            EndChat();
+            Assert.True(yard.m_GameOverText.text.Length > 0);
+            TestGame.NoExceptions();
+        }
+
+        [Fact]
         public void Mission11FindsTheSilencerCracksBothComputersAndShootsBothSoldiers()
         {
             Launch();
