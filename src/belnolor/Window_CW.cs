@@ -137,7 +137,7 @@ namespace belnolor
         public void ShowAppraiseConfirm(int Num,Action AppraiseYesCallback)
         {
             m_CWTitleText.text=string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(107.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.Appraise).ToString()).Replace("[num]", Num.ToString());
             OpenCWYesNo();
             m_YesCallback = AppraiseYesCallback;
         }
@@ -145,7 +145,7 @@ namespace belnolor
         public void ShowADConfirm(int Num,Action AdFinishCallback)
         {
             m_CWTitleText.SetText(TextID.TrappedTitle);
-            m_CWContent.text = LanguageManager.Instance.GetText(114.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.TrappedContent).ToString()).Replace("[num]", Num.ToString());
             OpenCWYesNo();
             m_YesCallback = () =>
             {
@@ -164,7 +164,7 @@ namespace belnolor
         public void ShowUseGoldConfirm(int ConsumeNum,Action YesCallback)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(115.ToString()).Replace("[consume]", ConsumeNum.ToString()); ;
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.ConfirmUseTip).ToString()).Replace("[consume]", ConsumeNum.ToString()); ;
             OpenCWYesNo();
             m_YesCallback = YesCallback;
             // Coins are taken after the caller's action runs, since the multicast delegate calls
@@ -175,7 +175,7 @@ namespace belnolor
         public void ShowSkipConfirm(int ConsumeNum, Action YesCallback)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(128.ToString()).Replace("[consume]", ConsumeNum.ToString()); 
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.IsSkipPuzzles).ToString()).Replace("[consume]", ConsumeNum.ToString()); 
             OpenCWYesNo();
             m_CWYesText.SetText(TextID.BtnSkipPuzzles);
             m_YesCallback = YesCallback;
@@ -189,14 +189,14 @@ namespace belnolor
             // The reward is added as soon as the dialog is shown, before the player presses OK.
             GameDataManager.Instance.GoldCount += Num;
             m_CWTitleText.SetText(TextID.CongratulationsTitle);
-            m_CWContent.text = LanguageManager.Instance.GetText(126.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.RewardGold).ToString()).Replace("[num]", Num.ToString());
             OpenCWOk();
         }
 
         public void ShowGoldNotEnough(Action CancelCallback = null)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(129.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.GoldNotEnough).ToString());
             OpenCWOk();
             // The OK button runs the yes callback and opens the store.
             m_YesCallback = () =>
@@ -209,7 +209,7 @@ namespace belnolor
         public void ShowGoldNotEnough2(Action goBuy = null)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(129.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.GoldNotEnough).ToString());
             OpenCWOk();
             m_YesCallback = goBuy;
             m_CancelCallback = null;
@@ -236,7 +236,7 @@ namespace belnolor
         public void ShowSkipFight(int ConsumeNum, Action YesCallback, Action CancelCallback)
         {
             m_CWTitleText.text = LanguageManager.Instance.GetText("2063");
-            m_CWContent.text = LanguageManager.Instance.GetText(128.ToString()).Replace("[consume]", ConsumeNum.ToString()); ;
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.IsSkipPuzzles).ToString()).Replace("[consume]", ConsumeNum.ToString()); ;
             OpenCWYesNo();
             m_Mask.raycastTarget = false;
             m_YesCallback = YesCallback;

@@ -212,7 +212,7 @@ namespace belnolor
         {
             // Text key is half the mission enum value plus 200; for example, a value of 10 reads
             // key "205". Two adjacent enum values share one title.
-            m_MissionNameText.text = LanguageManager.Instance.GetText(((int)MissionManager.Instance.m_MissionNow.m_MissionName / 2 + 200) .ToString());
+            m_MissionNameText.text = LanguageManager.Instance.GetText(((int)MissionManager.Instance.m_MissionNow.m_MissionName / 2 + (int)TextID.MainRoom).ToString());
             // The background is sized to the text plus 100 units of horizontal padding, so the
             // text must be set first for preferredWidth to be current.
             m_MissionNameTrans.sizeDelta = new Vector2(m_MissionNameText.preferredWidth + 100, m_MissionNameText.preferredHeight);

@@ -70,7 +70,7 @@ namespace belnolor
                     m_Names[i].horizontalOverflow = HorizontalWrapMode.Wrap;
                     m_Names[i].verticalOverflow = VerticalWrapMode.Overflow;
                     // Place names use text IDs counting up from 200, one for each label in order.
-                    m_Names[i].text = LanguageManager.Instance.GetText((200 + i).ToString());
+                    m_Names[i].text = LanguageManager.Instance.GetText(((int)TextID.MainRoom + i).ToString());
                     m_NamesBgTrans[i].sizeDelta = new Vector2(40, m_Names[i].preferredHeight + 50);
                 }
             }
@@ -80,7 +80,7 @@ namespace belnolor
                 {
                     m_Names[i].horizontalOverflow = HorizontalWrapMode.Overflow;
                     m_Names[i].verticalOverflow = VerticalWrapMode.Truncate;
-                    m_Names[i].text = LanguageManager.Instance.GetText((200 + i).ToString());
+                    m_Names[i].text = LanguageManager.Instance.GetText(((int)TextID.MainRoom + i).ToString());
                     m_NamesBgTrans[i].sizeDelta = new Vector2(m_Names[i].preferredWidth + 50, 40);
                 }
             }
