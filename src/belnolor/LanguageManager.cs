@@ -150,8 +150,7 @@ namespace belnolor
             {
                 Debug.LogError(string.Format("ID = {0} Language Not Found", id));
             }
-            Sprite tex = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, path);
-            return tex;
+            return AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, path);
         }
 
         /// <summary>

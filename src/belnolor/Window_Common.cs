@@ -475,8 +475,7 @@ namespace belnolor
 
         public static Window_Common GetWindow()
         {
-            var window= WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
-            return window;
+            return WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
         }
     }
 }

@@ -426,8 +426,7 @@ namespace belnolor
                 string name = this.m_ChacaterNames[index];
                 GameObject original = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.belnolor_prefabs, name);
                 this.m_ChGos[index] = UnityEngine.Object.Instantiate<GameObject>(original);
-                RectTransform component = this.m_ChGos[index].GetComponent<RectTransform>();
-                component.SetParent(this.m_ChacaterParent, false);
+                this.m_ChGos[index].GetComponent<RectTransform>().SetParent(this.m_ChacaterParent, false);
             }
             else
             {
