@@ -431,15 +431,15 @@ namespace belnolor
                 Sprite Laterns0 = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures,"uiLantern1");
                 Sprite Laterns1 = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, "uiLantern2");
                 this.m_Laterns[0].sprite = Laterns0;
-                this.m_Laterns[1].sprite =(Laterns1);
+                this.m_Laterns[1].sprite = Laterns1;
             }
             else
             {
                 Sprite Laterns0 = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, "uiLanternPurple1");
                 Sprite Laterns1 = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.belnolor_textures, "uiLanternPurple2");
 
-                this.m_Laterns[0].sprite = (Laterns0);
-                this.m_Laterns[1].sprite = (Laterns1);
+                this.m_Laterns[0].sprite = Laterns0;
+                this.m_Laterns[1].sprite = Laterns1;
 
             }
         }
