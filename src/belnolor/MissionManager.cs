@@ -85,13 +85,13 @@ namespace belnolor
             BagPopBase pop = null;
             if (!m_BagPopDic.TryGetValue(Name, out pop))
             {
-                GameObject medicBag = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.belnolor_prefabs, Name);
-                if (medicBag == null)
+                GameObject prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.belnolor_prefabs, Name);
+                if (prefab == null)
                 {
                     Debug.LogError(AppConst.BagPopPath + "下不存在关卡预制体" + Name);
                     return;
                 }
-                pop = Instantiate(medicBag).GetComponent<BagPopBase>();
+                pop = Instantiate(prefab).GetComponent<BagPopBase>();
                 m_BagPopDic.Add(Name, pop);
                 pop.Init(new string[] { Name });
                 pop.transform.SetParent(Instance.m_PopPanel, false);

@@ -445,9 +445,9 @@ namespace belnolor
         }
         public static void ShowChangeLatern()//紫色灯笼
         {
-            Window_Common CWPanel = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
+            Window_Common common = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
 
-            if (CWPanel != null)
+            if (common != null)
             {
                 MissionName missionName = MissionManager.Instance.m_MissionNow.m_MissionName;
                 // Missions 6 to 10 use the purple lanterns; ShowChangeLatern passes 2, which falls
@@ -458,11 +458,11 @@ namespace belnolor
                     || missionName==MissionName.Mission9 
                     || missionName==MissionName.Mission10)
                 {
-                    CWPanel.ChangeLatern(2);
+                    common.ChangeLatern(2);
                 }
                 else
                 {
-                    CWPanel.ChangeLatern(0);
+                    common.ChangeLatern(0);
                 }
              
             }
