@@ -45,8 +45,8 @@ namespace belnolor
             {
                 RefreshLanguageText();
             }
-            // Two missions share one map entry, so the mission number halved gives the entry:
-            // Mission6 and Mission7 both give index 3. The index must stay inside m_NamesBg.
+            // Two missions share one map entry, so the mission value halved gives the entry:
+            // values 6 and 7 (Mission5 and Mission10) both give index 3. The index must stay inside m_NamesBg.
             int index = (int)MissionManager.Instance.m_MissionNow.m_MissionName / 2;
 
             for (int i = 0; i < m_NamesBgTrans.Length; i++)
