@@ -52,24 +52,24 @@ namespace Game02
             m_NowIndex = GameDataManager.GetMissionData(m_OpreationName+"Pos", 0);
             m_ItemTrans = m_ItemImage.rectTransform;
             // Cells are stored row by row, m_ColDount to a row.
-            int colIndex = m_NowIndex / m_ColDount;
-            int rowIndex = m_NowIndex % m_ColDount;
-            m_ItemTrans.anchoredPosition = new Vector2(rowIndex * m_OffsetDis.x, -colIndex * m_OffsetDis.y) + m_RegionPos;
+            int rowIndex = m_NowIndex / m_ColDount;
+            int colIndex = m_NowIndex % m_ColDount;
+            m_ItemTrans.anchoredPosition = new Vector2(colIndex * m_OffsetDis.x, -rowIndex * m_OffsetDis.y) + m_RegionPos;
             base.CloseInit();
         }
         protected override void OpenInit()
         {
             m_SetTrigger.raycastTarget = false;
-            int colIndex = m_FinishIndex / m_ColDount;
-            int rowIndex = m_FinishIndex % m_ColDount;
-            m_ItemImage.rectTransform.anchoredPosition = new Vector2(rowIndex * m_OffsetDis.x, -colIndex * m_OffsetDis.y) + m_RegionPos;
+            int rowIndex = m_FinishIndex / m_ColDount;
+            int colIndex = m_FinishIndex % m_ColDount;
+            m_ItemImage.rectTransform.anchoredPosition = new Vector2(colIndex * m_OffsetDis.x, -rowIndex * m_OffsetDis.y) + m_RegionPos;
             m_ItemImage.Visiable();
             base.OpenInit();
         }
         public override void Btn_TriggerClick(int index)
         {
-            int colIndex = m_NowIndex / m_ColDount;
-            int rowIndex = m_NowIndex % m_ColDount;
+            int rowIndex = m_NowIndex / m_ColDount;
+            int colIndex = m_NowIndex % m_ColDount;
             // Walls come only from m_CanMove; the edges of the grid are not checked here, so they
             // must be closed in the data.
             if (m_MazeInfos[m_NowIndex].m_CanMove[index]==false)
@@ -78,24 +78,24 @@ namespace Game02
             }
             if(index == 0)
             {
-                colIndex--;
+                rowIndex--;
             }
             else if(index == 1)
             {
-                colIndex ++;
+                rowIndex ++;
             }
             else if (index == 2)
             {
-                rowIndex--;
+                colIndex--;
             }
             else if (index == 3)
             {
-                rowIndex ++;
+                colIndex ++;
             }
-            m_NowIndex = colIndex * m_ColDount + rowIndex;
+            m_NowIndex = rowIndex * m_ColDount + colIndex;
             // Ends any running tween so quick clicks start from the true cell.
             m_ItemTrans.DOComplete();
-            m_ItemTrans.DOAnchorPos(new Vector2(rowIndex * m_OffsetDis.x, -colIndex * m_OffsetDis.y) + m_RegionPos, 0.1f);
+            m_ItemTrans.DOAnchorPos(new Vector2(colIndex * m_OffsetDis.x, -rowIndex * m_OffsetDis.y) + m_RegionPos, 0.1f);
             // The new cell is saved on every step.
             GameDataManager.SaveMissionData(m_OpreationName + "Pos", m_NowIndex.ToString());
             if (m_NowIndex == m_FinishIndex)
