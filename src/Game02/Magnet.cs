@@ -27,37 +27,37 @@ namespace Game02
             }
         }
 
-        private bool isCoillisonHor;
-        private bool isCoillisonVer;
+        private bool isCollisionHor;
+        private bool isCollisionVer;
 
         void Awake()
         {
             instance = this;
         }
 
-        public bool IsCillisonHor
+        public bool IsCollisionHor
         {
             get
             {
-                return isCoillisonHor;
+                return isCollisionHor;
             }
 
             set
             {
-                 isCoillisonHor = value;
+                 isCollisionHor = value;
             }
         }
 
-        public bool IsCoillisonVer
+        public bool IsCollisionVer
         {
             get
             {
-                return isCoillisonVer;
+                return isCollisionVer;
             }
 
             set
             {
-                 isCoillisonVer = value;
+                 isCollisionVer = value;
             }
         }
 
@@ -69,13 +69,13 @@ namespace Game02
         {
             if (collision.transform.tag == "ColliderHor")
             {
-                isCoillisonHor = true;
+                isCollisionHor = true;
                 Debug.Log("碰到水平的了");
             }
 
             if (collision.transform.tag == "ColliderVer")
             {
-                isCoillisonVer = true;
+                isCollisionVer = true;
                 Debug.Log("碰到竖直的了");
             }
         }
@@ -84,12 +84,12 @@ namespace Game02
         { 
             if (collision.transform.tag == "ColliderHor")
             {
-                isCoillisonHor = false;
+                isCollisionHor = false;
             }
 
             if (collision.transform.tag == "ColliderVer")
             {
-                isCoillisonVer = false;
+                isCollisionVer = false;
             }
         }
 
