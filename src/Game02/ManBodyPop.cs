@@ -10,18 +10,18 @@ namespace Game02
     {
         public Image ManBody;
         public Image ManBodyMoved;
-        bool IsIFristClick = false;
+        bool m_IsFirstClick = false;
         public override void Init(params string[] paramter)
         {
             if (GameDataManager.GetOpreationData("PCM11Moved"))
             {
                 ManBody.Hide();
                 ManBodyMoved.Show();
-                IsIFristClick = false;
+                m_IsFirstClick = false;
             }
             else
             {
-                IsIFristClick = true;
+                m_IsFirstClick = true;
             }
             base.Init(paramter);
         }
@@ -34,7 +34,7 @@ namespace Game02
         {
             SoundManager.Instance.PlayEffect(SoundName.button);
             // After the hand has moved, later clicks only replay chat 274.
-            if (IsIFristClick==false)
+            if (m_IsFirstClick==false)
             {
                 Window_Chat.ChargeStartChat("274", false);
                 return;
@@ -42,7 +42,7 @@ namespace Game02
             ManBody.Hide();
             ManBodyMoved.Show();
             GameDataManager.SaveOperationData("PCM11Moved");
-            IsIFristClick = false;
+            m_IsFirstClick = false;
             Window_Chat.ChargeStartChat("274", false);
         }
     }
