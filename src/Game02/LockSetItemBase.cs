@@ -31,8 +31,7 @@ namespace Game02
             {
                 // -1 marks an empty slot; otherwise the value is the index of the placed item in
                 // m_ItemNames.
-                var pNumber= GameDataManager.GetMissionData(m_OpreationName + "Set" + i, -1);
-                m_MyKey[i] = pNumber;
+                m_MyKey[i] = GameDataManager.GetMissionData(m_OpreationName + "Set" + i, -1);
             }
             if (m_CanGet)
             {
