@@ -69,17 +69,17 @@ namespace Game02
                 }
                 string name = m_Bag.m_SelectedItem.m_Info.m_ItemName;
                 int tindex = 0;
-                bool Is = false;
+                bool found = false;
                 // tindex is the position of the selected item in m_ItemNames.
                 for(;tindex < m_ItemNames.Length;tindex++)
                 {
                     if (m_ItemNames[tindex] == name)
                     {
-                        Is = true;
+                        found = true;
                         break;
                     }
                 }
-                if(!Is)
+                if(!found)
                 {
                     return;
                 }
