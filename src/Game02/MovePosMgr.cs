@@ -43,7 +43,7 @@ namespace Game02
         /// IClickPoint from moving mode to throwing mode. Every path that finishes or cancels a
         /// throw must set it back to null, or clicks keep being treated as throw targets.
         /// </summary>
-        private int[] m_MyList;
+        private int[] m_ThrowTargets;
 
         private bool Bottle1Break = false;
         private bool Bottle2Break = false;
@@ -277,7 +277,7 @@ namespace Game02
             }
             // Move mode: the click counts only if index is listed in m_PointIdICanMove of the
             // current node; anything else only blocks buttons for 0.6 s.
-            if (m_MyList == null)
+            if (m_ThrowTargets == null)
             {
                 for (int i = 0; i < m_IClickPos[id].m_PointIdICanMove.Length; i++)
                 {
@@ -291,7 +291,7 @@ namespace Game02
                         // guard.
                         if (index == 3 && !Bottle1Break)
                         {
-                            m_MyList = m_IClickPos[index].m_MyAroundPointId;
+                            m_ThrowTargets = m_IClickPos[index].m_MyAroundPointId;
                             for (int j = 0; j < m_IClickPos[3].m_MyAroundPointId.Length; j++)
                             {
                                 if (m_IClickPos[3].m_MyAroundPointId[j] == enemy1Pos || m_IClickPos[3].m_MyAroundPointId[j] == enemy2Pos || m_IClickPos[3].m_MyAroundPointId[j] == enemy3Pos)
@@ -304,7 +304,7 @@ namespace Game02
                         else if (index == 5 && !Bottle2Break)
                         {
 
-                            m_MyList = m_IClickPos[index].m_MyAroundPointId;
+                            m_ThrowTargets = m_IClickPos[index].m_MyAroundPointId;
                             for (int j = 0; j < m_IClickPos[5].m_MyAroundPointId.Length; j++)
                             {
                                 if (m_IClickPos[5].m_MyAroundPointId[j] == enemy1Pos || m_IClickPos[5].m_MyAroundPointId[j] == enemy2Pos || m_IClickPos[5].m_MyAroundPointId[j] == enemy3Pos)
@@ -456,7 +456,7 @@ namespace Game02
                 // cleared before EnemyMove, or a guard that arrived at an earlier noise would
                 // ignore this one.
                 Bottle1Break = true;
-                m_MyList = null;
+                m_ThrowTargets = null;
                 IDropBottle();
                 EnemyMove(a);
 
@@ -489,7 +489,7 @@ namespace Game02
             {
                 m_Animation2.DOPause();
                 Bottle2Break = true;
-                m_MyList = null;
+                m_ThrowTargets = null;
                 IDropBottle();
                 EnemyMove(b);
                 ResetRotate();
@@ -986,7 +986,7 @@ namespace Game02
                 Window_Common window_Common = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
                 window_Common.gameObject.SetActive(false);
                 GameOver();
-                m_MyList = null;
+                m_ThrowTargets = null;
                 Bottle1Break = false;
                 Bottle2Break = false;
                 enemy1Pos = 7;//1号敌人位置
@@ -1083,7 +1083,7 @@ namespace Game02
             
             Window_Common window_Common = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
             window_Common.gameObject.SetActive(true);
-            m_MyList = null;
+            m_ThrowTargets = null;
             Bottle1Break = false;
             Bottle2Break = false;
             enemy1Pos = 7;//1号敌人位置
