@@ -63,16 +63,16 @@ namespace Game02
 
                 // Digits are joined with no separator, so labels above 9 make the string
                 // ambiguous; e.g. 1,12 and 11,2 both give "112".
-                string caculate = string.Empty;
+                string joined = string.Empty;
                 for (int i = 0; i < m_MyKey.Length; i++)
                 {
-                    caculate += m_MyKey[i];
+                    joined += m_MyKey[i];
                 }
                 // Several answers are accepted; the first match opens the lock and stops the
                 // search.
                 for (int i = 0; i < m_Keys.Length; i++)
                 {
-                    if (m_Keys[i] == caculate)
+                    if (m_Keys[i] == joined)
                     {
                         LockOpen();
                         return;
