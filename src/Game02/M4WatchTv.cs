@@ -190,7 +190,7 @@ namespace Game02
 
 			Sequence seq = DOTween.Sequence();
 			// Each code frame shows for 1.5 s; the three-frame cycle of 4.5 s loops forever.
-			float intrval = 1.5f;
+			float interval = 1.5f;
 			seq.AppendCallback(delegate ()
 			{
 				m_tvImage.sprite = m_tvSprite[9];
@@ -198,7 +198,7 @@ namespace Game02
 				m_mainTvImage.sprite = m_tvSprite[9];
 				m_mainTvImage.SetNativeSize();
 			});
-			seq.AppendInterval(intrval);
+			seq.AppendInterval(interval);
 
 			seq.AppendCallback(delegate ()
 			{
@@ -207,7 +207,7 @@ namespace Game02
 				m_mainTvImage.sprite = m_tvSprite[10];
 				m_mainTvImage.SetNativeSize();
 			});
-			seq.AppendInterval(intrval);
+			seq.AppendInterval(interval);
 
 			seq.AppendCallback(delegate ()
 			{
@@ -216,7 +216,7 @@ namespace Game02
 				m_mainTvImage.sprite = m_tvSprite[11];
 				m_mainTvImage.SetNativeSize();
 			});
-			seq.AppendInterval(intrval);
+			seq.AppendInterval(interval);
 
 			seq.SetLoops(-1);
 
