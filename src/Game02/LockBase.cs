@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +31,6 @@ namespace Game02
         public Image[] m_VisiableImages;
         public Text[] m_showTexts;
         public Text[] m_hideTexts;
-        private static Action m_CachedAction;
 
         internal bool m_LockOpend;
         public string m_DramaTextId;
@@ -169,7 +167,6 @@ namespace Game02
             // disabled button is not tinted.
             for (int i = 0; i < m_Triggers.Length; i++)
             {
-                int _i = i;
                 Button btn = m_Triggers[i].GetComponent<Button>();
                 ColorBlock m_colorBlock = new ColorBlock();
                 m_colorBlock.normalColor = btn.colors.normalColor;
