@@ -34,8 +34,7 @@ namespace Game02
             get
             {
                 // int.Parse throws if the stored text is not a whole number.
-                int i = int.Parse(GetSetttingData("AdCount", "0"));
-                return i;
+                return int.Parse(GetSetttingData("AdCount", "0"));
             }
             set
             {
@@ -113,8 +112,7 @@ namespace Game02
         {
             get
             {
-                int i = int.Parse(GetSetttingData("Language", "-1"));
-                return i;
+                return int.Parse(GetSetttingData("Language", "-1"));
             }
             set
             {
@@ -126,8 +124,7 @@ namespace Game02
         {
             get
             {
-                int i = int.Parse(GetSetttingData("LastMission", "-1"));
-                return i;
+                return int.Parse(GetSetttingData("LastMission", "-1"));
             }
             set
             {
@@ -168,8 +165,7 @@ namespace Game02
         {
             get
             {
-                int i = int.Parse(GetSetttingData("M8Timer", "0"));
-                return i;
+                return int.Parse(GetSetttingData("M8Timer", "0"));
             }
             set
             {
