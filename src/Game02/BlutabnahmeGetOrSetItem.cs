@@ -18,8 +18,7 @@ namespace Game02
 
         public override void OnPointerClick(PointerEventData eventData)
         {
-            WindowManager window_manager = WindowManager.Instance;
-            Window_Bag window_bag = window_manager.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            Window_Bag window_bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             // An empty m_NeedItemName means no item is required, and the click goes straight to
             // the delayed or immediate handling.
             if (!string.IsNullOrEmpty(m_NeedItemName))
@@ -63,8 +62,7 @@ namespace Game02
 
         public override void SmoothHandle()
         {
-            WindowManager window_manager = WindowManager.Instance;
-            Window_Bag bag = window_manager.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             // Clicks are blocked during the three-second fade chain, so the pickup can't be
             // triggered twice.
             for (int i = 0; i < m_RayCastFalseImages.Length; i++)
