@@ -168,13 +168,13 @@ namespace Game02
             for (int i = 0; i < m_Triggers.Length; i++)
             {
                 Button btn = m_Triggers[i].GetComponent<Button>();
-                ColorBlock m_colorBlock = new ColorBlock();
-                m_colorBlock.normalColor = btn.colors.normalColor;
-                m_colorBlock.highlightedColor = btn.colors.highlightedColor;
-                m_colorBlock.pressedColor = btn.colors.pressedColor;
-                m_colorBlock.disabledColor = Color.white;
-                m_colorBlock.colorMultiplier = btn.colors.colorMultiplier;
-                btn.colors = m_colorBlock;
+                ColorBlock colorBlock = new ColorBlock();
+                colorBlock.normalColor = btn.colors.normalColor;
+                colorBlock.highlightedColor = btn.colors.highlightedColor;
+                colorBlock.pressedColor = btn.colors.pressedColor;
+                colorBlock.disabledColor = Color.white;
+                colorBlock.colorMultiplier = btn.colors.colorMultiplier;
+                btn.colors = colorBlock;
                 m_Triggers[i].GetComponent<Button>().interactable = false;
             }
         }
