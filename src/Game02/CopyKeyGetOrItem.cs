@@ -32,12 +32,11 @@ namespace Game02
             Sequence moveSequence = DOTween.Sequence();
             moveSequence
                 .Append(m_keyImage.DOFillAmount(1, 1.5f))
-                .AppendCallback(() =>{
+                .AppendCallback(() =>
                  {
                      // The base handling runs only after the 1.5 second fill ends.
                      base.SmoothHandle();
-                 }
-             });
+                 });
         }
     }
 }
