@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +31,6 @@ namespace Game02
         public Image[] m_VisiableImages;
         public Text[] m_showTexts;
         public Text[] m_hideTexts;
-        private static Action m_CachedAction;
 
         internal bool m_LockOpend;
         public string m_DramaTextId;
@@ -169,15 +167,14 @@ namespace Game02
             // disabled button is not tinted.
             for (int i = 0; i < m_Triggers.Length; i++)
             {
-                int _i = i;
                 Button btn = m_Triggers[i].GetComponent<Button>();
-                ColorBlock m_colorBlock = new ColorBlock();
-                m_colorBlock.normalColor = btn.colors.normalColor;
-                m_colorBlock.highlightedColor = btn.colors.highlightedColor;
-                m_colorBlock.pressedColor = btn.colors.pressedColor;
-                m_colorBlock.disabledColor = Color.white;
-                m_colorBlock.colorMultiplier = btn.colors.colorMultiplier;
-                btn.colors = m_colorBlock;
+                ColorBlock colorBlock = new ColorBlock();
+                colorBlock.normalColor = btn.colors.normalColor;
+                colorBlock.highlightedColor = btn.colors.highlightedColor;
+                colorBlock.pressedColor = btn.colors.pressedColor;
+                colorBlock.disabledColor = Color.white;
+                colorBlock.colorMultiplier = btn.colors.colorMultiplier;
+                btn.colors = colorBlock;
                 m_Triggers[i].GetComponent<Button>().interactable = false;
             }
         }
