@@ -36,11 +36,11 @@ namespace Game02
                     continue;
                 }
                 // The +1 shifts every solved tile one column right of the grid origin.
-                int rowIndex = pRowIndex % rowCount + 1;
-                int colIndex = pRowIndex / rowCount;
+                int colIndex = pRowIndex % rowCount + 1;
+                int rowIndex = pRowIndex / rowCount;
                 // Indexed by the count of tiles placed so far, so the n-th tile transform follows
                 // the n-th occupied cell of m_Key.
-                m_MoveTrans[pRowIndex].anchoredPosition = new Vector2(rowIndex * m_Distance.x, -colIndex * m_Distance.y) + m_RegionPos;
+                m_MoveTrans[pRowIndex].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
                 pRowIndex++;
             }
         }
@@ -63,13 +63,12 @@ namespace Game02
             {
                 return;
             }
-            // colIndex is the grid row and rowIndex the grid column, despite the names.
-            int colIndex = index / m_ColCount;
-            int rowIndex = index % m_ColCount;
+            int rowIndex = index / m_ColCount;
+            int colIndex = index % m_ColCount;
             int moveIndex = -1;
             // A tile on the left edge may only look right and into the rows above and below,
             // because index - 1 would wrap to the end of the previous row.
-            if (rowIndex == 0)
+            if (colIndex == 0)
             {
                 if (m_MyKey[index + 1] == 0)
                 {
@@ -107,7 +106,7 @@ namespace Game02
                     }
                 }
             }
-            else if (rowIndex == m_ColCount - 1)
+            else if (colIndex == m_ColCount - 1)
             {
                 if (m_MyKey[index - 1] == 0)
                 {
@@ -191,10 +190,10 @@ namespace Game02
             {
                 return;
             }
-            colIndex = moveIndex / m_ColCount;
-            rowIndex = moveIndex % m_ColCount;
+            rowIndex = moveIndex / m_ColCount;
+            colIndex = moveIndex % m_ColCount;
             // The tile transform is found by the value of the tile, not by its cell index.
-            m_MoveTrans[m_MyKey[index]-1].DOAnchorPos(new Vector2(rowIndex * m_Distance.x, -colIndex * m_Distance.y) + m_RegionPos, 0.1f);
+            m_MoveTrans[m_MyKey[index]-1].DOAnchorPos(new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos, 0.1f);
             m_MyKey[moveIndex] = m_MyKey[index];
             m_MyKey[index] = 0;
             // Tiles in their solved cell are drawn white; the rest are tinted.
@@ -231,9 +230,9 @@ namespace Game02
                 {
                     continue;
                 }
-                int rowIndex = pRowIndex % rowCount + 1;
-                int colIndex = pRowIndex / rowCount;
-                m_MoveTrans[pRowIndex].anchoredPosition = new Vector2(rowIndex * m_Distance.x, -colIndex * m_Distance.y) + m_RegionPos;
+                int colIndex = pRowIndex % rowCount + 1;
+                int rowIndex = pRowIndex / rowCount;
+                m_MoveTrans[pRowIndex].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
                 pRowIndex++;
             }
             base.LockOpen();
@@ -251,10 +250,10 @@ namespace Game02
                 {
                     continue;
                 }
-                int rowIndex = pRowIndex % rowCount + 1;
-                int colIndex = pRowIndex / rowCount;
-                Debug.Log("i "+i+"rowIndex"+rowIndex+"colIndex"+colIndex+ "m_initKey[i]" + m_initKey[i]);
-                m_MoveTrans[m_initKey[i]-1].anchoredPosition = new Vector2(rowIndex * m_Distance.x, -colIndex * m_Distance.y) + m_RegionPos;
+                int colIndex = pRowIndex % rowCount + 1;
+                int rowIndex = pRowIndex / rowCount;
+                Debug.Log("i "+i+"rowIndex"+colIndex+"colIndex"+rowIndex+ "m_initKey[i]" + m_initKey[i]);
+                m_MoveTrans[m_initKey[i]-1].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
                 pRowIndex++;
             }
         }
