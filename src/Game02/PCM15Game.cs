@@ -15,11 +15,11 @@ namespace Game02
         private List<PCMChunkObject> m_nowChunkList = new List<PCMChunkObject>();
 
         /// <summary>
-        /// A 14 × 14 grid stored row-major, so cell (i, j) is at i * list + j, and m_map must hold
+        /// A 14 × 14 grid stored row-major, so cell (i, j) is at i * column + j, and m_map must hold
         /// 196 entries.
         /// </summary>
         private const int row = 14;
-        private const int list = 14;
+        private const int column = 14;
 
         public PCMChunkObject.PCM_CHUNK_COLOR_TYPE oneColor;
 
@@ -127,10 +127,10 @@ namespace Game02
             }
             for (int i = 0; i < row; i++)
             {
-                for (int j = 0; j < list - 1; j++)
+                for (int j = 0; j < column - 1; j++)
                 {
-                    PCMChunkObject fObject = m_chunkList[i * list + j];
-                    PCMChunkObject eObject = m_chunkList[i * list + j + 1];
+                    PCMChunkObject fObject = m_chunkList[i * column + j];
+                    PCMChunkObject eObject = m_chunkList[i * column + j + 1];
                     if (i == 0)//第一行需要判断不需要判断上边
                     {
                         if (IsHaveChunkObject(fObject) && eObject.m_colorType == type)
@@ -149,17 +149,17 @@ namespace Game02
                     }
                     else
                     {
-                        PCMChunkObject aObject = m_chunkList[(i - 1) * list + j];
+                        PCMChunkObject aObject = m_chunkList[(i - 1) * column + j];
                         PCMChunkObject bObject = null;
                         if (j > 0)
                         {
-                            bObject = m_chunkList[i * list + j - 1];
+                            bObject = m_chunkList[i * column + j - 1];
                         }
                         if (IsHaveChunkObject(aObject) || bObject != null && IsHaveChunkObject(bObject))
                         {
-                            for (int n = j; n < list - 1; n++)
+                            for (int n = j; n < column - 1; n++)
                             {
-                                PCMChunkObject nObject = m_chunkList[i * list + n + 1];
+                                PCMChunkObject nObject = m_chunkList[i * column + n + 1];
                                 if (IsHaveChunkObject(fObject) && nObject.m_colorType == type)
                                 {
                                     fObject.SetType((PCMChunkObject.PCM_CHUNK_COLOR_TYPE)index);
@@ -168,7 +168,7 @@ namespace Game02
                                     AddNowList(eObject);
                                     if (n > 0)
                                     {
-                                        PCMChunkObject mObject = m_chunkList[i * list + n - 1];
+                                        PCMChunkObject mObject = m_chunkList[i * column + n - 1];
                                         if (mObject.m_colorType == type)
                                         {
                                             mObject.SetType((PCMChunkObject.PCM_CHUNK_COLOR_TYPE)index);
@@ -195,7 +195,7 @@ namespace Game02
                         }
                         for (int d = j - 1; d >= 0; d--)
                         {
-                            PCMChunkObject dObject = m_chunkList[i * list + d];
+                            PCMChunkObject dObject = m_chunkList[i * column + d];
                             if (IsHaveChunkObject(fObject) && IsHaveChunkObject(aObject) && dObject.m_colorType == type)
                             {
                                 fObject.SetType((PCMChunkObject.PCM_CHUNK_COLOR_TYPE)index);
@@ -210,7 +210,7 @@ namespace Game02
                         }
                         for (int t = 0; t <= i; t++)
                         {
-                            PCMChunkObject tObject = m_chunkList[(i - t) * list + j];
+                            PCMChunkObject tObject = m_chunkList[(i - t) * column + j];
                             if (IsHaveChunkObject(fObject) && tObject.m_colorType == type)
                             {
                                 fObject.SetType((PCMChunkObject.PCM_CHUNK_COLOR_TYPE)index);
@@ -231,8 +231,8 @@ namespace Game02
             // column, never checked downward above, joins below an owned cell of the new colour.
             for (int i = 0; i < row; i++)
             {
-                PCMChunkObject fObject = m_chunkList[i * list];
-                PCMChunkObject eObject = m_chunkList[i * list + 1];
+                PCMChunkObject fObject = m_chunkList[i * column];
+                PCMChunkObject eObject = m_chunkList[i * column + 1];
                 if (IsHaveChunkObject(eObject))
                 {
                     if (fObject.m_colorType == oneColor || fObject.m_colorType == type)
@@ -241,8 +241,8 @@ namespace Game02
                         AddNowList(fObject);
                     }
                 }
-                PCMChunkObject lObject = m_chunkList[i * list + list - 1];
-                if (i > 0 && IsHaveChunkObject(m_chunkList[(i - 1) * list + list - 1]) && lObject.m_colorType == type)
+                PCMChunkObject lObject = m_chunkList[i * column + column - 1];
+                if (i > 0 && IsHaveChunkObject(m_chunkList[(i - 1) * column + column - 1]) && lObject.m_colorType == type)
                 {
                     AddNowList(lObject);
                 }
