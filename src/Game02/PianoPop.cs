@@ -19,7 +19,7 @@ namespace Game02
         public Image StopTouchBut;//按下音符后禁止触发按键
         public DOTweenAnimation m_MyAnimation;
         public int[] m_Key;//钢琴音序
-        private int IClickRithtTimes = 0;
+        private int IClickRightTimes = 0;
         private int IClickTimes = 0;
 
         public override void Btn_Open()
@@ -83,12 +83,12 @@ namespace Game02
             // m_Key must have at least five entries, as IClickTimes reaches 4 before the reset.
             if (a == m_Key[IClickTimes])
             {
-                IClickRithtTimes++;
+                IClickRightTimes++;
             }
             IClickTimes++;
             // The result is checked only after five presses; a wrong note does not end the attempt
             // early.
-            if (IClickTimes == 5 && IClickRithtTimes == 5)
+            if (IClickTimes == 5 && IClickRightTimes == 5)
             {
                 Window_Chat.ChargeStartChat("271", true);
                 Window_Chat.SetFinishCallBack(() =>
@@ -99,7 +99,7 @@ namespace Game02
             }
             else if (IClickTimes == 5)
             {
-                IClickRithtTimes = 0;
+                IClickRightTimes = 0;
                 IClickTimes = 0;
                 for (int b = 0; b < m_KeyDownImage.Length; b++)
                 {
