@@ -141,7 +141,7 @@ namespace Game02
 					{
 						// Keeps the earlier item's enlarged view when the pair forms a known
 						// combination, so Btn_BigIconClick can merge them.
-						if (m_LastItemSelect == null || !ContaionCombiInfo(m_LastItemSelect.m_Info, info))
+						if (m_LastItemSelect == null || !ContainsCombiInfo(m_LastItemSelect.m_Info, info))
 						{
 							OpenBig(info);
 							m_LastItemSelect = Item;
@@ -457,7 +457,7 @@ namespace Game02
 			m_CSIcon.sprite = null;
 			m_CSIcon.enabled = m_CSBg.enabled = false;
 		}
-		private bool ContaionCombiInfo(ItemInfo last, ItemInfo now)
+		private bool ContainsCombiInfo(ItemInfo last, ItemInfo now)
 		{
 			for (int i = 0; i < m_CombiInfos.Length; i++)
 			{
