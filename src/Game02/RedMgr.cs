@@ -31,7 +31,7 @@ namespace Game02
         /// Holds the index of the one open layer that has not been passed yet, or 6 when none is
         /// open, so only one unpassed layer is open at a time.
         /// </summary>
-        int i = 6;//用来记录当前最新打开的图片,目的：防止玩家先打开下层，在按上层
+        int m_OpenLayer = 6;//用来记录当前最新打开的图片,目的：防止玩家先打开下层，在按上层
 
         private void Awake()
         {
@@ -59,27 +59,27 @@ namespace Game02
             {
                 // Opening a different layer first closes the one already open, unless that layer
                 // has been passed (HideItem keeps it).
-                if (i != 6 && i != 0)//如果当前有图层被打开，就在进行下一步操作
+                if (m_OpenLayer != 6 && m_OpenLayer != 0)//如果当前有图层被打开，就在进行下一步操作
                 {
-                    HideItem(i);//把当前点击的这一层item的图片关闭
+                    HideItem(m_OpenLayer);//把当前点击的这一层item的图片关闭
                 }
                 else
                 {    //如果第一层被打开，然后再次按下，图片收缩，通过规则改变
                     // Clicking the open layer's button again closes it and clears the
                     // current-layer marker.
-                    if(i==0)
+                    if(m_OpenLayer==0)
                     {
                         m_MyImage[0].Show();
                         m_MyImageIsOpen[0] = false;
                         m_MyOpneImage[0].Hide();
-                        i = 6;
+                        m_OpenLayer = 6;
                         return;
                     }
                 }
                 m_MyImage[0].Hide();
                 m_MyOpneImage[0].Show();
                 m_MyImageIsOpen[0] = true;
-                i = 0;
+                m_OpenLayer = 0;
             }
         }
         /// <summary>
@@ -96,25 +96,25 @@ namespace Game02
             }
             else
             {
-                if (i != 6 && i != 1)//如果当前有图层被打开，就在进行下一步操作
+                if (m_OpenLayer != 6 && m_OpenLayer != 1)//如果当前有图层被打开，就在进行下一步操作
                 {
-                    HideItem(i);//把当前点击的这一层item的图片关闭
+                    HideItem(m_OpenLayer);//把当前点击的这一层item的图片关闭
                 }
                 else
                 {    //如果第一层被打开，然后再次按下，图片收缩，通过规则改变
-                    if (i == 1)
+                    if (m_OpenLayer == 1)
                     {
                         m_MyImage[1].Show();
                         m_MyImageIsOpen[1] = false;
                         m_MyOpneImage[1].Hide();
-                        i = 6;
+                        m_OpenLayer = 6;
                         return;
                     }
                 }
                 m_MyImage[1].Hide();
                 m_MyOpneImage[1].Show();
                 m_MyImageIsOpen[1] = true;
-                i = 1;
+                m_OpenLayer = 1;
             }
         }
         /// <summary>
@@ -131,25 +131,25 @@ namespace Game02
             }
             else
             {
-                if (i != 6 && i != 2)//如果当前有图层被打开，就在进行下一步操作
+                if (m_OpenLayer != 6 && m_OpenLayer != 2)//如果当前有图层被打开，就在进行下一步操作
                 {
-                    HideItem(i);//把当前点击的这一层item的图片关闭
+                    HideItem(m_OpenLayer);//把当前点击的这一层item的图片关闭
                 }
                 else
                 {    //如果第一层被打开，然后再次按下，图片收缩，通过规则改变
-                    if (i == 2)
+                    if (m_OpenLayer == 2)
                     {
                         m_MyImage[2].Show();
                         m_MyImageIsOpen[2] = false;
                         m_MyOpneImage[2].Hide();
-                        i = 6;
+                        m_OpenLayer = 6;
                         return;
                     }
                 }
                 m_MyImage[2].Hide();
                 m_MyOpneImage[2].Show();
                 m_MyImageIsOpen[2] = true;
-                i = 2;
+                m_OpenLayer = 2;
             }
         }
         /// <summary>
@@ -166,25 +166,25 @@ namespace Game02
             }
             else
             {
-                if (i != 6 && i != 3)//如果当前有图层被打开，就在进行下一步操作
+                if (m_OpenLayer != 6 && m_OpenLayer != 3)//如果当前有图层被打开，就在进行下一步操作
                 {
-                    HideItem(i);//把当前点击的这一层item的图片关闭
+                    HideItem(m_OpenLayer);//把当前点击的这一层item的图片关闭
                 }
                 else
                 {    //如果第一层被打开，然后再次按下，图片收缩，通过规则改变
-                    if (i == 3)
+                    if (m_OpenLayer == 3)
                     {
                         m_MyImage[3].Show();
                         m_MyImageIsOpen[3] = false;
                         m_MyOpneImage[3].Hide();
-                        i = 6;
+                        m_OpenLayer = 6;
                         return;
                     }
                 }
                 m_MyImage[3].Hide();
                 m_MyOpneImage[3].Show();
                 m_MyImageIsOpen[3] = true;
-                i = 3;
+                m_OpenLayer = 3;
             }
         }
         /// <summary>
@@ -201,25 +201,25 @@ namespace Game02
             }
             else
             {
-                if (i != 6 && i != 4)//如果当前有图层被打开，就在进行下一步操作
+                if (m_OpenLayer != 6 && m_OpenLayer != 4)//如果当前有图层被打开，就在进行下一步操作
                 {
-                    HideItem(i);//把当前点击的这一层item的图片关闭
+                    HideItem(m_OpenLayer);//把当前点击的这一层item的图片关闭
                 }
                 else
                 {    //如果第一层被打开，然后再次按下，图片收缩，通过规则改变
-                    if (i == 4)
+                    if (m_OpenLayer == 4)
                     {
                         m_MyImage[4].Show();
                         m_MyOpneImage[4].Hide();
                         m_MyImageIsOpen[4] = false;
-                        i = 6;
+                        m_OpenLayer = 6;
                         return;
                     }
                 }
                 m_MyImage[4].Hide();
                 m_MyOpneImage[4].Show();
                 m_MyImageIsOpen[4] = true;
-                i = 4;
+                m_OpenLayer = 4;
             }
         }
         /// <summary>
@@ -390,7 +390,7 @@ namespace Game02
             m_FristBarrie.Show();
             m_FristBarrie.raycastTarget = true;
             // Every layer closes, so none is the open one.
-            i = 6;
+            m_OpenLayer = 6;
             for (int a = 0; a < 5; a++)
             {
                 m_MyImage[a].Show();
