@@ -462,18 +462,18 @@ namespace Game02
         // </summary>
         private void getAllItem()
         {
-            Window_Bag window_ag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            Window_Bag window_bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             // Once all four beakers are held, the source pigments and the syringe are removed,
             // completion is saved, and the popup closes.
-            if (window_ag.IsContain("M3BeakerGreen") &&
-                window_ag.IsContain("M3BeakerViolet") &&
-                window_ag.IsContain("M3BeakerRed") &&
-                window_ag.IsContain("M3BeakerBlue"))
+            if (window_bag.IsContain("M3BeakerGreen") &&
+                window_bag.IsContain("M3BeakerViolet") &&
+                window_bag.IsContain("M3BeakerRed") &&
+                window_bag.IsContain("M3BeakerBlue"))
             {
-                window_ag.DeleteItem("M3Syringe");
-                window_ag.DeleteItem("M3PigmentOrange");
-                window_ag.DeleteItem("M3PigmentYellow");
-                window_ag.DeleteItem("M3PigmentMagenta");
+                window_bag.DeleteItem("M3Syringe");
+                window_bag.DeleteItem("M3PigmentOrange");
+                window_bag.DeleteItem("M3PigmentYellow");
+                window_bag.DeleteItem("M3PigmentMagenta");
 
                 GameDataManager.SaveOperationData("M4PigmentOver");
                 Btn_Close();
@@ -481,19 +481,19 @@ namespace Game02
             }
             // A per-beaker flag is saved on every click that a beaker is held, including repeat
             // saves of flags already set.
-            if (window_ag.IsContain("M3BeakerGreen"))
+            if (window_bag.IsContain("M3BeakerGreen"))
             {
                 GameDataManager.SaveOperationData("PCM4PigmentGreenOver");
             }
-            if (window_ag.IsContain("M3BeakerViolet"))
+            if (window_bag.IsContain("M3BeakerViolet"))
             {
                 GameDataManager.SaveOperationData("PCM4PigmentVioletOver");
             }
-            if (window_ag.IsContain("M3BeakerRed"))
+            if (window_bag.IsContain("M3BeakerRed"))
             {
                 GameDataManager.SaveOperationData("PCM4PigmentRedOver");
             }
-            if (window_ag.IsContain("M3BeakerBlue"))
+            if (window_bag.IsContain("M3BeakerBlue"))
             {
                 GameDataManager.SaveOperationData("PCM4PigmentBlueOver");
             }
