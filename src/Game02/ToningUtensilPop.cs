@@ -419,7 +419,7 @@ namespace Game02
                     break;
                 case ColorEffect.UtensilColorOrange:
                     // Alpha is 0 in every colour. Visibility comes from Show/InVisiable, which
-                    // presumably set alpha.
+                    // set alpha; Show fades it in to 1.
                     m_colorLumpImage.color = new Color(247f / 255, 169f / 255, 0f / 255, 0);
                     break;
                 case ColorEffect.UtensilColorYellow:
