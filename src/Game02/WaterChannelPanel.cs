@@ -51,10 +51,10 @@ namespace Game02
         private int m_keyIndex;
 
         /// <summary>
-        /// Despite the name, true means a pour is in progress and further clicks are ignored until
-        /// the sequence's final callback clears it.
+        /// True while a pour is in progress; further clicks are ignored until the sequence's final
+        /// callback clears it.
         /// </summary>
-        private bool isEnable;
+        private bool isPouring;
 
         //开始倒水
         private void runPourWater()
@@ -118,7 +118,7 @@ namespace Game02
                 //倒水次数+1
                 m_index++;
                 //解锁
-                isEnable = false;
+                isPouring = false;
                 // A wrong colour in the slot just poured ends the check early and only resets on
                 // the fourth pour; a correct one still requires every slot to match.
                 if (m_MyKey[m_keyIndex] == m_Key[m_keyIndex])
@@ -231,11 +231,11 @@ namespace Game02
         {
             Debug.Log("Btn_TriggerClick");
             // Blocks re-entry while a pour animation runs.
-            if (isEnable)
+            if (isPouring)
             {
                 return;
             }
-            isEnable = true;
+            isPouring = true;
 
             m_keyIndex = index;
 
@@ -262,7 +262,7 @@ namespace Game02
                 //请选择管子
                 UIRoot.Instance.ShowTop("2303");
                 // Clears the busy flag because no pour starts when no beaker is selected.
-                isEnable = false;
+                isPouring = false;
                 return;
             }
             // Pouring into an already filled slot overwrites its colour and still counts as one of
