@@ -43,7 +43,7 @@ namespace Game02
         public Button prompt;
         public GameObject LevelShow;
         public Text m_LuckyTime;
-        private bool isOpenSetring = true;
+        private bool isOpenSetting = true;
 
 
 
@@ -319,9 +319,9 @@ namespace Game02
         /// </summary>
         public void InitSetring()
         {
-            if (isOpenSetring)
+            if (isOpenSetting)
             {
-                isOpenSetring = false;
+                isOpenSetting = false;
                 m_SettingTransform.DOSizeDelta(new Vector2(52, m_SettingTransform.sizeDelta.y), 0);
                 SoundManager.Instance.PlayEffect(SoundName.button);
             }
@@ -332,15 +332,15 @@ namespace Game02
         public void Btn_OpenSetting()
         {
             SoundManager.Instance.PlayEffect(SoundName.button);
-            if (!isOpenSetring)
+            if (!isOpenSetting)
             {
-                isOpenSetring = true;
+                isOpenSetting = true;
                m_SettingTransform.DOSizeDelta(new Vector2(590, m_SettingTransform.sizeDelta.y), 0.5f);
                 
             }
             else
             {
-                isOpenSetring = false;
+                isOpenSetting = false;
                 m_SettingTransform.DOSizeDelta(new Vector2(52, m_SettingTransform.sizeDelta.y), 0.5f);
                    
             }
