@@ -52,8 +52,8 @@ namespace Game02
             base.Open();
             info = GameDataManager.tipData;
             infoCount = 0;
-            int misssonIndex = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
-            thisInfos = GameDataManager.getMissionTipData(misssonIndex);
+            int missionIndex = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
+            thisInfos = GameDataManager.getMissionTipData(missionIndex);
             imageStrList = GameDataManager.getMissionTipUnlock();
             infoCount = imageStrList.Length;
 
