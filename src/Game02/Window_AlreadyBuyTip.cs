@@ -181,8 +181,7 @@ namespace Game02
             if (imageStrList.Length > 0 && index > -1 && index < imageStrList.Length)
             {
                 string picName = imageStrList[index].picName;
-                Sprite tempSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.tg_textures, picName);
-                m_TipImage.sprite = tempSprite;
+                m_TipImage.sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.tg_textures, picName);
                 m_TipImage.SetNativeSize();
                 // The OK mark shows the hint's puzzle is already solved, judged by its condition
                 // flags.
@@ -203,8 +202,7 @@ namespace Game02
         /// </summary>
         private bool IsUnlock(string condition)
         {
-            string str = condition;
-            string[] strArray = str.Split(',');
+            string[] strArray = condition.Split(',');
             bool result = true;
             for(var i=0;i<strArray.Length;i++)
             {
