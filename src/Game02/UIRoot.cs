@@ -63,7 +63,6 @@ namespace Game02
             else
             {
                 m_CanvasScaler.matchWidthOrHeight = 1;
-                float scaleWidth = Screen.width / 1136f;
                 float scaleHeight = Screen.height / ScreenHeight;
 
                 // This branch uses the fixed 1136x640 design size. Example: a 2436x1125 screen
@@ -85,12 +84,10 @@ namespace Game02
             m_CloseBlackTweener.Complete();
             m_LoadingBg.enabled = true;
             m_PopScaleTweener = m_PopScaleTrans.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutSine).SetAutoKill(false).Pause();
-            RectTransform rt = m_PopCloseMask.rectTransform;
-            var t = m_FullScreenSize;
             // The loading background and the pop close mask are sized to the full-screen size so
             // they cover the whole screen on wide devices.
-            m_LoadingBg.rectTransform.sizeDelta = t;
-            rt.sizeDelta = t;
+            m_LoadingBg.rectTransform.sizeDelta = m_FullScreenSize;
+            m_PopCloseMask.rectTransform.sizeDelta = m_FullScreenSize;
             m_Guide.Init();
             // Saved here so ShowWindowStart can restore the region size after other screens change
             // it.
