@@ -39,7 +39,7 @@ namespace Game02
         {
             base.LockOpen();
             m_PaintingBg.gameObject.SetActive(false);
-            m_MyPainting.transform.transform.DOLocalMoveX(182.3f, 0.8f);
+            m_MyPainting.transform.DOLocalMoveX(182.3f, 0.8f);
 
 
         }
