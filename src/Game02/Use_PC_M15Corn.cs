@@ -27,11 +27,11 @@ namespace Game02
             s.Append(m_maizeImage.DOFade(0, 1));
             s.AppendCallback(() =>
             {
-                setpe();
+                BaseSmoothHandle();
             });
         }
 
-        void setpe()
+        void BaseSmoothHandle()
         {
             base.SmoothHandle();
         }
