@@ -81,7 +81,7 @@ namespace Game02
             OpenCWOk();
         }
 
-        public void ShowCongratulation(Action m_SelectFinishCallBack)
+        public void ShowCongratulation(Action SelectFinishCallBack)
         {
             m_CWTitleText.SetText(TextID.CongratulationTitle);
             m_CWContent.SetText(TextID.CongratulationContent);
@@ -96,7 +96,7 @@ namespace Game02
             };
             // Cancel returns to the start screen and then calls the caller's callback; Yes opens
             // the link first and then does all of Cancel.
-            m_CancelCallback += m_SelectFinishCallBack;
+            m_CancelCallback += SelectFinishCallBack;
             m_YesCallback += m_CancelCallback;
         }
 
