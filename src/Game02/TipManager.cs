@@ -17,7 +17,6 @@ namespace Game02 {
 		/// Requires an open chapter, because m_MissionNow is dereferenced.
 		/// </summary>
 		public static void showTip(){
-			TipData tipData = GameDataManager.tipData;
 			int index = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
 			TipsInfo[]  tipsInfoArr = GameDataManager.getMissionTipUnlock();
 
