@@ -147,10 +147,10 @@ namespace Game02
             // the text as it was.
             switch (DataManager.GameType)
             {
-                case 1:
+                case (int)GameType.baixiaoquan:
                     m_TopText.text = Scrpts.Game01.LanguageManager.Instance.GetText(ID);
                     break;
-                case 2:
+                case (int)GameType.tegong:
                     m_TopText.text = LanguageManager.Instance.GetText(ID);
                     break;
                 default:
@@ -265,11 +265,11 @@ namespace Game02
         {
             switch (DataManager.GameType)
             {
-                case 1:
+                case (int)GameType.baixiaoquan:
                     Scrpts.Game01.SoundManager.Instance.PlayEffect(Scrpts.Game01.SoundName.button);
                     Scrpts.Game01.MissionManager.Instance.ClosePop();
                     break;
-                case 2:
+                case (int)GameType.tegong:
                     SoundManager.Instance.PlayEffect(SoundName.button);
                     MissionManager.Instance.ClosePop();
                     // Game 2 also restarts the common window's timer when a pop closes.
@@ -302,7 +302,7 @@ namespace Game02
         {
             // Has an effect only for GameType 2. Both windows must already be open, because
             // GetWindow returns null otherwise.
-            if (DataManager.GameType == 2)
+            if (DataManager.GameType == (int)GameType.tegong)
             {
                 Window_Bag win = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
                 win.gameObject.SetActive(isShow);
