@@ -109,7 +109,7 @@ namespace Game02
                 return;
             }
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text= LanguageManager.Instance.GetText(105.ToString()).Replace("[consume]", ConsumeNum.ToString());
+            m_CWContent.text= LanguageManager.Instance.GetText(((int)TextID.UseGoldContent).ToString()).Replace("[consume]", ConsumeNum.ToString());
             OpenCWYesNo();
             // The caller's callback runs first and the coins are taken after it, at the moment Yes
             // is clicked.
@@ -146,14 +146,14 @@ namespace Game02
             GameDataManager.Gold += Num;
             Game.WindowManager.Instance.GetWindow<Game.Window_Store>(Game.WindowName.Window_Store).m_GoldCount.text = GameDataManager.Gold.ToString();
             m_CWTitleText.SetText(TextID.CongratulationTitle);
-            m_CWContent.text = LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.RewardGold).ToString()).Replace("[num]", Num.ToString());
             OpenCWOk();
         }
 
         public void ShowADConfirm(int Num)
         {
             m_CWTitleText.SetText(TextID.TrapedTitle);
-            m_CWContent.text = LanguageManager.Instance.GetText(106.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.AdRewardGold).ToString()).Replace("[num]", Num.ToString());
             OpenCWYesNo();
             m_YesCallback = () =>
             {
@@ -162,7 +162,7 @@ namespace Game02
                     GameDataManager.Gold += Num;
                     GameDataManager.AdCount++;
                     Game.WindowManager.Instance.GetWindow<Game.Window_Store>(Game.WindowName.Window_Store).m_GoldCount.text = GameDataManager.Gold.ToString();
-                    UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString()), true);
+                    UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText(((int)TextID.RewardGold).ToString()).Replace("[num]", Num.ToString()), true);
                 });
             };
         }
@@ -170,7 +170,7 @@ namespace Game02
         public void ShowAppraiseConfirm(int Num)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(118.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.ApriseContent).ToString()).Replace("[num]", Num.ToString());
             OpenCWYesNo();
             m_YesCallback = () =>
             {
@@ -179,7 +179,7 @@ namespace Game02
                 GameDataManager.IsAppraise = true;
                 Game.Window_Store window = Game.WindowManager.Instance.GetWindow<Game.Window_Store>(Game.WindowName.Window_Store);
                 window.m_GoldCount.text = GameDataManager.Gold.ToString();
-                UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString()), true);
+                UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText(((int)TextID.RewardGold).ToString()).Replace("[num]", Num.ToString()), true);
                 GameDataManager.SaveOperationData("AppraiseGold");
             };
         }
@@ -212,7 +212,7 @@ namespace Game02
         public void ShowSkipConfirm(int ConsumeNum, Action YesCallback)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(109.ToString()).Replace("[consume]", ConsumeNum.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.SkipContent).ToString()).Replace("[consume]", ConsumeNum.ToString());
             OpenCWYesNo();
             m_CWYesText.SetText(TextID.BtnSkip);
             m_YesCallback = () =>
@@ -234,7 +234,7 @@ namespace Game02
         public void ShowSkipIllustrationConfirm( Action YesCallback)
         {
             m_CWTitleText.text = string.Empty;
-            m_CWContent.text = LanguageManager.Instance.GetText(215.ToString());
+            m_CWContent.SetText(TextID.IllustrationSkip);
             OpenCWYesNo();
             m_CWYesText.SetText(TextID.BtnSkip);
             m_YesCallback = () =>
