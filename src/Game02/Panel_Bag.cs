@@ -383,7 +383,6 @@ namespace Game02
 			}
 			image.sprite = Item.m_Info.m_Sprite;
 			image.enabled = true;
-			RectTransform r = image.rectTransform;
 			image.SetNativeSize();
 			// Scales the native sprite to fit a 100 px box keeping its aspect: a 200x50 sprite
 			// scales by 0.5.
@@ -392,7 +391,7 @@ namespace Game02
 			float rate = rate1 < rate2 ? rate1 : rate2;
 			image.rectTransform.localScale = new Vector3(rate, rate, 1);
 			image.rectTransform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			r.DOMove(Item.m_IconTrans.position, 0.4f).OnComplete(() =>
+			image.rectTransform.DOMove(Item.m_IconTrans.position, 0.4f).OnComplete(() =>
 			{
 				Item.m_Icon.enabled = true;
 				image.enabled = false;
