@@ -47,22 +47,22 @@ namespace Game02
             m_PopCutOutMask = m_PopPanel.GetComponent<RectMask2D>();
 
             //横屏
-            CanvasScaler m_CanvasScaler = GetComponent<CanvasScaler>();
+            CanvasScaler canvasScaler = GetComponent<CanvasScaler>();
             float ScreenHeight = 640f;
-            float referenceRatio = m_CanvasScaler.referenceResolution.x / m_CanvasScaler.referenceResolution.y;
+            float referenceRatio = canvasScaler.referenceResolution.x / canvasScaler.referenceResolution.y;
             float Ratio = (float)Screen.width / (float)Screen.height;
             // If the reference aspect is wider than the screen, match width so the whole reference
             // width fits. Otherwise match height and widen the full-screen size to the screen's
             // aspect.
             if (referenceRatio > Ratio)
             {
-                m_CanvasScaler.matchWidthOrHeight = 0;
+                canvasScaler.matchWidthOrHeight = 0;
                 m_FullScreenScale = Vector3.one; 
-                m_FullScreenSize = m_CanvasScaler.referenceResolution;
+                m_FullScreenSize = canvasScaler.referenceResolution;
             }
             else
             {
-                m_CanvasScaler.matchWidthOrHeight = 1;
+                canvasScaler.matchWidthOrHeight = 1;
                 float scaleHeight = Screen.height / ScreenHeight;
 
                 // This branch uses the fixed 1136x640 design size. Example: a 2436x1125 screen
