@@ -141,7 +141,7 @@ namespace Game02
 					{
 						// Keeps the earlier item's enlarged view when the pair forms a known
 						// combination, so Btn_BigIconClick can merge them.
-						if (m_LastItemSelect == null || !ContaionCombiInfo(m_LastItemSelect.m_Info, info))
+						if (m_LastItemSelect == null || !ContainsCombiInfo(m_LastItemSelect.m_Info, info))
 						{
 							OpenBig(info);
 							m_LastItemSelect = Item;
@@ -383,7 +383,6 @@ namespace Game02
 			}
 			image.sprite = Item.m_Info.m_Sprite;
 			image.enabled = true;
-			RectTransform r = image.rectTransform;
 			image.SetNativeSize();
 			// Scales the native sprite to fit a 100 px box keeping its aspect: a 200x50 sprite
 			// scales by 0.5.
@@ -392,7 +391,7 @@ namespace Game02
 			float rate = rate1 < rate2 ? rate1 : rate2;
 			image.rectTransform.localScale = new Vector3(rate, rate, 1);
 			image.rectTransform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			r.DOMove(Item.m_IconTrans.position, 0.4f).OnComplete(() =>
+			image.rectTransform.DOMove(Item.m_IconTrans.position, 0.4f).OnComplete(() =>
 			{
 				Item.m_Icon.enabled = true;
 				image.enabled = false;
@@ -457,7 +456,7 @@ namespace Game02
 			m_CSIcon.sprite = null;
 			m_CSIcon.enabled = m_CSBg.enabled = false;
 		}
-		private bool ContaionCombiInfo(ItemInfo last, ItemInfo now)
+		private bool ContainsCombiInfo(ItemInfo last, ItemInfo now)
 		{
 			for (int i = 0; i < m_CombiInfos.Length; i++)
 			{

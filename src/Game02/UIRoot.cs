@@ -47,23 +47,22 @@ namespace Game02
             m_PopCutOutMask = m_PopPanel.GetComponent<RectMask2D>();
 
             //横屏
-            CanvasScaler m_CanvasScaler = GetComponent<CanvasScaler>();
+            CanvasScaler canvasScaler = GetComponent<CanvasScaler>();
             float ScreenHeight = 640f;
-            float referenceRatio = m_CanvasScaler.referenceResolution.x / m_CanvasScaler.referenceResolution.y;
+            float referenceRatio = canvasScaler.referenceResolution.x / canvasScaler.referenceResolution.y;
             float Ratio = (float)Screen.width / (float)Screen.height;
             // If the reference aspect is wider than the screen, match width so the whole reference
             // width fits. Otherwise match height and widen the full-screen size to the screen's
             // aspect.
             if (referenceRatio > Ratio)
             {
-                m_CanvasScaler.matchWidthOrHeight = 0;
+                canvasScaler.matchWidthOrHeight = 0;
                 m_FullScreenScale = Vector3.one; 
-                m_FullScreenSize = m_CanvasScaler.referenceResolution;
+                m_FullScreenSize = canvasScaler.referenceResolution;
             }
             else
             {
-                m_CanvasScaler.matchWidthOrHeight = 1;
-                float scaleWidth = Screen.width / 1136f;
+                canvasScaler.matchWidthOrHeight = 1;
                 float scaleHeight = Screen.height / ScreenHeight;
 
                 // This branch uses the fixed 1136x640 design size. Example: a 2436x1125 screen
@@ -85,12 +84,10 @@ namespace Game02
             m_CloseBlackTweener.Complete();
             m_LoadingBg.enabled = true;
             m_PopScaleTweener = m_PopScaleTrans.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutSine).SetAutoKill(false).Pause();
-            RectTransform rt = m_PopCloseMask.rectTransform;
-            var t = m_FullScreenSize;
             // The loading background and the pop close mask are sized to the full-screen size so
             // they cover the whole screen on wide devices.
-            m_LoadingBg.rectTransform.sizeDelta = t;
-            rt.sizeDelta = t;
+            m_LoadingBg.rectTransform.sizeDelta = m_FullScreenSize;
+            m_PopCloseMask.rectTransform.sizeDelta = m_FullScreenSize;
             m_Guide.Init();
             // Saved here so ShowWindowStart can restore the region size after other screens change
             // it.
@@ -150,10 +147,10 @@ namespace Game02
             // the text as it was.
             switch (DataManager.GameType)
             {
-                case 1:
+                case (int)GameType.baixiaoquan:
                     m_TopText.text = Scrpts.Game01.LanguageManager.Instance.GetText(ID);
                     break;
-                case 2:
+                case (int)GameType.tegong:
                     m_TopText.text = LanguageManager.Instance.GetText(ID);
                     break;
                 default:
@@ -268,11 +265,11 @@ namespace Game02
         {
             switch (DataManager.GameType)
             {
-                case 1:
+                case (int)GameType.baixiaoquan:
                     Scrpts.Game01.SoundManager.Instance.PlayEffect(Scrpts.Game01.SoundName.button);
                     Scrpts.Game01.MissionManager.Instance.ClosePop();
                     break;
-                case 2:
+                case (int)GameType.tegong:
                     SoundManager.Instance.PlayEffect(SoundName.button);
                     MissionManager.Instance.ClosePop();
                     // Game 2 also restarts the common window's timer when a pop closes.
@@ -305,7 +302,7 @@ namespace Game02
         {
             // Has an effect only for GameType 2. Both windows must already be open, because
             // GetWindow returns null otherwise.
-            if (DataManager.GameType == 2)
+            if (DataManager.GameType == (int)GameType.tegong)
             {
                 Window_Bag win = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
                 win.gameObject.SetActive(isShow);
