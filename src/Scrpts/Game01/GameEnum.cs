@@ -2,7 +2,7 @@ using UnityEngine;
 namespace Scrpts.Game01
 {
     /// <summary>
-    /// This namespace is also declared in the Game03 file, so no enum name may appear in both
+    /// This namespace is also declared in GameEnum.Types.cs, so no enum name may appear in both
     /// files.
     /// </summary>
     public enum WindowName
