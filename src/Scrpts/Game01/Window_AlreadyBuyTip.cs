@@ -68,7 +68,7 @@ namespace Scrpts.Game01
         /// Picks the panel to show. The normal panel opens if any hint in the ID range is already
         /// unlocked, otherwise the first-purchase panel.
         /// </summary>
-        void ShowTyep() {
+        void ShowType() {
             int index = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
             // The scene offset is overwritten, so a hint belongs to this window only when its ID
             // lies strictly between 1000 and 2000, e.g. 1005 gives 5 and is kept, 1000 and 2000
@@ -95,7 +95,7 @@ namespace Scrpts.Game01
             else {
                 tipPanel.SetActive(false);
                 firstBuyPanel.SetActive(true);
-                EnterFisrtTip();
+                EnterFirstTip();
             }
 
         }
@@ -269,7 +269,7 @@ namespace Scrpts.Game01
                         }
                     }
                 }
-                RefreshToalGold();
+                RefreshTotalGold();
             }
             else
             {
@@ -296,7 +296,7 @@ namespace Scrpts.Game01
         {
 
             base.Open();
-            ShowTyep();
+            ShowType();
 
             if (GameDataManager.GetSetttingData("HasGuide", false))
             {
@@ -473,7 +473,7 @@ namespace Scrpts.Game01
                         info.unlock = true;
                         SaveTipData();
                         NowUnlockImage(info.ID);
-                        RefreshToalGold();
+                        RefreshTotalGold();
                         GameAnalysis.OnUse("HC_" + info.ID, 1);
                         Window_Bag win = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
                         // Asks again after the purchase to decide whether a further hint is left
@@ -564,7 +564,7 @@ namespace Scrpts.Game01
         }
 
         //刷新金币总数
-        private void RefreshToalGold()
+        private void RefreshTotalGold()
         {
             m_TotalGoldText.text = GameDataManager.Gold.ToString();
         }
@@ -602,7 +602,7 @@ namespace Scrpts.Game01
         /// <summary>
         /// 提示界面，初次提示购买
         /// </summary>
-        TipsInfo EnterFisrtTip()
+        TipsInfo EnterFirstTip()
         {
             TipsInfo tinfo = null;
             int sceneID = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
@@ -673,7 +673,7 @@ namespace Scrpts.Game01
 
             // The hint is looked up again on each press, so the price charged matches the panel
             // just refreshed.
-            TipsInfo info = EnterFisrtTip();
+            TipsInfo info = EnterFirstTip();
             if (info == null)
             {
                 return;
@@ -689,7 +689,7 @@ namespace Scrpts.Game01
                 SaveTipData();
                 // Runs the panel choice again. With one hint now unlocked it switches to the
                 // normal hint panel.
-                ShowTyep();
+                ShowType();
                 Window_Bag win = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             }
             else
