@@ -74,19 +74,19 @@ namespace Scrpts.Game01
             // lies strictly between 1000 and 2000, e.g. 1005 gives 5 and is kept, 1000 and 2000
             // are not.
             index = 1000;
-            bool hasClock = false;
+            bool hasUnlocked = false;
             List<TipsInfo> tipInfo = GameDataManager.tipData.TipConsume;
             for (int i = 0; i < tipInfo.Count; i++)
             {
                 float sceneID = tipInfo[i].ID - index;
                 if (sceneID > 0 && sceneID < 1000 && tipInfo[i].unlock == true)
                 {//表示已经购买过解锁过了
-                    hasClock = true;
+                    hasUnlocked = true;
                     break;
                 }
             }
             //已购买过提示
-            if (hasClock)
+            if (hasUnlocked)
             {
                 tipPanel.SetActive(true);
                 firstBuyPanel.SetActive(false);
@@ -308,10 +308,10 @@ namespace Scrpts.Game01
             // Empty list gives -1, which ShowImage rejects, so nothing changes.
             nowIndex = imageStrList.Count - 1;
             ShowImage(nowIndex);
-            Color cccc = m_MaskImage.color;
+            Color color = m_MaskImage.color;
             // Mask alpha 100 of 255, about 0.39.
-            cccc.a = 100f / 255;
-            m_MaskImage.color = cccc;
+            color.a = 100f / 255;
+            m_MaskImage.color = color;
 
         }
         //刷新提示ID是否解锁成功,添加新的提示图片
