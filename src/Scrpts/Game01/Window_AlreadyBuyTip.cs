@@ -356,8 +356,7 @@ namespace Scrpts.Game01
         //是否已经解锁提示图片条件
         bool IsUnlock(string condition)
         {
-            string str = condition;
-            string[] cond = str.Split(',');
+            string[] cond = condition.Split(',');
             var flag = true;
             for (int i = 0; i < cond.Length; i++)
             {
