@@ -342,25 +342,25 @@ namespace Scrpts.Game01
                 else
                 {
                     Dictionary<string, string> MissonDic = null;
-                    SerializationDictionary<string, string> Missionongs = null;
+                    SerializationDictionary<string, string> MissionData = null;
                     try
                     {
                         // Every other level is read from a file named after its enum member. A
                         // missing or broken file becomes an empty dictionary, so its flags read as
                         // false.
-                        Missionongs = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile(arr[i]));
+                        MissionData = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile(arr[i]));
                     }
                     catch (Exception e)
                     {
                         Debug.LogError("关卡存档损坏！" + e.ToString());
                     }
-                    if (Missionongs == null)
+                    if (MissionData == null)
                     {
                         MissonDic = new Dictionary<string, string>();
                     }
                     else
                     {
-                        MissonDic = Missionongs.ToDictionary();
+                        MissonDic = MissionData.ToDictionary();
                     }
                     m_AllMissonDic[arr[i]] = MissonDic;
                 }
@@ -369,10 +369,10 @@ namespace Scrpts.Game01
 
         public static bool GetOpreationData(string Key, MissionName missionName)
         {
-            Dictionary<string, string> misstion;
-            m_AllMissonDic.TryGetValue(missionName.ToString(), out misstion);
+            Dictionary<string, string> mission;
+            m_AllMissonDic.TryGetValue(missionName.ToString(), out mission);
             string Value;
-            if (misstion != null && misstion.TryGetValue(Key, out Value))
+            if (mission != null && mission.TryGetValue(Key, out Value))
             {
                 // Only the exact text "1" counts as done.
                 return Value == "1" ? true : false;
@@ -383,21 +383,21 @@ namespace Scrpts.Game01
         public static void SaveOperationData(string Key, MissionName missionName)
         {
             SaveTime = true;
-            Dictionary<string, string> misstion;
-            m_AllMissonDic.TryGetValue(missionName.ToString(), out misstion);
+            Dictionary<string, string> mission;
+            m_AllMissonDic.TryGetValue(missionName.ToString(), out mission);
             // When the level has no entry, the flag is dropped and nothing is written, though
             // SaveTime is still set.
-            if (misstion != null)
+            if (mission != null)
             {
-                if (misstion.ContainsKey(Key))
+                if (mission.ContainsKey(Key))
                 {
-                    misstion[Key] = "1";
+                    mission[Key] = "1";
                 }
                 else
                 {
-                    misstion.Add(Key, "1");
+                    mission.Add(Key, "1");
                 }
-                string json = JsonUtility.ToJson(new SerializationDictionary<string, string>(misstion));
+                string json = JsonUtility.ToJson(new SerializationDictionary<string, string>(mission));
                 FileManager.WriteFile(missionName.ToString(), json);
             }
         }
@@ -536,8 +536,8 @@ namespace Scrpts.Game01
         {
             if (value && !IAPManager.Instance.m_IsPurchasing)
             {
-                Window_Start tips = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
-                if (tips != null && tips.gameObject.activeInHierarchy)
+                Window_Start startWindow = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+                if (startWindow != null && startWindow.gameObject.activeInHierarchy)
                 {
                     return;
                 }
