@@ -413,7 +413,7 @@ namespace Scrpts.Game01
             return defaultValue;
         }
 
-        public static float GetMissioFnData(string Key, float defaultValue = 0)
+        public static float GetMissionData(string Key, float defaultValue = 0)
         {
             string Value;
             if (m_MissionDic.TryGetValue(Key, out Value))
