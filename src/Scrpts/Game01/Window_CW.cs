@@ -100,7 +100,7 @@ namespace Scrpts.Game01
             else
             {
                 m_CWTitleText.text = string.Empty;
-                m_CWContent.text = LanguageManager.Instance.GetText(105.ToString()).Replace("[consume]", ConsumeNum.ToString());
+                m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.UseGoldContent).ToString()).Replace("[consume]", ConsumeNum.ToString());
                 OpenCWYesNo();
                 // The caller's action runs first, then the cost is taken from Gold and the open
                 // tips window's balance is refreshed.
@@ -146,7 +146,7 @@ namespace Scrpts.Game01
             // gold has already been added.
             Game.WindowManager.Instance.GetWindow<Game.Window_Store>(Game.WindowName.Window_Store).m_GoldCount.text = GameDataManager.Gold.ToString();
             m_CWTitleText.SetText(TextID.CongratulationTitle);
-            m_CWContent.text = LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString());
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.RewardGold).ToString()).Replace("[num]", Num.ToString());
             OpenCWOk();
         }
 
@@ -187,9 +187,9 @@ namespace Scrpts.Game01
         public void ShowSkipConfirm(int ConsumeNum,Action YesCallback)
         {
             m_CWTitleText.text = string.Empty;
-            // Text 109 has its [consume] placeholder replaced with the cost, e.g. 30 gives the
-            // skip message showing 30.
-            m_CWContent.text = LanguageManager.Instance.GetText(109.ToString()).Replace("[consume]", ConsumeNum.ToString());
+            // The SkipContent text has its [consume] placeholder replaced with the cost, e.g. 30
+            // gives the skip message showing 30.
+            m_CWContent.text = LanguageManager.Instance.GetText(((int)TextID.SkipContent).ToString()).Replace("[consume]", ConsumeNum.ToString());
             OpenCWYesNo();
             // Set after OpenCWYesNo, which would otherwise reset the label back to plain Yes.
             m_CWYesText.SetText(TextID.BtnSkip);

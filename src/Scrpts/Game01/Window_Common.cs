@@ -130,9 +130,9 @@ namespace Scrpts.Game01
 
         public void RefreshName(MissionBase Mission)
         {
-            // Shifts the mission enum value by a fixed offset of 121 to get the enum name that is
+            // Shifts the mission enum value by TextID.Mission1 (121) to get the enum name that is
             // stored as the text key.
-            m_MissionNameID = ((MissionName)((int)Mission.m_MissionName + 121)).ToString();
+            m_MissionNameID = ((MissionName)((int)Mission.m_MissionName + (int)TextID.Mission1)).ToString();
         }
 
         public void RefreshLanguageText()
