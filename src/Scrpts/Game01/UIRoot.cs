@@ -72,9 +72,9 @@ namespace Scrpts.Game01
             else
             {
                 c.matchWidthOrHeight = 1f;
-                float sw = (float)Screen.width / 1136f;
-                float sh = (float)Screen.height / 640f;
-                float scale = (float)Screen.width / (1136f * sh);
+                float sw = Screen.width / 1136f;
+                float sh = Screen.height / 640f;
+                float scale = Screen.width / (1136f * sh);
                 m_FullScreenScale = new Vector3(scale, scale, 1f);
 
                 m_FullScreenSize = new Vector2(1136f * scale,
