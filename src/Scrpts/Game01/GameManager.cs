@@ -20,8 +20,8 @@ namespace Scrpts.Game01
         public void Init()
         {
             // UIRoot first: GameDataManager reports broken saves through it.
-            GameObject UIRoot = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.hc_prefabs, "UIRoot");
-            Instantiate(UIRoot, transform).GetComponent<Scrpts.Game01.UIRoot>().Init();
+            GameObject UIRootPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.hc_prefabs, "UIRoot");
+            Instantiate(UIRootPrefab, transform).GetComponent<UIRoot>().Init();
             GameDataManager.Init();
             // The last mission's bag and flags are in before any window: Window_Start's reset clears them.
             GameDataManager.GetMissionDatas(Mathf.Max(GameDataManager.LastMission, 0));
