@@ -184,11 +184,11 @@ namespace Scrpts.Game01
         {
             // Types 1 and 2 read text from separate language tables. Any other type keeps the
             // previous text and only plays the button sound.
-            if (Game.DataManager.GameType == 1)
+            if (Game.DataManager.GameType == (int)Game.GameType.baixiaoquan)
             {
                 m_TopText.text = LanguageManager.Instance.GetText(ID);
             }
-            else if (Game.DataManager.GameType == 2)
+            else if (Game.DataManager.GameType == (int)Game.GameType.tegong)
             {
                 m_TopText.text = Game02.LanguageManager.Instance.GetText(ID);
             }
@@ -323,12 +323,12 @@ namespace Scrpts.Game01
         {
             // Types 1 and 2 use separate sound and mission managers. Type 2 also restarts its
             // common window timer after closing.
-            if (Game.DataManager.GameType == 1)
+            if (Game.DataManager.GameType == (int)Game.GameType.baixiaoquan)
             {
                 SoundManager.Instance.PlayEffect(SoundName.button);
                 MissionManager.Instance.ClosePop();
             }
-            else if (Game.DataManager.GameType == 2)
+            else if (Game.DataManager.GameType == (int)Game.GameType.tegong)
             {
                 Game02.SoundManager.Instance.PlayEffect(Game02.SoundName.button);
                 Game02.MissionManager.Instance.ClosePop();
@@ -372,7 +372,7 @@ namespace Scrpts.Game01
         {
             
             // Only type 2 is handled here; any other type does nothing.
-            if (Game.DataManager.GameType == 2)
+            if (Game.DataManager.GameType == (int)Game.GameType.tegong)
             {
                 Game02.Window_Bag w = Game02.WindowManager.Instance.
                     GetWindow<Game02.Window_Bag>(Game02.WindowName.Window_Bag);
