@@ -73,7 +73,7 @@ namespace Scrpts.Game01
             OpenCWOk();
         }
 
-        public void ShowCongratulation(Action m_SelectFinishCallBack)
+        public void ShowCongratulation(Action SelectFinishCallBack)
         {
             m_CWTitleText.SetText(TextID.CongratulationTitle);
             m_CWContent.SetText(TextID.CongratulationContent);
@@ -84,7 +84,7 @@ namespace Scrpts.Game01
             {
                 GameManager.Instance.BackToStart();
             };
-            m_CancelCallback += m_SelectFinishCallBack;
+            m_CancelCallback += SelectFinishCallBack;
             m_YesCallback += m_CancelCallback;
         }
 
