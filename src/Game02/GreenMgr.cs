@@ -24,7 +24,7 @@ namespace Game02
         /// <summary>
         /// Currently open switch index, or 6 when none is open.
         /// </summary>
-        private int i = 6;
+        private int m_OpenSwitch = 6;
         public void IClickBut0()
         {
             SoundManager.Instance.PlayEffect(SoundName.button);
@@ -36,22 +36,22 @@ namespace Game02
 
             // Opening a switch closes the previously open one, so only one stays open until the
             // line passes it.
-            if (i != 6 && i != 0)
+            if (m_OpenSwitch != 6 && m_OpenSwitch != 0)
             {
-                HideItem(i);
+                HideItem(m_OpenSwitch);
             }
-            else if (i == 0)
+            else if (m_OpenSwitch == 0)
             {
                 m_MyImage[0].Show();
                 m_MyImageIsOpen[0] = false;
                 m_MyOpneImage[0].Hide();
-                i = 6;
+                m_OpenSwitch = 6;
                 return;
             }
             m_MyImage[0].Hide();
             m_MyOpneImage[0].Show();
             m_MyImageIsOpen[0] = true;
-            i = 0;
+            m_OpenSwitch = 0;
         }
 
         public void IClickBut1()
@@ -63,22 +63,22 @@ namespace Game02
                 return;
             }
 
-            if (i != 6 && i != 1)
+            if (m_OpenSwitch != 6 && m_OpenSwitch != 1)
             {
-                HideItem(i);
+                HideItem(m_OpenSwitch);
             }
-            else if (i == 1)
+            else if (m_OpenSwitch == 1)
             {
                 m_MyImage[1].Show();
                 m_MyImageIsOpen[1] = false;
                 m_MyOpneImage[1].Hide();
-                i = 6;
+                m_OpenSwitch = 6;
                 return;
             }
             m_MyImage[1].Hide();
             m_MyOpneImage[1].Show();
             m_MyImageIsOpen[1] = true;
-            i = 1;
+            m_OpenSwitch = 1;
         }
 
         public void IClickBut2()
@@ -91,22 +91,22 @@ namespace Game02
                 return;
             }
 
-            if (i != 6 && i != 2)
+            if (m_OpenSwitch != 6 && m_OpenSwitch != 2)
             {
-                HideItem(i);
+                HideItem(m_OpenSwitch);
             }
-            else if (i == 2)
+            else if (m_OpenSwitch == 2)
             {
                 m_MyImage[2].Show();
                 m_MyImageIsOpen[2] = false;
                 m_MyOpneImage[2].Hide();
-                i = 6;
+                m_OpenSwitch = 6;
                 return;
             }
             m_MyImage[2].Hide();
             m_MyOpneImage[2].Show();
             m_MyImageIsOpen[2] = true;
-            i = 2;
+            m_OpenSwitch = 2;
         }
 
         public void IClickBut3()
@@ -118,22 +118,22 @@ namespace Game02
                 return;
             }
 
-            if (i != 6 && i != 3)
+            if (m_OpenSwitch != 6 && m_OpenSwitch != 3)
             {
-                HideItem(i);
+                HideItem(m_OpenSwitch);
             }
-            else if (i == 3)
+            else if (m_OpenSwitch == 3)
             {
                 m_MyImage[3].Show();
                 m_MyImageIsOpen[3] = false;
                 m_MyOpneImage[3].Hide();
-                i = 6;
+                m_OpenSwitch = 6;
                 return;
             }
             m_MyImage[3].Hide();
             m_MyOpneImage[3].Show();
             m_MyImageIsOpen[3] = true;
-            i = 3;
+            m_OpenSwitch = 3;
         }
 
         public void IClickBut4()
@@ -145,22 +145,22 @@ namespace Game02
                 return;
             }
 
-            if (i != 6 && i != 4)
+            if (m_OpenSwitch != 6 && m_OpenSwitch != 4)
             {
-                HideItem(i);
+                HideItem(m_OpenSwitch);
             }
-            else if (i == 4)
+            else if (m_OpenSwitch == 4)
             {
                 m_MyImage[4].Show();
                 m_MyOpneImage[4].Hide();
                 m_MyImageIsOpen[4] = false;
-                i = 6;
+                m_OpenSwitch = 6;
                 return;
             }
             m_MyImage[4].Hide();
             m_MyOpneImage[4].Show();
             m_MyImageIsOpen[4] = true;
-            i = 4;
+            m_OpenSwitch = 4;
         }
 
         private void HideItem(int a)
@@ -297,7 +297,7 @@ namespace Game02
             m_FristBarrie.Show();
             m_FristBarrie.raycastTarget = true;
             // Every switch closes, so none is the open one.
-            i = 6;
+            m_OpenSwitch = 6;
             // Switch 4 has no barrier, so the loop returns before touching m_MyBarrier[4]; those
             // arrays need only four entries.
             for (int a = 0; a < 5; a++)

@@ -23,8 +23,8 @@ namespace Game02
         /// Step counter for the left knob, 0 to 5; it is reset to 0 by the fifth step or a failed
         /// switch.
         /// </summary>
-        private int i; 
-        private int j;
+        private int m_LeftStep; 
+        private int m_RightStep;
         public void IClickLeftBut()
         {
             SoundManager.Instance.PlayEffect(SoundName.rotateSwitch);
@@ -32,8 +32,8 @@ namespace Game02
             // or skip steps.
             m_MyLeftBut.raycastTarget = false;
             Invoke("ShowLeft", 0.5f);
-            i++;
-            switch (i)
+            m_LeftStep++;
+            switch (m_LeftStep)
             {
                 case 1:
                     m_LeftLine.transform.DOLocalMoveY(19.6f, 0.4f, false);
@@ -65,8 +65,8 @@ namespace Game02
             Invoke("ShowRight", 0.5f);
             // Same cycle as the left knob but with its own heights, and its rest X is -4.06 rather
             // than 0.
-            j++;
-            switch (j)
+            m_RightStep++;
+            switch (m_RightStep)
             {
                 case 1:
                     m_RightLine.transform.DOLocalMoveY(20.77f, 0.4f, false);
@@ -92,14 +92,14 @@ namespace Game02
         void ResetLeft()
         {
             m_LeftLine.transform.localPosition = new Vector3(0,0,0);
-            i = 0;
+            m_LeftStep = 0;
         }
 
         void ResetRight()
         {
             // Restores the right line's resting X offset. A plain zero would shift it sideways.
             m_RightLine.transform.localPosition = new Vector3(-4.059982f, 0, 0);
-            j = 0;
+            m_RightStep = 0;
         }
 
         public void ShowLeft()
@@ -123,7 +123,7 @@ namespace Game02
             m_SwitchOn.gameObject.SetActive(true);
             // The only winning setting is left step 3 and right step 3. It stops the flicker loop
             // before hiding the dark room.
-            if (i==3 && j == 3)
+            if (m_LeftStep==3 && m_RightStep == 3)
             {
                 m_MyDarkRoom.GetComponent<FixLighting>().CancelInvokeFunction();
                 m_MyDarkRoom.gameObject.SetActive(false);
@@ -137,7 +137,7 @@ namespace Game02
                 m_LeftLine.transform.DOLocalMoveY(0, 0.4f, false);
                 m_RightLine.transform.DOLocalMoveY(0, 0.4f, false);
                 // The counters reset at once while the lines are still animating back to zero.
-                j = 0;i = 0;
+                m_RightStep = 0;m_LeftStep = 0;
                 Invoke("ControlSwitch", 0.4f);
             }
         }
