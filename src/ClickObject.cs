@@ -194,7 +194,7 @@ public class ClickObject : MonoBehaviour
 
     void SubmitGameDataAfferent(int type)
     {
-        EVBERAExtraGameData data = new EVBERAExtraGameData();
+        ASCExtraGameData data = new ASCExtraGameData();
         //角色各种状态数据上报
         data.dataType = type;
         /*********以下参数都需要填真实传才有意义 测试暂时写个 */
@@ -243,7 +243,7 @@ public class ClickObject : MonoBehaviour
     /**
      * 回调逻辑
      */
-    void OnLoginSuc(EVBERALoginResult result)
+    void OnLoginSuc(ASCLoginResult result)
     {
         // A failed login and an account switch both show "OFF"; only a plain successful login
         // shows "ON".
@@ -365,7 +365,7 @@ public class ClickObject : MonoBehaviour
      **/
     void OnPayClick(int Price, int productId, string notice)
     {
-        EVBERAPayParams payParams = new EVBERAPayParams();
+        ASCPayParams payParams = new ASCPayParams();
         //支付时，必须传productId;
         payParams.productId = productId.ToString();
         payParams.productName = "元宝"; //商品名称

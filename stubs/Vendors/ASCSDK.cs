@@ -194,17 +194,11 @@ public class ASCSDKInterface
     }
 }
 
-// The SDK's older (EVBERA) names, used by its demo screen ClickObject.cs; the ASC types extend them.
 [Serializable]
-public class EVBERALoginResult
+public class ASCLoginResult
 {
     public bool isSuc;
     public bool isSwitchAccount;
-}
-
-[Serializable]
-public class ASCLoginResult : EVBERALoginResult
-{
 }
 
 [Serializable]
@@ -227,11 +221,6 @@ public class ASCPayParams
 }
 
 [Serializable]
-public class EVBERAPayParams : ASCPayParams
-{
-}
-
-[Serializable]
 public class ASCExtraGameData
 {
     public int dataType;
@@ -243,11 +232,6 @@ public class ASCExtraGameData
     public int moneyNum;
     public string roleCreateTime;
     public string roleLevelUpTime;
-}
-
-[Serializable]
-public class EVBERAExtraGameData : ASCExtraGameData
-{
 }
 
 [Serializable]
