@@ -96,9 +96,9 @@ public class StoreItem : MonoBehaviour
     private void BuyProduct()
     {
 
-        if (Game.DataManager.GameType == 1)
+        if (Game.DataManager.GameType == (int)Game.GameType.baixiaoquan)
             Scrpts.Game01.SoundManager.Instance.PlayEffect(Scrpts.Game01.SoundName.button);
-        else if (Game.DataManager.GameType == 2)
+        else if (Game.DataManager.GameType == (int)Game.GameType.tegong)
             Game02.SoundManager.Instance.PlayEffect(Game02.SoundName.button);
         else
             Game.SoundManager.Instance.PlayEffect(Game.SoundName.button);

@@ -99,7 +99,7 @@ public class TG_Game
         System.Diagnostics.Stopwatch stopwatch = new System.Diagnostics.Stopwatch();
         stopwatch.Start();
         // Set before StartGame because the guide reads GameType to pick offsets and save paths.
-        Game.DataManager.GameType = 2;
+        Game.DataManager.GameType = (int)GameType.tegong;
         // Reuses an existing manager object so a second launch does not build a duplicate.
         GameObject managerObj = Game.GameManager.Instance.GameRootHave("TG_GameManager");
         if (managerObj == null)

@@ -83,7 +83,7 @@ public class UIRoot : MonoBehaviour
 
     public void ShowHideBagForCommon(bool isShow)
     {
-        if (DataManager.GameType == 2)
+        if (DataManager.GameType == (int)GameType.tegong)
         {
             var win = Game02.WindowManager.Instance.GetWindow<Game02.Window_Bag>(Game02.WindowName.Window_Bag);
             win.gameObject.SetActive(isShow);

@@ -67,7 +67,7 @@ namespace Game
         public void InitClick(Vector2 Pos, float Radius, string guideName, System.Action FinishCallBack = null, int GuideType = 0)
         {
             //如果是游戏2 需要向左偏移
-            if (DataManager.GameType == 2)
+            if (DataManager.GameType == (int)GameType.tegong)
             {
                 // Game 2 shifts the target 35 units left; ChargeEventIn then tests against the
                 // shifted point.
@@ -183,7 +183,7 @@ namespace Game
             List<RaycastResult> results = new List<RaycastResult>();
             EventSystem.current.RaycastAll(data, results);
 
-            if (DataManager.GameType == 2)
+            if (DataManager.GameType == (int)GameType.tegong)
             {
                 // Game 2 sends to the second hit, expecting the overlay to be the first; with
                 // nothing under the overlay the click is dropped.
@@ -223,15 +223,15 @@ namespace Game
         public void Complete()
         {
             // Progress is saved in the running game's data; BelnoLor (type 3) reads its steps as purchase info.
-            if (DataManager.GameType == 1)//游戏1时
+            if (DataManager.GameType == (int)GameType.baixiaoquan)//游戏1时
             {
                 Scrpts.Game01.GameDataManager.SaveOperationData(m_OperationName);     // 保存当前引导操作步骤进度
             }
-            else if (DataManager.GameType == 2)
+            else if (DataManager.GameType == (int)GameType.tegong)
             {
                 Game02.GameDataManager.SaveOperationData(m_OperationName);     // 保存当前引导操作步骤进度
             }
-            else if (DataManager.GameType == 3)
+            else if (DataManager.GameType == (int)GameType.belnolor)
             {
                 belnolor.GameDataManager.Instance.SavePurchaseInfo(m_OperationName);
             }
