@@ -55,12 +55,10 @@ namespace Game
             if (!AssetBundleManager.Instance.IsInit)
             {
                 AssetBundleManager.Instance.Init(GameName.None);
-                // The IDs are cast straight to AssetBundleNames, so they must stay in step with
-                // that enum's order.
-                int[] ABNameIDs = { 0, 1, 2, 3 };
-                for (int i = 0; i < ABNameIDs.Length; i++)
+                AssetBundleNames[] ABNames = { AssetBundleNames.starttextures, AssetBundleNames.startprefabs, AssetBundleNames.startsounds, AssetBundleNames.startgamedatas };
+                for (int i = 0; i < ABNames.Length; i++)
                 {
-                    AssetBundleManager.Instance.LoadAssetBundleAsync((AssetBundleNames)ABNameIDs[i]);
+                    AssetBundleManager.Instance.LoadAssetBundleAsync(ABNames[i]);
                 }
 
                 StartCoroutine(WaitForLoadAllAssetBundles());
