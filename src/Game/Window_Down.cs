@@ -39,22 +39,22 @@ namespace Game
             m_GoGameObj.SetActive(false);
             m_TryObj.SetActive(false);
             m_CloseObj.SetActive(true);
-            string flieName = gameName.ToString() + ".zip";
-            flieName = flieName.ToLower();
-            string url = "http://appresources.example/gamebox/" + flieName;
+            string fileName = gameName.ToString() + ".zip";
+            fileName = fileName.ToLower();
+            string url = "http://appresources.example/gamebox/" + fileName;
             Debug.Log("下载文件的地址:" + url);
             GameAnalysis.DownEvent("开始下载_" + gameName);            
-            DownFile.Instance.DownloadFile(url, flieName, (isSuc) =>
+            DownFile.Instance.DownloadFile(url, fileName, (isSuc) =>
             {
                 isStartDown = false;
                 if (isSuc)
                 {
                     DownFile.Instance.Close();
-                    string path = Application.persistentDataPath + "/" + flieName;
+                    string path = Application.persistentDataPath + "/" + fileName;
                     string ExtractPath = Application.persistentDataPath + "/DownRes";
                     StartCoroutine(UnZipFile(path, ExtractPath));
 
-                    ASCSDKInterface.Instance.DownloadSuccess(flieName);
+                    ASCSDKInterface.Instance.DownloadSuccess(fileName);
                     GameAnalysis.DownEvent("下载成功_" + gameName);
                 }
                 else
@@ -78,14 +78,14 @@ namespace Game
             threadUnZip();
             yield return new WaitForEndOfFrame();
         }
-        private Thread downloadThread;
+        private Thread unzipThread;
         private string m_ZipFile;
         private string m_TargetDirectory;
 
         void threadUnZip()
         {
-            downloadThread = new Thread(new ThreadStart(unzipfile));
-            downloadThread.Start();
+            unzipThread = new Thread(new ThreadStart(unzipfile));
+            unzipThread.Start();
         }
         private bool isZipOk;
         private bool isZipFail;
