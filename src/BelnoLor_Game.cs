@@ -50,7 +50,7 @@ public class BelnoLor_Game {
         GameLoading.Instance.ShowLoading(0.85f);
         AssetBundleManager.Instance.Init(GameName.BelnoLor);
         string[] abNames = m_itemData.ABNames;
-        bool isHegava = m_itemData.ID == 1 ? true : AssetBundleManager.Instance.HaveABRes(abNames);
+        bool haveRes = m_itemData.ID == 1 ? true : AssetBundleManager.Instance.HaveABRes(abNames);
         bool isNeedDown = false;
         // Unlike HC_Game, the ID 1 item skips the version check entirely, so it never downloads.
         if (m_itemData.ID != 1)
@@ -64,7 +64,7 @@ public class BelnoLor_Game {
             }
         }
         //有资源 加载资源
-        if (isHegava && !isNeedDown)
+        if (haveRes && !isNeedDown)
         {
             for (int i = 0; i < abNames.Length; i++)//批量加载
             {

@@ -54,19 +54,19 @@ public class GameItem : MonoBehaviour
     {
         m_LockObj.SetActive(false);
         isUnlok = true;
-        bool AssetBundleData = false;
+        bool haveRes = false;
 
         //华仙的时候要单独判定
         if (m_ItemData.ID == 1)
         {
-            AssetBundleData = true;
+            haveRes = true;
         }
         else if (AssetBundleManager.Instance.HaveABRes(m_ItemData.ABNames))
         {
-            AssetBundleData = true;
+            haveRes = true;
         }
 
-        if (AssetBundleData)
+        if (haveRes)
         {
             if (m_ItemData.ID != 1)
             {

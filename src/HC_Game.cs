@@ -50,7 +50,7 @@ public class HC_Game {
         string[] abNames = m_itemData.ABNames;
         // The item with ID 1 is always treated as present locally; others are checked against the
         // bundle manager.
-        bool isHegava = m_itemData.ID == 1 ? true : AssetBundleManager.Instance.HaveABRes(abNames);
+        bool haveRes = m_itemData.ID == 1 ? true : AssetBundleManager.Instance.HaveABRes(abNames);
 
         // The stored setting must equal game name plus ver; raising ver forces a new download for
         // every user.
@@ -62,7 +62,7 @@ public class HC_Game {
             isNeedDown = true;
         }
         //有资源 加载资源
-        if(isHegava && !isNeedDown)
+        if(haveRes && !isNeedDown)
         {
             LoadAsset(abNames);
         }
