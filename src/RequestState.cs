@@ -6,7 +6,7 @@ using System;
 public class RequestState
 {
     // This class stores the State of the request.
-    const int m_buffetSize = 4096;
+    const int m_bufferSize = 4096;
     // StringBuilder to read the data 
     public StringBuilder m_requestData;
     // Buffer to read data from the stream.
@@ -24,7 +24,7 @@ public class RequestState
     {
         // Each read from the response stream fills at most this 4096-byte buffer; received text is
         // appended to m_requestData.
-        m_bufferRead = new byte[m_buffetSize];
+        m_bufferRead = new byte[m_bufferSize];
         m_requestData = new StringBuilder(String.Empty);
         m_request = null;
         m_streamResponse = null;
