@@ -50,10 +50,10 @@ public class GameLoading : WindowBase
 
     float maxValue;//加载最大的值
 
-    private bool loading1;
+    private bool m_IsTimedLoading;
     private void Update()
     {
-        if (loading1)//用于loading动画
+        if (m_IsTimedLoading)//用于loading动画
         {
             if (m_IsLoading)
             {
@@ -105,7 +105,7 @@ public class GameLoading : WindowBase
 
     public void ShowLoading(Action Begin, Action End = null)
     {
-        loading1 = true;
+        m_IsTimedLoading = true;
         m_ProgressBar.Value = 0;
         m_BeginCall = Begin;
         m_EndCall = End;
@@ -123,7 +123,7 @@ public class GameLoading : WindowBase
     {
         // This mode leaves the end callback from an earlier ShowLoading in place, so HideLoading
         // can still fire it.
-        loading1 = false;
+        m_IsTimedLoading = false;
         m_ProgressBar.Value = 0;
         maxValue = 0;
         m_CanvasGroup.blocksRaycasts = true;
@@ -146,7 +146,7 @@ public class GameLoading : WindowBase
 
     private void HideLoading()
     {
-        loading1 = false;
+        m_IsTimedLoading = false;
         m_CanvasGroup.blocksRaycasts = false;
         m_CanvasGroup.DOFade(0, 0.3f).OnComplete(() =>
         {
