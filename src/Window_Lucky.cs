@@ -129,7 +129,7 @@ public class Window_Lucky : WindowBase
 
     private int GetLuckyID = -1;
 
-    private readonly float AcceleateTime = 1f;
+    private readonly float AccelerateTime = 1f;
     private float _minTime = 3f;
     public int velocity = 3000;
 
@@ -147,12 +147,12 @@ public class Window_Lucky : WindowBase
             if (1 >= Mathf.Abs(_tmpAngle - EndAngle))
             {
                 CurState = State.None;
-                RoateEnd();
+                RotateEnd();
             }
         }
         else
         {
-            this._factor = this._time / this.AcceleateTime;
+            this._factor = this._time / this.AccelerateTime;
             this._factor = this._factor > 1 ? 1 : this._factor;
             float cs = this._factor * this.velocity * Time.deltaTime;
             this.node.Rotate(Vector3.forward, cs, Space.World);
@@ -164,7 +164,7 @@ public class Window_Lucky : WindowBase
             this._tmpAngle = GetCurClockwiseAngle();
         }
     }
-    private void RoateEnd()
+    private void RotateEnd()
     {
         m_CloseBtn.gameObject.SetActive(true);
         if (DataManager.LuckyCount <= 0)
