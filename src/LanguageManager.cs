@@ -133,9 +133,7 @@ public class LanguageManager : MonoBehaviour
             Debug.LogError(string.Format("ID = {0} Language Not Found", id));
         }
         // A missing id passes a null name to LoadAsset.
-        Sprite SA = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, spriteName);
-
-        return SA;
+        return AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, spriteName);
     }
 
     public int GetNowLanguage()

@@ -44,8 +44,7 @@ public class Window_1Buy1 : WindowBase {
 
     public static Window_1Buy1 OpenWindow()
     {
-        var w =Game.WindowManager.Instance.OpenWindow<Window_1Buy1>(Game.WindowName.Window_1Buy1);
-        return w;
+        return Game.WindowManager.Instance.OpenWindow<Window_1Buy1>(Game.WindowName.Window_1Buy1);
     }
 
 }
