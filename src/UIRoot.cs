@@ -41,7 +41,6 @@ public class UIRoot : MonoBehaviour
         {
             scaler.matchWidthOrHeight = 1;
 
-            float r = Screen.width / 1136f;
             float t = Screen.height / 640f;
             float rate = Screen.width / (1136f * t);
             m_FullScreenScale = new Vector3(rate, rate, 1);
