@@ -115,20 +115,20 @@ public class BelnoLor_Game {
         stopwatch.Start();
         //资源下载结束判断-------
         DataManager.GameType = (int)GameType.belnolor;// 游戏类型
-        GameObject GameRoot = Game.GameManager.Instance.GameRootHave("BelnolorGameManager");
-        if (GameRoot == null)
+        GameObject managerObj = Game.GameManager.Instance.GameRootHave("BelnolorGameManager");
+        if (managerObj == null)
         {
-            GameRoot = new GameObject("BelnolorGameManager");
+            managerObj = new GameObject("BelnolorGameManager");
         }
-        Game.GameManager.Instance.AddChildToGameRoot(GameRoot);
+        Game.GameManager.Instance.AddChildToGameRoot(managerObj);
         belnolor.GameManager gm = null;
-        if (GameRoot.GetComponent<belnolor.GameManager>() == null)
+        if (managerObj.GetComponent<belnolor.GameManager>() == null)
         {
-            gm = GameRoot.AddComponent<belnolor.GameManager>();
+            gm = managerObj.AddComponent<belnolor.GameManager>();
         }
         else
         {
-            gm = GameRoot.GetComponent<belnolor.GameManager>();
+            gm = managerObj.GetComponent<belnolor.GameManager>();
         }
         stopwatch.Stop();
         UnityEngine.Debug.Log(string.Format("------耗时: {0} ms", stopwatch.ElapsedMilliseconds));

@@ -143,20 +143,20 @@ public class HC_Game {
         DataManager.GameType = (int)GameType.baixiaoquan;// 游戏类型
         // Reuses an existing root object and component, so starting the game again adds no
         // duplicates.
-        GameObject GameRoot = Game.GameManager.Instance.GameRootHave("HC_GameManager");
-        if (GameRoot == null)
+        GameObject managerObj = Game.GameManager.Instance.GameRootHave("HC_GameManager");
+        if (managerObj == null)
         {
-            GameRoot = new GameObject("HC_GameManager");
+            managerObj = new GameObject("HC_GameManager");
         }
-        Game.GameManager.Instance.AddChildToGameRoot(GameRoot);
+        Game.GameManager.Instance.AddChildToGameRoot(managerObj);
         Scrpts.Game01.GameManager gm = null;
-        if (GameRoot.GetComponent<Scrpts.Game01.GameManager>() == null)
+        if (managerObj.GetComponent<Scrpts.Game01.GameManager>() == null)
         {
-            gm = GameRoot.AddComponent<Scrpts.Game01.GameManager>();
+            gm = managerObj.AddComponent<Scrpts.Game01.GameManager>();
         }
         else
         {
-            gm = GameRoot.GetComponent<Scrpts.Game01.GameManager>();
+            gm = managerObj.GetComponent<Scrpts.Game01.GameManager>();
         }
         Game.WindowManager.Instance.CloseWindow(Game.WindowName.Window_Select);
         if (isStartMission)
