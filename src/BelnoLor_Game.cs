@@ -50,7 +50,7 @@ public class BelnoLor_Game {
         GameLoading.Instance.ShowLoading(0.85f);
         AssetBundleManager.Instance.Init(GameName.BelnoLor);
         string[] abNames = m_itemData.ABNames;
-        bool isHegava = m_itemData.ID == 1 ? true : AssetBundleManager.Instance.HaveABRes(abNames);
+        bool haveRes = m_itemData.ID == 1 ? true : AssetBundleManager.Instance.HaveABRes(abNames);
         bool isNeedDown = false;
         // Unlike HC_Game, the ID 1 item skips the version check entirely, so it never downloads.
         if (m_itemData.ID != 1)
@@ -64,7 +64,7 @@ public class BelnoLor_Game {
             }
         }
         //有资源 加载资源
-        if (isHegava && !isNeedDown)
+        if (haveRes && !isNeedDown)
         {
             for (int i = 0; i < abNames.Length; i++)//批量加载
             {
@@ -115,20 +115,20 @@ public class BelnoLor_Game {
         stopwatch.Start();
         //资源下载结束判断-------
         DataManager.GameType = (int)GameType.belnolor;// 游戏类型
-        GameObject GameRoot = Game.GameManager.Instance.GameRootHave("BelnolorGameManager");
-        if (GameRoot == null)
+        GameObject managerObj = Game.GameManager.Instance.GameRootHave("BelnolorGameManager");
+        if (managerObj == null)
         {
-            GameRoot = new GameObject("BelnolorGameManager");
+            managerObj = new GameObject("BelnolorGameManager");
         }
-        Game.GameManager.Instance.AddChildToGameRoot(GameRoot);
+        Game.GameManager.Instance.AddChildToGameRoot(managerObj);
         belnolor.GameManager gm = null;
-        if (GameRoot.GetComponent<belnolor.GameManager>() == null)
+        if (managerObj.GetComponent<belnolor.GameManager>() == null)
         {
-            gm = GameRoot.AddComponent<belnolor.GameManager>();
+            gm = managerObj.AddComponent<belnolor.GameManager>();
         }
         else
         {
-            gm = GameRoot.GetComponent<belnolor.GameManager>();
+            gm = managerObj.GetComponent<belnolor.GameManager>();
         }
         stopwatch.Stop();
         UnityEngine.Debug.Log(string.Format("------耗时: {0} ms", stopwatch.ElapsedMilliseconds));

@@ -41,7 +41,6 @@ public class UIRoot : MonoBehaviour
         {
             scaler.matchWidthOrHeight = 1;
 
-            float r = Screen.width / 1136f;
             float t = Screen.height / 640f;
             float rate = Screen.width / (1136f * t);
             m_FullScreenScale = new Vector3(rate, rate, 1);
@@ -83,7 +82,7 @@ public class UIRoot : MonoBehaviour
 
     public void ShowHideBagForCommon(bool isShow)
     {
-        if (DataManager.GameType == 2)
+        if (DataManager.GameType == (int)GameType.tegong)
         {
             var win = Game02.WindowManager.Instance.GetWindow<Game02.Window_Bag>(Game02.WindowName.Window_Bag);
             win.gameObject.SetActive(isShow);
