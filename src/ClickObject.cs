@@ -202,7 +202,7 @@ public class ClickObject : MonoBehaviour
         data.roleName = "role01";
         data.roleLevel = "10";
         data.serverID = 1;
-        data.serverName = "evbera";
+        data.serverName = "asc";
         data.moneyNum = 1;
         // Only the seconds field is sent, 0 to 59; at 10:15:42 both times are "42".
         data.roleCreateTime = DateTime.Now.Second.ToString();
@@ -375,7 +375,7 @@ public class ClickObject : MonoBehaviour
         payParams.coinNum = 300;
         payParams.serverId = "10";           // 服务器Id 没有传0
         payParams.serverName = "地狱之恋";     // 服务器名，如没有传区服
-        payParams.roleId = "evbera_24532452";//请接入游戏角色唯一ID 例如接入服务器id_角色ＩＤ    例：s01_r01
+        payParams.roleId = "asc_24532452";//请接入游戏角色唯一ID 例如接入服务器id_角色ＩＤ    例：s01_r01
         payParams.roleName = "麻利麻利吼";  //角色名
         payParams.roleLevel = 15;          //角色等级
         payParams.payNotifyUrl = "http://localhost:8080/payCallback"; // 游戏服务器回调地址
