@@ -60,8 +60,8 @@ namespace Game02
                 Window_Common cw = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
                 if (cw) cw.updateGold(value);
 
-                var cw2 = WindowManager.Instance.GetWindow<Window_Tips>(WindowName.Window_Tips);
-                if (cw2) cw2.UpdataGold();
+                var tips = WindowManager.Instance.GetWindow<Window_Tips>(WindowName.Window_Tips);
+                if (tips) tips.UpdataGold();
                 
             }
         }
