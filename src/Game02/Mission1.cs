@@ -105,7 +105,7 @@ namespace Game02
         }
 
         /// <summary>
-        /// Moves to scene 1 before saving the finish flag.
+        /// Moves to mission index 1 before saving the finish flag.
         /// </summary>
         public void Btn_Next()
         {

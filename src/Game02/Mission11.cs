@@ -42,7 +42,8 @@ namespace Game02
         public void IReadyTokill()
         {
 
-            // After a win the mini-game is skipped and the player goes straight to mission 11.
+            // After a win the mini-game is skipped and the player goes straight to mission
+            // index 11.
             if (GameDataManager.GetOpreationData("IWin") == true)
             {
                 GameManager.Instance.GoTo(11, true);

@@ -16,7 +16,7 @@ namespace Game02
         //进入下一关
         public void Btn_Next()
         {
-            // Jumps straight to scene 4 in the game manager.
+            // Jumps straight to mission index 4 in the game manager.
             GameManager.Instance.GoTo(4, true);
         }
     }

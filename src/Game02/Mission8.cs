@@ -140,7 +140,7 @@ namespace Game02
         }
 
         /// <summary>
-        /// Restarts from mission 7. It clears that mission's saved actions, shows the bag and
+        /// Restarts this mission (index 7). It clears its saved actions, shows the bag and
         /// common windows again that GameOver hid, and resets LastMission.
         /// </summary>
         private void ReloadMission8()
