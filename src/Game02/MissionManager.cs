@@ -79,8 +79,8 @@ namespace Game02
                 }
             };
             int lastMission = GameDataManager.LastMission;
-            // Clamps the saved index into the enum's range. With 5 chapter names, -1 becomes 0 and
-            // 7 becomes 4.
+            // Clamps the saved index into the enum's range. With 18 mission names, -1 becomes 0
+            // and 20 becomes 17.
             if (lastMission < 0)
             {
                 lastMission = 0;
