@@ -59,14 +59,14 @@ namespace Game02
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            Window_Bag m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             if (!string.IsNullOrEmpty(m_NeedItemName))
             {
-                if (m_Bag.IsSelect(m_NeedItemName))
+                if (bag.IsSelect(m_NeedItemName))
                 {
                     // Only used up when m_ItemDestroy is set, and not by a one-off move already made.
                     if (m_ItemDestroy && (m_CanRewind || m_Value == 0))
-                        m_Bag.UseItem(m_ItemDestroy);
+                        bag.UseItem(m_ItemDestroy);
                 }
                 else
                 {
