@@ -237,10 +237,10 @@ namespace Game02
             {
                 // A new speaker replaces whoever is on the side opposite the last one who spoke,
                 // so speakers take turns between the two sides.
-                int NowIndex = (m_LastSide + 1) % 2;
-                m_ChImages[NowIndex].sprite = m_ChSprites[ManType];
-                m_ChImages[NowIndex].transform.localScale = new Vector3(NowIndex == 0 ? (1) : (-1), 1, 1);
-                m_ChImages[NowIndex].SetNativeSize();
+                int NewSideIndex = (m_LastSide + 1) % 2;
+                m_ChImages[NewSideIndex].sprite = m_ChSprites[ManType];
+                m_ChImages[NewSideIndex].transform.localScale = new Vector3(NewSideIndex == 0 ? (1) : (-1), 1, 1);
+                m_ChImages[NewSideIndex].SetNativeSize();
 
                 if (!string.IsNullOrEmpty(m_ChNameTexts[m_LastSide].text))
                 {
@@ -249,15 +249,15 @@ namespace Game02
                     m_ChNameBg[m_LastSide].color = Color.grey;
                 }
 
-                m_ChImages[NowIndex].color = Color.white;
-                m_ChNameTexts[NowIndex].color = Color.white;
-                m_ChNameBg[NowIndex].color = Color.white;
-                m_ChNameTexts[NowIndex].text = ChatManName;
+                m_ChImages[NewSideIndex].color = Color.white;
+                m_ChNameTexts[NewSideIndex].color = Color.white;
+                m_ChNameBg[NewSideIndex].color = Color.white;
+                m_ChNameTexts[NewSideIndex].text = ChatManName;
                
                 // The name plate is widened to fit the name plus 60 units of padding; the tween
                 // lasts 0.25 seconds.
-                m_ChNameBgTrans[NowIndex].DOSizeDelta(new Vector2( m_ChNameTexts[NowIndex].preferredWidth + 60,m_ChNameBgTrans[NowIndex].sizeDelta.y), 0.25f);
-                m_LastSide = NowIndex;
+                m_ChNameBgTrans[NewSideIndex].DOSizeDelta(new Vector2( m_ChNameTexts[NewSideIndex].preferredWidth + 60,m_ChNameBgTrans[NewSideIndex].sizeDelta.y), 0.25f);
+                m_LastSide = NewSideIndex;
             }
 
             m_ContentText.text = string.Empty;
