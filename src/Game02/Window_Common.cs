@@ -133,8 +133,8 @@ namespace Game02
 
         public void RefreshName(MissionBase Mission)
         {
-            // The mission name's text ID is its enum value plus 3000, turned back into a
-            // MissionName name; for example value 5 gives the name of entry 3005.
+            // The mission name's text ID is its enum value plus 3000; no MissionName member has
+            // that value, so ToString gives the number, for example value 5 gives "3005".
             m_MissionNameID = ((MissionName)((int)Mission.m_MissionName + 3000)).ToString();
             m_MissionNameText.text = LanguageManager.Instance.GetText(m_MissionNameID);
         }
