@@ -75,7 +75,7 @@ namespace Game02
                     {
                         return;
                     }
-                    m_MissionPrefabDic.Add(asset.name, asset as GameObject); ;
+                    m_MissionPrefabDic.Add(asset.name, asset as GameObject);
                 }
             };
             int lastMission = GameDataManager.LastMission;
