@@ -28,8 +28,8 @@ namespace Game02
 
 
             //初始化UIREO
-            GameObject UIRoot = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.tg_prefabs, "UIRoot");
-            Instantiate(UIRoot, transform).GetComponent<Game02.UIRoot>().Init();
+            GameObject UIRootPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.tg_prefabs, "UIRoot");
+            Instantiate(UIRootPrefab, transform).GetComponent<UIRoot>().Init();
             GameDataManager.Init();
             // Mission0 is marked on every start, so the first mission is always recorded.
             GameDataManager.SaveSetting("Mission0", "1");
