@@ -6,7 +6,7 @@ namespace Game02
     {
 		public Text m_computersContet;
 
-		private bool isFirst = false;
+		private bool isRecorded = false;
 
 		public override void Open()
 		{
@@ -18,9 +18,9 @@ namespace Game02
         {
 			// Records the operation once, when the text has been scrolled near the bottom
 			// (normalized y below 0.2).
-			if (sc.normalizedPosition.y < 0.2 && !isFirst)
+			if (sc.normalizedPosition.y < 0.2 && !isRecorded)
             {
-				isFirst = true;
+				isRecorded = true;
 				GameDataManager.SaveOperationData("PCM4LookComputers");
 			}
 		}
