@@ -18,11 +18,11 @@ namespace Game02
         Window_Bag bag;
 
         /// <summary>
-        /// ClickIndex counts the pieces moved. IsRightClickIndex counts how far the right order has
+        /// ClickIndex counts the pieces moved. RightClickIndex counts how far the right order has
         /// gone, and it only goes up when the next piece in that order is clicked.
         /// </summary>
         int ClickIndex;
-        int IsRightClickIndex;
+        int RightClickIndex;
 
         private void Awake()
         {
@@ -39,9 +39,9 @@ namespace Game02
                 ClickIndex++;
                 // Beef1 is third in the order, so it counts only once two correct moves are
                 // already made.
-                if (IsRightClickIndex == 2)
+                if (RightClickIndex == 2)
                 {
-                    IsRightClickIndex++;
+                    RightClickIndex++;
                 }
                 IsNeedReset();
             }
@@ -54,9 +54,9 @@ namespace Game02
                 m_Beef2.transform.DOLocalMove(new Vector2(-20.5f, 46.7f), .5f);
                 m_Beef2.raycastTarget = false;
                 ClickIndex++;
-                if (IsRightClickIndex == 0)
+                if (RightClickIndex == 0)
                 {
-                    IsRightClickIndex++;
+                    RightClickIndex++;
                 }
                 IsNeedReset();
             }
@@ -69,9 +69,9 @@ namespace Game02
                 m_Beef3.transform.DOLocalMove(new Vector2(45.5f, 9.6f), .5f);
                 m_Beef3.raycastTarget = false;
                 ClickIndex++;
-                if (IsRightClickIndex == 4)
+                if (RightClickIndex == 4)
                 {
-                    IsRightClickIndex++;
+                    RightClickIndex++;
                 }
                 IsNeedReset();
             }
@@ -85,9 +85,9 @@ namespace Game02
                 m_Beef4.transform.DOLocalMove(new Vector2(65.83f, 34f), .5f);
                 m_Beef4.raycastTarget = false;
                 ClickIndex++;
-                if (IsRightClickIndex == 1)
+                if (RightClickIndex == 1)
                 {
-                    IsRightClickIndex++;
+                    RightClickIndex++;
                 }
                 IsNeedReset();
             }
@@ -100,9 +100,9 @@ namespace Game02
                 m_Beef5.transform.DOLocalMove(new Vector2(25.8f, 95.6f), .5f);
                 m_Beef5.raycastTarget = false;
                 ClickIndex++;
-                if (IsRightClickIndex == 3)
+                if (RightClickIndex == 3)
                 {
-                    IsRightClickIndex++;
+                    RightClickIndex++;
                 }
                 IsNeedReset();
             }
@@ -113,7 +113,7 @@ namespace Game02
         {
             // Checked after the fifth move. The right order gives 5, which solves it. Any wrong
             // piece stalls the count below 5, so all pieces reset.
-            if (ClickIndex == 5 && IsRightClickIndex == 5)
+            if (ClickIndex == 5 && RightClickIndex == 5)
             {
                 for (int i = 0; i < m_NeedHideImage.Length; i++)
                 {
@@ -131,7 +131,7 @@ namespace Game02
                 bag.DeleteItem("M10Spoon");
                 GameDataManager.SaveOperationData("PCM10GetBridSeed");
             }
-            else if (ClickIndex == 5 && IsRightClickIndex != 5)
+            else if (ClickIndex == 5 && RightClickIndex != 5)
             {
                 ResetBeef();
             }
@@ -143,7 +143,7 @@ namespace Game02
         public void ResetBeef()
         {
             ClickIndex = 0;
-            IsRightClickIndex = 0;
+            RightClickIndex = 0;
             m_Beef1.transform.DOLocalMove(new Vector2(-14, 88.8f), .5f);
             m_Beef1.raycastTarget = true;
             m_Beef2.transform.DOLocalMove(new Vector2(75.6f, 29.7f), .5f);
