@@ -27,8 +27,8 @@ namespace Game02
             base.OpenInit();
             // Tiles are laid out m_ColCount - 1 per row, starting one column in, so column 0 stays
             // free for the layout: with m_ColCount 4, the fifth tile lands at column 2, row 1.
-            int rowCount = m_ColCount - 1;
-            int pRowIndex = 0;
+            int perRow = m_ColCount - 1;
+            int slot = 0;
             for (int i = 0; i < m_Key.Length; i++)
             {
                 if(m_Key[i]==-1||m_Key[i]==0)
@@ -36,12 +36,12 @@ namespace Game02
                     continue;
                 }
                 // The +1 shifts every solved tile one column right of the grid origin.
-                int colIndex = pRowIndex % rowCount + 1;
-                int rowIndex = pRowIndex / rowCount;
+                int colIndex = slot % perRow + 1;
+                int rowIndex = slot / perRow;
                 // Indexed by the count of tiles placed so far, so the n-th tile transform follows
                 // the n-th occupied cell of m_Key.
-                m_MoveTrans[pRowIndex].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
-                pRowIndex++;
+                m_MoveTrans[slot].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
+                slot++;
             }
         }
         protected override void CloseInit()
@@ -222,25 +222,25 @@ namespace Game02
         {
             // Snaps every tile to its solved position with the same layout as OpenInit before the
             // base class opens the lock.
-            int rowCount = m_ColCount - 1;
-            int pRowIndex = 0;
+            int perRow = m_ColCount - 1;
+            int slot = 0;
             for (int i = 0; i < m_Key.Length; i++)
             {
                 if (m_Key[i] == -1 || m_Key[i] == 0)
                 {
                     continue;
                 }
-                int colIndex = pRowIndex % rowCount + 1;
-                int rowIndex = pRowIndex / rowCount;
-                m_MoveTrans[pRowIndex].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
-                pRowIndex++;
+                int colIndex = slot % perRow + 1;
+                int rowIndex = slot / perRow;
+                m_MoveTrans[slot].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
+                slot++;
             }
             base.LockOpen();
         }
         public override void LockReset()
         {
-            int rowCount = m_ColCount - 1;
-            int pRowIndex = 0;
+            int perRow = m_ColCount - 1;
+            int slot = 0;
             // Restores m_MyKey from m_initKey while placing each tile by its value, so tile n goes
             // to the n-th occupied slot of the start layout.
             for (int i = 0; i < m_initKey.Length; i++)
@@ -250,11 +250,11 @@ namespace Game02
                 {
                     continue;
                 }
-                int colIndex = pRowIndex % rowCount + 1;
-                int rowIndex = pRowIndex / rowCount;
+                int colIndex = slot % perRow + 1;
+                int rowIndex = slot / perRow;
                 Debug.Log("i "+i+"rowIndex"+colIndex+"colIndex"+rowIndex+ "m_initKey[i]" + m_initKey[i]);
                 m_MoveTrans[m_initKey[i]-1].anchoredPosition = new Vector2(colIndex * m_Distance.x, -rowIndex * m_Distance.y) + m_RegionPos;
-                pRowIndex++;
+                slot++;
             }
         }
     }
