@@ -25,6 +25,7 @@ namespace Game02
         public override void OnPointerClick(PointerEventData eventData)
         {
             Debug.Log("OnPointerClick");
+            Window_Bag _bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             // The pipe must be fixed first and the sink button touched second; only then does the
             // normal item handling run.
             if (GameDataManager.GetOpreationData("PCM2UserWaterPipelineLock"))
