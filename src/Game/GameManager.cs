@@ -298,7 +298,5 @@ namespace Game
         private void OnApplicationQuit()
         {
         }
-
-        private static System.Action yc;
     }
 }
