@@ -53,7 +53,7 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler
 
     public virtual void OnPointerClick(PointerEventData eventData)
     {
-        Window_Bag m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+        Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
         if (!string.IsNullOrEmpty(m_NeedOperationName))
         {
             // The prerequisite action must already be saved. Otherwise only the hint shows and
@@ -72,10 +72,10 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler
         {
             // The selected item is used up only when m_ItemDestroy is set. Otherwise the player
             // keeps it.
-            if (m_Bag.IsSelect(m_NeedItemName))
+            if (bag.IsSelect(m_NeedItemName))
             {
                 if (m_ItemDestroy)
-                    m_Bag.UseItem(m_ItemDestroy);
+                    bag.UseItem(m_ItemDestroy);
             }
             else
             {
@@ -98,7 +98,7 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler
         }
         for (int i = 0; i < m_GetItemName.Length; i++)
         {
-            m_Bag.GetItem(GameDataManager.GetItemInfo(m_GetItemName[i]), true, true);
+            bag.GetItem(GameDataManager.GetItemInfo(m_GetItemName[i]), true, true);
         }
         // Progress is saved at click time, before any delay, so the visuals below can lag behind
         // the save.
