@@ -197,14 +197,14 @@ public class GameDataManager : MonoBehaviour
         m_BagFileName = AppConst.BagFile;
 
         //初始化物品DIC
-        TextAsset langText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.belnolor_gamedata, "BagItems");
-        LanguageInfos sceneTexts = JsonUtility.FromJson<LanguageInfos>(langText.text);
+        TextAsset bagItemsText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.belnolor_gamedata, "BagItems");
+        LanguageInfos bagItems = JsonUtility.FromJson<LanguageInfos>(bagItemsText.text);
         m_BagItemDic = new Dictionary<string, string[]>();
 
-        for (int i = 0; i < sceneTexts.Infos.Length; i++)
+        for (int i = 0; i < bagItems.Infos.Length; i++)
         {
             // Texts[0] is the key. A repeated key throws and stops the rest of Init.
-            m_BagItemDic.Add(sceneTexts.Infos[i].Texts[0], sceneTexts.Infos[i].Texts);
+            m_BagItemDic.Add(bagItems.Infos[i].Texts[0], bagItems.Infos[i].Texts);
         }
 
         InitSettingData();
@@ -493,13 +493,13 @@ public class GameDataManager : MonoBehaviour
     public void InitChatsData()
     {
         m_ChatParagraphDic = new Dictionary<string, string[]>();
-        TextAsset langText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.belnolor_gamedata, "Chats");
-        LanguageInfos sceneTexts = JsonUtility.FromJson<LanguageInfos>(langText.text);
-        for (int i = 0; i < sceneTexts.Infos.Length; i++)
+        TextAsset chatsText = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.belnolor_gamedata, "Chats");
+        LanguageInfos chats = JsonUtility.FromJson<LanguageInfos>(chatsText.text);
+        for (int i = 0; i < chats.Infos.Length; i++)
         {
             // Texts[1] holds the paragraph ids separated by ';'.
-            var temp = sceneTexts.Infos[i].Texts[1].Split(';');
-            m_ChatParagraphDic.Add(sceneTexts.Infos[i].Texts[0], temp);
+            var temp = chats.Infos[i].Texts[1].Split(';');
+            m_ChatParagraphDic.Add(chats.Infos[i].Texts[0], temp);
         }
     }
     public void InitChatInfoData(Dictionary<string, string[]> ChatInfoDic)
