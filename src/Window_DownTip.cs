@@ -12,8 +12,7 @@ public class Window_DownTip : WindowBase
     public void SetContent(string num, System.Action downCall)
     {
         OnDownCall = downCall;
-        string ns=string.Format(str, num);
-        m_Text.text = ns;
+        m_Text.text = string.Format(str, num);
     }
 
 
