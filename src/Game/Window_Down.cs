@@ -178,10 +178,8 @@ namespace Game
         {
             if (isStartDown)
             {
-                float cv = DownFile.Instance.GetProcess();
-                m_ProgressBar.Value = cv;
-                string s = string.Format("{0:f1}", (m_ProgressBar.Value * 100)) + "% ";
-                m_Text.text = s;
+                m_ProgressBar.Value = DownFile.Instance.GetProcess();
+                m_Text.text = string.Format("{0:f1}", (m_ProgressBar.Value * 100)) + "% ";
             }
             else if(isZipOk)
             {
