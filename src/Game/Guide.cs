@@ -204,9 +204,7 @@ namespace Game
                         GuideStep step = results[i].gameObject.GetComponent<GuideStep>();
                         if (step != null)
                         {
-                            string id = m_GuideName;
-                            bool isStep = step.IsHaveStep(id);
-                            if (isStep)
+                            if (step.IsHaveStep(m_GuideName))
                             {
                                 // Complete runs before the click is passed on, so the step is
                                 // saved and the overlay hidden before the target acts.
