@@ -53,7 +53,6 @@ public class Window_Lucky : WindowBase
         }
         int count = DataManager.LuckyTime;
         count -= (int)Norvario.SDK.Tools.Timestamp();
-        string s = Norvario.SDK.Tools.FormatTime(count);
         m_NotCountText.text = "抽奖次数已用完（每日0点刷新）";
         if (count < 0 && DataManager.LuckyCount > 0)
         {
