@@ -250,8 +250,8 @@ public class Window_Lucky : WindowBase
         if (i < 0.1f)
         {
             int index = UnityEngine.Random.Range(0, 60);
-            int cc = 30 - index;
-            rot = (cc + 360) / 360;
+            int angle = 30 - index;
+            rot = (angle + 360) / 360;
             GetLuckyID = 1;
         }
         else if (i < 1)//5金币
