@@ -296,9 +296,9 @@ namespace belnolor
                 var lastPop = UIRoot.Instance.GetLastPop();
                 if (lastPop == null)
                 {
-                    var cw= Window_Chat.OpenWindow();
-                    cw.StartChat("63");
-                    cw.SetFinishCallBack(() =>
+                    var chat= Window_Chat.OpenWindow();
+                    chat.StartChat("63");
+                    chat.SetFinishCallBack(() =>
                     {
                         UIRoot.Instance.m_Guide.InitClick(new Vector2(502, 87), 40, "Guide21");
                     });
