@@ -78,8 +78,7 @@ namespace belnolor
                 }
                 catch (Exception)
                 {
-                    LanguageInfo info = infos.Infos[i];
-                    Debug.LogError(info);
+                    Debug.LogError(infos.Infos[i]);
                 }
 
             }

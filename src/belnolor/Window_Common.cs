@@ -329,8 +329,7 @@ namespace belnolor
         public void ShowFloatingText(string textId)
         {
             CoroutineManager.Instance.RemoveCoroutine("DelayCloseFloating");
-            var Str = LanguageManager.Instance.GetText(textId);
-                m_FloatingText.text = Str;
+                m_FloatingText.text = LanguageManager.Instance.GetText(textId);
                 m_FloatingGo.SetActive(true);
                 CoroutineManager.Instance.AddCoroutine("DelayCloseFloating", DelayCloseFloating());
         }
