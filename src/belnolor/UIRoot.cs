@@ -74,7 +74,7 @@ namespace belnolor
                 m_MatchHeightScale = (float)Screen.height / 640;
                 // Works out to screen aspect over 1136/640. Example: a 1280x640 screen gives
                 // height scale 1 and s = 1280 / 1136, about 1.127.
-                float s = (float)Screen.width / (1136 * m_MatchHeightScale);
+                float s = Screen.width / (1136 * m_MatchHeightScale);
                 m_FullScreenScale = new Vector3(s, s, 1);
                 // The 1136x640 reference scaled by s; the load image is sized to this so it still
                 // covers a wider screen.
