@@ -72,7 +72,6 @@ namespace Scrpts.Game01
             else
             {
                 c.matchWidthOrHeight = 1f;
-                float sw = Screen.width / 1136f;
                 float sh = Screen.height / 640f;
                 float scale = Screen.width / (1136f * sh);
                 m_FullScreenScale = new Vector3(scale, scale, 1f);
@@ -120,12 +119,10 @@ namespace Scrpts.Game01
                 .Pause();
 
             //适配黑色遮罩和弹窗遮罩的大小
-            RectTransform r = m_PopCloseMask.rectTransform;
             // The cover and the pop-up mask take the full-screen size computed above, so they fill
             // the screen under either match mode.
-            Vector2 FullSize = m_FullScreenSize;
-            m_LoadingBg.rectTransform.sizeDelta = FullSize;
-            r.sizeDelta = FullSize;
+            m_LoadingBg.rectTransform.sizeDelta = m_FullScreenSize;
+            m_PopCloseMask.rectTransform.sizeDelta = m_FullScreenSize;
 
 
             m_Guide.Init();
