@@ -137,17 +137,17 @@ namespace Scrpts.Game01
             #region//销毁掉上一关的物品
             // Destroy is deferred to the end of the frame, so child counts do not shrink while
             // these loops run.
-            int MissionCate = m_MissionPanel.childCount;
-            for (int i = MissionCate - 1; i > -1; i--)
+            int count = m_MissionPanel.childCount;
+            for (int i = count - 1; i > -1; i--)
                 Destroy(m_MissionPanel.GetChild(i).gameObject);
-            MissionCate = m_PopPanel.childCount;
-            for (int i = MissionCate - 1; i > -1; i--)
+            count = m_PopPanel.childCount;
+            for (int i = count - 1; i > -1; i--)
                 Destroy(m_PopPanel.GetChild(i).gameObject);
             for (int i = 0; i < m_WindowPanels.Length; i++)
             {
                 Transform temp = m_WindowPanels[i];
-                MissionCate = temp.childCount;
-                for (int j = MissionCate - 1; j > -1; j--)
+                count = temp.childCount;
+                for (int j = count - 1; j > -1; j--)
                 {
                     // Only instantiated copies, whose names contain "(Clone)", are removed.
                     // Objects placed directly under a window panel stay.
