@@ -33,10 +33,10 @@ namespace Scrpts.Game01
 
                 // Row is i / cols and column is i % cols. With 3 columns, cell 7 is row 2, column
                 // 1, placed at (1*dx, -2*dy) + m_RegionPos; rows run downwards.
-                int x = i / m_ColCount;
-                int y = i % m_ColCount;
+                int row = i / m_ColCount;
+                int col = i % m_ColCount;
 
-                m_MoveTrans[m_Key[i] - 1].anchoredPosition = new Vector2(y * m_Distance.x, -x * m_Distance.y) + m_RegionPos;
+                m_MoveTrans[m_Key[i] - 1].anchoredPosition = new Vector2(col * m_Distance.x, -row * m_Distance.y) + m_RegionPos;
             }
         }
 
@@ -45,13 +45,13 @@ namespace Scrpts.Game01
             // Clicking an empty or blocked cell does nothing.
             if (m_MyKey[index] == 0 || m_MyKey[index] == -1) return;
 
-            int x = index / m_ColCount, y = index % m_ColCount;
+            int row = index / m_ColCount, col = index % m_ColCount;
             int NewIndex = -1;
             #region//辅助，确定NewIndex的位置
             // Searches for an empty neighbour: same row first, then the row below and its
             // diagonals, then the row above. A match above overrides one below. Edge columns only
             // look inward so indices cannot wrap into the next row. Diagonal moves are allowed.
-            if (y == 0)
+            if (col == 0)
             {
                 if (m_MyKey[(index + 1)] == 0)
                     NewIndex = (index + 1);
@@ -76,7 +76,7 @@ namespace Scrpts.Game01
                     }
                 }
             }
-            else if (y == m_ColCount - 1)
+            else if (col == m_ColCount - 1)
             {
                 if (m_MyKey[(index - 1)] == 0)
                     NewIndex = (index - 1);
@@ -137,12 +137,12 @@ namespace Scrpts.Game01
             // No empty neighbour, so the tile stays put.
             if (NewIndex == -1) return;
 
-            x = NewIndex / m_ColCount;
-            y = NewIndex % m_ColCount;
+            row = NewIndex / m_ColCount;
+            col = NewIndex % m_ColCount;
 
             // The tween only moves the image. The board array updates immediately, so a click
             // during the 0.1-second move already sees the new layout.
-            m_MoveTrans[m_MyKey[index] - 1].DOAnchorPos(new Vector2(y * m_Distance.x, -x * m_Distance.y) + m_RegionPos, 0.1f);
+            m_MoveTrans[m_MyKey[index] - 1].DOAnchorPos(new Vector2(col * m_Distance.x, -row * m_Distance.y) + m_RegionPos, 0.1f);
 
             m_MyKey[NewIndex] = m_MyKey[index];
             m_MyKey[index] = 0;
