@@ -30,7 +30,7 @@ namespace Scrpts.Game01
         {
             // Prefabs are stored under their asset name. A name already added, for example by the
             // synchronous fallback in OpenWindow, is skipped.
-            LoadFinishCallBack LFCShow = (UnityEngine.Object asset) =>
+            LoadFinishCallBack finishCallBack = (UnityEngine.Object asset) =>
             {
                 lock (m_WindowPrefabDic)
                 {
@@ -43,7 +43,7 @@ namespace Scrpts.Game01
             string[] Name = Enum.GetNames(typeof(WindowName));
             for (int i = 0; i < Name.Length; i++)
                 StartCoroutine(AssetBundleManager.Instance.LoadAssetAsync<GameObject>(AssetBundleNames.hc_prefabs,
-                    Name[i], LFCShow));
+                    Name[i], finishCallBack));
         }
         #endregion
 
