@@ -169,7 +169,7 @@ namespace Scrpts.Game01
         public void Btn_Help()
         {
             SoundManager.Instance.PlayEffect(SoundName.button);
-            Window_AlreadyBuyTip window = WindowManager.Instance.OpenWindow<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip);
+            WindowManager.Instance.OpenWindow<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip);
 
             UIRoot.Instance.m_Guide.HideFinger();
             GameDataManager.OtherOpen = true;
