@@ -130,8 +130,8 @@ namespace Scrpts.Game01
 
         public void RefreshName(MissionBase Mission)
         {
-            // Shifts the mission enum value by TextID.Mission1 (121) to get the enum name that is
-            // stored as the text key.
+            // Shifts the mission enum value by TextID.Mission1 (121). No MissionName has that
+            // value, so ToString gives the number itself, the mission's text key.
             m_MissionNameID = ((MissionName)((int)Mission.m_MissionName + (int)TextID.Mission1)).ToString();
         }
 
