@@ -72,7 +72,6 @@ namespace Scrpts.Game01
             else
             {
                 c.matchWidthOrHeight = 1f;
-                float sw = Screen.width / 1136f;
                 float sh = Screen.height / 640f;
                 float scale = Screen.width / (1136f * sh);
                 m_FullScreenScale = new Vector3(scale, scale, 1f);
@@ -120,12 +119,10 @@ namespace Scrpts.Game01
                 .Pause();
 
             //适配黑色遮罩和弹窗遮罩的大小
-            RectTransform r = m_PopCloseMask.rectTransform;
             // The cover and the pop-up mask take the full-screen size computed above, so they fill
             // the screen under either match mode.
-            Vector2 FullSize = m_FullScreenSize;
-            m_LoadingBg.rectTransform.sizeDelta = FullSize;
-            r.sizeDelta = FullSize;
+            m_LoadingBg.rectTransform.sizeDelta = m_FullScreenSize;
+            m_PopCloseMask.rectTransform.sizeDelta = m_FullScreenSize;
 
 
             m_Guide.Init();
@@ -140,17 +137,17 @@ namespace Scrpts.Game01
             #region//销毁掉上一关的物品
             // Destroy is deferred to the end of the frame, so child counts do not shrink while
             // these loops run.
-            int MissionCate = m_MissionPanel.childCount;
-            for (int i = MissionCate - 1; i > -1; i--)
+            int count = m_MissionPanel.childCount;
+            for (int i = count - 1; i > -1; i--)
                 Destroy(m_MissionPanel.GetChild(i).gameObject);
-            MissionCate = m_PopPanel.childCount;
-            for (int i = MissionCate - 1; i > -1; i--)
+            count = m_PopPanel.childCount;
+            for (int i = count - 1; i > -1; i--)
                 Destroy(m_PopPanel.GetChild(i).gameObject);
             for (int i = 0; i < m_WindowPanels.Length; i++)
             {
                 Transform temp = m_WindowPanels[i];
-                MissionCate = temp.childCount;
-                for (int j = MissionCate - 1; j > -1; j--)
+                count = temp.childCount;
+                for (int j = count - 1; j > -1; j--)
                 {
                     // Only instantiated copies, whose names contain "(Clone)", are removed.
                     // Objects placed directly under a window panel stay.
