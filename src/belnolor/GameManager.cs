@@ -48,8 +48,8 @@ namespace belnolor
         /// </summary>
         private void Init()
         {
-            GameObject UIRoot = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.belnolor_prefabs, "UIRoot");
-            GameObject root = Instantiate(UIRoot, transform);
+            GameObject UIRootPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.belnolor_prefabs, "UIRoot");
+            GameObject root = Instantiate(UIRootPrefab, transform);
             root.GetComponent<UIRoot>().Init();
             // GameDataManager is initialised first, and the InstallTime check below relies on it.
             gameObject.AddComponent<GameDataManager>().Init();
